@@ -1,0 +1,144 @@
+using System.Collections.Generic;
+using DG.Tweening;
+using UnityEngine;
+using UnityEngine.UI;
+
+namespace CaltaDex.Shader
+{
+	/// <summary>
+	/// ギャラリーパネルフェード
+	/// </summary>
+	public class CrossFade : MonoBehaviour
+	{
+		Material material;
+
+		int texture1Index = 0;
+
+		int texture2Index = 1;
+
+		List<string> thumbnailImage = new List<string>();
+
+		string directoryName = string.Empty;
+
+		bool isFirst = true;
+
+        /// <summary>
+        /// 設定時間
+        /// </summary>
+        float intervalTime = 2f;
+
+		/// <summary>
+		/// Resolved on every access, not cached.
+		/// </summary>
+		private ResourceManager mgr { get { return SingletonMonoBehaviour<ResourceManager>.Instance; } }
+		public void StartFade(Image image, string lastDirectoryName, string[] _thumbnailImage, float speed)
+		{
+			var renderer = image.GetComponent<Renderer>();
+			// The image needs a Renderer component and takes that renderer's material.
+			image.material = renderer.material;
+			for (int i = 0; i < _thumbnailImage.Length; i++)
+			{
+				thumbnailImage.Add(_thumbnailImage[i]);
+			}
+
+			//1枚目を表示
+			var texture1 = mgr.GetSprite(lastDirectoryName + thumbnailImage[0]).texture;
+			image.GetComponent<RectTransform>().sizeDelta = new Vector2(texture1.width,texture1.height);
+			// texture1 is already dereferenced above, so this check runs after its first use.
+			if (texture1 == null)
+			{
+				return;
+			}
+			image.material.SetTexture("_Texture1", texture1);
+
+			//サムネイル画像が1枚だけなら切り替えない
+			if (thumbnailImage.Count < 2)
+			{
+				return;
+			}
+
+			//サムネイル画像があれば2枚目に設定しておく
+			var texture2 = mgr.GetSprite(lastDirectoryName + thumbnailImage[1]).texture;
+			if (texture2 == null)
+			{
+				return;
+			}
+			image.material.SetTexture("_Texture2", texture2);
+			image.material.SetFloat("_Blend", 0f);
+
+			// Repeats forever at intervalTime on unscaled time; nothing here stops it, even when
+			// this object is destroyed.
+			DOVirtual.DelayedCall(intervalTime, () =>
+			{
+				ChangeTexture();
+			}, true).SetLoops(-1);
+
+			material = image.material;
+			directoryName = lastDirectoryName;
+		}
+
+		void ChangeTexture()
+		{
+			if (thumbnailImage.Count == 1)
+			{
+				return;
+			}
+
+			float value = material.GetFloat("_Blend");
+
+			Texture texture1 = null;
+
+			Texture texture2 = null;
+
+			// Only the texture that is fading out is swapped, while it is hidden; blend values
+			// between 0.1 and 0.95 change nothing.
+			if (value > 0.95f)
+			{
+				// The one-second tween finishes inside the two-second interval, so the next tick
+				// sees a settled blend.
+				material.DOFloat(0, "_Blend", 1);
+				// The two slots step through the list by two, one taking even and the other odd
+				// indices; when one passes the end it restarts at whichever of 0 or 1 the other
+				// slot is not using. With 3 images, slot 1 goes 0, 2, then 1.
+				if (texture1Index + 2 >= thumbnailImage.Count)
+				{
+					if (texture2Index == 0)
+					{
+						texture1Index = 1;
+					}
+					else
+					{
+						texture1Index = 0;
+					}
+				}
+				else
+				{
+					texture1Index += 2;
+				}
+				texture1 = mgr.GetSprite(directoryName + thumbnailImage[texture1Index]).texture;
+				material.SetTexture("_Texture1", texture1);
+			}
+			else if (value < 0.1f)
+			{
+				material.DOFloat(1.0f, "_Blend", 1);
+				if (texture2Index + 2 >= thumbnailImage.Count)
+				{
+					if (texture1Index == 0)
+					{
+						texture2Index = 1;
+					}
+					else
+					{
+						texture2Index = 0;
+					}
+				}
+				else
+				{
+					texture2Index += 2;
+				}
+				texture2 = mgr.GetSprite(directoryName + thumbnailImage[texture2Index]).texture;
+				material.SetTexture("_Texture2", texture2);
+			}
+		}
+	}
+}
