@@ -1,5 +1,4 @@
 using UnityEngine;
-using CaltaDex.Util;
 
 /// <summary>
 /// Numbered in declaration order, with Master at 0 and CharVoice at 6.

@@ -12,6 +12,13 @@ using UnityEngine;
 /// </summary>
 public class GraphicObjectManager
 {
+    public enum ChangeFaceFlag
+    {
+        ALL,
+        FACE,
+        NONE
+    }
+
     /// <summary>
     /// Creates the backing list on first use, so callers never see null, even after Destroy. The
     /// setter does nothing, so assigning null to this property leaves the list as it is.

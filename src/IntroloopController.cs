@@ -1,9 +1,7 @@
 using System;
 using UnityEngine;
 using CaltaDex;
-using CaltaDex.PlayData;
 
-using CaltaDex.Debugger;
 
 using CALROVAN.Introloop;
 

@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using CaltaDex.Util;
 
 /// <summary>
 /// Values follow declaration order from 0, so reordering changes any stored number.

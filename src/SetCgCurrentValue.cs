@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using CaltaDex;
 using System.Linq;
-using Utage;
 
 /// <summary>
 /// Current image state per screen slot, one entry per CgPositionSp, restored from save data

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using Utage;
 
 [System.Serializable]
 public class SetCgPositionValue

@@ -88,7 +88,7 @@ namespace CaltaDex
         /// Only stores the values; the fade methods read fadeTime and volumeValue later, so this
         /// must run before any fade.
         /// </summary>
-        protected void SetSoundSourceParam(string _soundName, int _fadeTime, float _volumeValue, float _loopStartTime, bool _isLoop)
+        protected void SetSoundSourceParam(string _soundName, int _fadeTime, float _volumeValue, float _loopStartTime = 0, bool _isLoop = false)
         {
             soundName = _soundName;
             fadeTime = _fadeTime;

@@ -9,7 +9,7 @@ namespace CaltaDex
     /// <summary>
     /// Max is the last member, with value 3.
     /// </summary>
-    [System.Serializable]
+    [global::System.Serializable]
     public enum CharaSetMode
     {
         None,

@@ -132,7 +132,7 @@ namespace CaltaDex
                 this.NextOrder();
                 
             }
-            else if (StatusManager.UserActionWait == StatusManager.UserActionWaitType.Click)
+            else if (StatusManager.UserActionWait == System.WaitScriptController.UserActionWaitType.Click)
             {
                 // When the script waits for a click, the click finishes the running animation
                 // instead.

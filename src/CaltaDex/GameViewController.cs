@@ -112,9 +112,9 @@ namespace CaltaDex
             }
             string folderPath;
             folderPath = global::System.Environment.GetFolderPath(global::System.Environment.SpecialFolder.LocalApplicationData);
-            // Backslashes are used to join the path, so this layout matches Windows.
-            string Companypath = folderPath + "\\" + iniFile.GetProfileValue("General", "Company");
-            string Gamepath = Companypath + "\\" + iniFile.GetProfileValue("General", "Product");
+            // Slashes are used to join the path, so this layout matches SaveUtility.SaveDataPath.
+            string Companypath = folderPath + "/" + iniFile.GetProfileValue("General", "Company");
+            string Gamepath = Companypath + "/" + iniFile.GetProfileValue("General", "Product");
             if (global::System.IO.Directory.Exists(Gamepath))
             {
                 

@@ -2,7 +2,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using System.Runtime.Serialization.Formatters.Binary;
 using CaltaDex;
-using CaltaDex.Scripting;
 using CaltaDex.AdvSystem;
 using CaltaDex.UI;
 using CaltaDex.System;

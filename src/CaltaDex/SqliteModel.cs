@@ -1,4 +1,3 @@
-using SQLite4Unity3d;
 using System;
 using UnityEngine;
 

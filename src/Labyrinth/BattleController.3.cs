@@ -4,13 +4,11 @@ using CaltaDex;
 using CaltaDex.UI;
 using TMPro;
 using DG.Tweening;
-using RO;
 
 namespace Labyrinth
 {
 	public partial class BattleController : UIBaseObjectController
 	{
-        private Tween hpgauge;
 
 		/// <summary>
 		/// Looks up the last queued skill. Skill ids start at 1 and the skill panel list starts at

@@ -4,8 +4,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using CaltaDex;
 using CaltaDex.UI;
-using CaltaDex.Sound;
-using MapList;
+using static Labyrinth.MapList;
 
 namespace Labyrinth
 {

@@ -1,9 +1,5 @@
 using CaltaDex;
-using CaltaDex.CutIn;
-using CaltaDex.Unit;
 using CaltaDex.UI;
-using CaltaDex.Effect;
-using CaltaDex.Battle;
 using TMPro;
 using UnityEngine;
 using DG.Tweening;

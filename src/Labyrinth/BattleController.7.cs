@@ -6,8 +6,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 using TMPro;
-using DG.Tweening.Core.Easing;
-using CaltaDex.Script;
 
 namespace Labyrinth
 {

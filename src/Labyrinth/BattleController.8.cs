@@ -6,7 +6,6 @@ using UnityEngine.UI;
 using CaltaDex;
 using CaltaDex.UI;
 using TMPro;
-using ArkSystem;
 
 namespace Labyrinth
 {

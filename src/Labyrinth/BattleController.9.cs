@@ -1,4 +1,3 @@
-using CaltaDex.Ark;
 using CaltaDex.UI;
 using CaltaDex;
 using UnityEngine;

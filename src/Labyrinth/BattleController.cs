@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using CaltaDex;
 using CaltaDex.UI;
-using CaltaDex.Story;
 using TMPro;
 using DG.Tweening;
 

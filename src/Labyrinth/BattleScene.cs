@@ -1,5 +1,4 @@
 using CaltaDex;
-using CaltaDex.Ark;
 using DG.Tweening;
 using UnityEngine;
 using UnityEngine.UI;

@@ -64,7 +64,7 @@ namespace Labyrinth
                 G_Uigis uigis = SingletonMonoBehaviour<DataBaseHolder_Game>.Instance.GetG_Uigis(taskname);
                 if (uigis != null)
                 {
-                    Vector3 position = new Vector3(uigis.disp_x, uigis.disp_y);
+                    Vector3 position = new Vector3((float)uigis.disp_x, (float)uigis.disp_y);
                     obj.SetActive(uigis.visible);
                     obj.GetComponent<RectTransform>().anchoredPosition3D = position;
                     obj.GetComponent<RectTransform>().sizeDelta = new Vector2(uigis.areawidth, uigis.areaheight);
@@ -104,12 +104,12 @@ namespace Labyrinth
                     // keeps its prefab position and colour.
                     if (ColorUtility.TryParseHtmlString(fontsetting.fontcolor,out newcol))
                     {
-                        obj.GetComponent<RectTransform>().anchoredPosition3D = new Vector3(uigis.disp_x,uigis.disp_y);
+                        obj.GetComponent<RectTransform>().anchoredPosition3D = new Vector3((float)uigis.disp_x,(float)uigis.disp_y);
                         obj.color = newcol;
                     }
                         
-                    obj.characterSpacing = fontsetting.space_char;
-                    obj.paragraphSpacing = fontsetting.space_par;
+                    obj.characterSpacing = (float)fontsetting.space_char;
+                    obj.paragraphSpacing = (float)fontsetting.space_par;
 
                     // With neither bold nor italic set, the existing font style is kept.
                     if (fontsetting.fontbold && fontsetting.fontitalic)
@@ -137,7 +137,7 @@ namespace Labyrinth
                 else 
                 {
                     // With no font record, the layout record's max_value serves as the font size.
-                    obj.GetComponent<RectTransform>().anchoredPosition3D = new Vector3(uigis.disp_x,uigis.disp_y);
+                    obj.GetComponent<RectTransform>().anchoredPosition3D = new Vector3((float)uigis.disp_x,(float)uigis.disp_y);
                     obj.fontSize = uigis.max_value;
                 }
                 obj.gameObject.SetActive(uigis.visible);
@@ -240,7 +240,7 @@ namespace Labyrinth
         {
             G_Uigis uiSettingData_panel = SingletonMonoBehaviour<DataBaseHolder_Game>.Instance.GetG_Uigis(panelName);
             G_Uigis uiSettingData_layout = SingletonMonoBehaviour<DataBaseHolder_Game>.Instance.GetG_Uigis(layoutName);
-            Vector2 position = new Vector2(uiSettingData_layout.disp_x, uiSettingData_layout.disp_y);
+            Vector2 position = new Vector2((float)uiSettingData_layout.disp_x, (float)uiSettingData_layout.disp_y);
             Vector2 cellSize = new Vector2(uiSettingData_panel.areawidth, uiSettingData_panel.areaheight);
             Vector2 spacing = new Vector2(uiSettingData_panel.initial_value, uiSettingData_panel.max_value);
 
@@ -258,7 +258,7 @@ namespace Labyrinth
         {
             G_Uigis uiSettingData_panel = SingletonMonoBehaviour<DataBaseHolder_Game>.Instance.GetG_Uigis(panelName);
             G_Uigis uiSettingData_layout = SingletonMonoBehaviour<DataBaseHolder_Game>.Instance.GetG_Uigis(layoutName);
-            Vector2 position = new Vector2(uiSettingData_layout.disp_x, uiSettingData_layout.disp_y);
+            Vector2 position = new Vector2((float)uiSettingData_layout.disp_x, (float)uiSettingData_layout.disp_y);
 
             obj.gameObject.GetComponent<RectTransform>().anchoredPosition = position;
             obj.spacing = uiSettingData_panel.initial_value;

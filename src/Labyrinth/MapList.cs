@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using UnityEngine;
-using UnityEngine.Rendering;
 using UnityEngine.UI;
 
 namespace Labyrinth
@@ -3226,6 +3225,17 @@ namespace Labyrinth
             public void SetIgnoreDef(int _ignoredef)
             {
                 this.ignoredef = _ignoredef;
+            }
+
+            /// <summary>
+            /// Called when a skill passes the stun and AP checks of the command phase: from then on
+            /// the player's hits reach the enemy directly. EHpDamege reads this as GetIgnoreDef for
+            /// magic skills (physical skills read the skill's own ignoredef), and SetInitState
+            /// clears it after the battle.
+            /// </summary>
+            public void SetCanEnemyDirectDamage()
+            {
+                this.ignoredef = 1;
             }
 
 

@@ -1,10 +1,7 @@
 using System.Collections.Generic;
 using CaltaDex;
-using Labyrinth.Settings;
-using ArkAsset;
 using DG.Tweening;
 using UnityEngine;
-using UnityEngine.Playables;
 using UnityEngine.UI;
 
 namespace Labyrinth

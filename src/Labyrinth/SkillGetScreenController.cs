@@ -1,5 +1,4 @@
 using CaltaDex;
-using CaltaDex.Utility;
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -423,7 +422,7 @@ namespace Labyrinth
                 // The cursor is moved to the screen position stored in the UI table for the
                 // matching info image, not for the hovered image itself.
                 var data = DataBaseHolder_Game.Instance.GetG_Uigis(skillImgList[(int)selImage.one].name);
-                cursorObj.GetComponent<RectTransform>().anchoredPosition3D = new Vector2(data.disp_x, data.disp_y);
+                cursorObj.GetComponent<RectTransform>().anchoredPosition3D = new Vector2((float)data.disp_x, (float)data.disp_y);
             });
             skillImgSelList[(int)selImage.one].onExit.AddListener(() =>
             {
@@ -570,7 +569,7 @@ namespace Labyrinth
                 infoskillWindow.SetActive(true);
                 cursorObj.SetActive(true);
                 var data = DataBaseHolder_Game.Instance.GetG_Uigis(skillImgList[(int)selImage.two].name);
-                cursorObj.GetComponent<RectTransform>().anchoredPosition3D = new Vector2(data.disp_x, data.disp_y);
+                cursorObj.GetComponent<RectTransform>().anchoredPosition3D = new Vector2((float)data.disp_x, (float)data.disp_y);
             });
             skillImgSelList[(int)selImage.two].onExit.AddListener(() =>
             {
@@ -711,7 +710,7 @@ namespace Labyrinth
                 infoskillWindow.SetActive(true);
                 cursorObj.SetActive(true);
                 var data = DataBaseHolder_Game.Instance.GetG_Uigis(skillImgList[(int)selImage.three].name);
-                cursorObj.GetComponent<RectTransform>().anchoredPosition3D = new Vector2(data.disp_x, data.disp_y);
+                cursorObj.GetComponent<RectTransform>().anchoredPosition3D = new Vector2((float)data.disp_x, (float)data.disp_y);
             });
             skillImgSelList[(int)selImage.three].onExit.AddListener(() =>
             {

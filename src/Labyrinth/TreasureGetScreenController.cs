@@ -9,7 +9,6 @@ using UnityEngine.Events;
 using UnityEngine.UI;
 using TMPro;
 using CaltaDex;
-using CaltaDex.Logic;
 using CaltaDex.AdvSystem;
 
 namespace Labyrinth
@@ -292,7 +291,7 @@ namespace Labyrinth
 
                     // The cursor goes to the layout record of skillImgList's middle entry, not to
                     // the hovered image.
-                    cursorObj.GetComponent<RectTransform>().anchoredPosition3D = new Vector2(uigis.disp_x,uigis.disp_y);
+                    cursorObj.GetComponent<RectTransform>().anchoredPosition3D = new Vector2((float)uigis.disp_x,(float)uigis.disp_y);
                 });
                     
             skillImgSelList[(int) selImage.two].onExit.AddListener(() =>
@@ -388,8 +387,8 @@ namespace Labyrinth
             //  マップに戻る
             MapListManager.Instance.s_playerState.SetTreasureId(0);
             yield return new WaitForSeconds(0.5f);
-            SingletonMonoBehaviour<AdvSystem.SceneManager>.Instance.SetScene(new MapSceneController(),
-                AdvSystem.SceneManager.FadeType.Black);
+            SingletonMonoBehaviour<CaltaDex.AdvSystem.SceneManager>.Instance.SetScene(new MapSceneController(),
+                CaltaDex.AdvSystem.SceneManager.FadeType.Black);
         }
 
         /// <summary>

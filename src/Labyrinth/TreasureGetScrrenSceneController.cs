@@ -6,7 +6,6 @@ using UnityEngine.Events;
 using UnityEngine.UI;
 using CaltaDex;
 using CaltaDex.UI;
-using CaltaDex.Logic;
 using CaltaDex.AdvSystem;
 
 namespace Labyrinth

@@ -114,7 +114,7 @@ namespace CaltaDex.AdvSystem
 			string[] files = global::System.IO.Directory.GetFiles(System.SaveUtility.SaveDataPath, result.ToString() + "*.dat", global::System.IO.SearchOption.TopDirectoryOnly);
 			int result2 = 0;
 			string text = string.Empty;
-			string text2 = "\\";
+			string text2 = "/";
 			global::System.DateTime dateTime = global::System.DateTime.MinValue;
 			string[] array = files;
 			foreach (string path in array)

@@ -192,7 +192,7 @@ namespace CaltaDex.AdvSystem
 			}
 		}
 
-		public void SetScene(SceneBase nextScene, SceneManager.FadeType fadetype)
+		public void SetScene(SceneBase nextScene, SceneManager.FadeType fadetype = SceneManager.FadeType.Black)
 		{
 			if (this.isChangingScene)
 			{

@@ -14,7 +14,7 @@ namespace CaltaDex.System
         /// </summary>
         private int onLoadFlag;
         private int messageNo;
-        private string pathToScriptURL = "/StreamingAssets/Scripts/";
+        private string pathToScriptURL = "/StreamingAssets/scripts/";
         private string fileName = string.Empty;
 
         /// <summary>

@@ -84,8 +84,8 @@ namespace CaltaDex.System
                         }
                         obj.color = col;
                     }
-                    obj.characterSpacing = fonts.space_char;
-                    obj.paragraphSpacing = fonts.space_par;
+                    obj.characterSpacing = (float)fonts.space_char;
+                    obj.paragraphSpacing = (float)fonts.space_par;
                     // Both alignment fields are hex strings whose bits are ORed into one
                     // TextAlignmentOptions value. For example, "1" | "100" gives 0x101. A non-hex
                     // string throws FormatException.
@@ -151,7 +151,7 @@ namespace CaltaDex.System
         /// データベースからUIの設定を反映
         /// </summary>
         /// <returns>The setup from D.</returns>
-        public RadioButtonController UISetupFromDB( RadioButtonController obj, string UIDirectoryName, string[] taskname )
+        public RadioButtonController UISetupFromDB( RadioButtonController obj, string UIDirectoryName, params string[] taskname )
         {
             // Every name is resolved before SetupComponent, because the toggle list used below
             // exists only after that call.

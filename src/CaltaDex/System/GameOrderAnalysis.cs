@@ -7,7 +7,6 @@ using DG.Tweening;
 using Labyrinth;
 using CaltaDex;
 using CaltaDex.AdvSystem;
-using CaltaDex.Script;
 using CaltaDex.UI;
 namespace CaltaDex.System
 {

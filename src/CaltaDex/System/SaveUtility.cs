@@ -99,12 +99,12 @@ namespace CaltaDex.System
 
                     // ローカルアプリケーションデータ
                     string mydoc = Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData);
-                    // Backslash separators are used here, so the result is a Windows-style path
-                    // such as LocalAppData\Company\Product\.
-                    string userPath = mydoc + @"\" + iniLoader.GetProfileValue("General", "Company");
+                    // Slash separators are used, which Windows accepts as well, giving a path
+                    // such as LocalAppData/Company/Product/.
+                    string userPath = mydoc + "/" + iniLoader.GetProfileValue("General", "Company");
                     // Every save file name is appended straight after this value, so it must keep
-                    // its trailing backslash.
-                    ProductName = userPath + @"\" + iniLoader.GetProfileValue("General", "Product") + "\\";
+                    // its trailing slash.
+                    ProductName = userPath + "/" + iniLoader.GetProfileValue("General", "Product") + "/";
                 }
                 return ProductName;
             }

@@ -1,11 +1,6 @@
 using System.Linq;
 using CaltaDex.AdvSystem;
-using CaltaDex.DataBaseSystem;
-using CaltaDex.Debugs;
-using CaltaDex.Tween;
 using CaltaDex.UI;
-using CaltaDex.Values;
-using CaltaDex.Video;
 using DG.Tweening;
 using UnityEngine;
 using UnityEngine.UI;

@@ -6,13 +6,11 @@ using System.Linq;
 using System.Xml.Serialization;
 using DG.Tweening;
 using CaltaDex.UI;
-using CaltaDex.Commands;
 
 namespace CaltaDex.System
 {
     public partial class ScriptParser : MonoBehaviour
     {
-        public string facePanelBodyRootPath;
         /// <summary>
         /// Shows a speaker's body and face layers in the message window. An empty body and face
         /// with a name shows only the name plate. All three empty hides the panel and clears the

@@ -1,15 +1,9 @@
-using CaltaDex.DialogueView;
-using CaltaDex.FrameWork;
-using CaltaDex.MessageWindow;
 using CaltaDex.System;
 using CaltaDex.UI;
-using CaltaDex.Utility;
 using System;
 using System.Collections.Generic;
 using System.Reflection;
 using UnityEngine;
-using UnityEngine.Networking;
-using UnityEngine.Scripting;
 
 namespace CaltaDex.System
 {

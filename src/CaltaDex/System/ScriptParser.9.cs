@@ -11,65 +11,8 @@ namespace CaltaDex.System
     /// シナリオのテキストファイルを解析する。
     /// シナリオ上のテキスト表示やディレイ、イベント時の処理
     /// </summary>
-    public class ScriptParser : MonoBehaviour
+    public partial class ScriptParser : MonoBehaviour
     {
-        [SerializeField] private int nowViewLine;
-
-        // スクリプトのエラーを管理するクラス
-        private ScriptErrorManager SCRerrormn;
-        private bool textParserFlag = false;
-
-        /// <summary>
-        /// スクリプト進行に対し遅延を発生させる
-        /// </summary>
-        public bool scriptDelayFlag = false;
-
-        /// <summary>
-        /// スクリプト進行に対し遅それを発生させる時間
-        /// </summary>
-        public float delayTime = 0f;
-
-        /// <summary>
-        /// 動作が再生が終わるまで動作を待つフラグ
-        /// </summary>
-        public bool actPlayDelayFlag = false;
-
-        /// <summary>
-        /// 画面揺れが終わるまで動作を待つフラグ
-        /// </summary>
-        public bool quakeDelayFlag = false;
-
-        /// <summary>
-        /// 画像情報クリアが終わるまで動作を待つフラグ
-        /// </summary>
-        public bool clearDelayFlag = false;
-
-        private Coroutine waitDispAnimation = null;
-
-        /// <summary>
-        /// オートセーブフラグ
-        /// </summary>
-        private bool autoSaveFlag = false;
-
-        //飛び先用のラベル配列
-        public string[] labelLine;
-        public string[] variableLine;
-
-        string splitLinefeedn = "\n";
-        string splitLinefeedr = "\r";
-        string splitHalfSpace = " ";
-
-        List<int> checkMacroNumLineList = new List<int>();
-
-        public List<string> activescriptLine = new List<string>();
-
-        /// <summary>
-        /// 一時的メッセージテキスト
-        /// </summary>
-        private string messageViewText = "";
-
-        //----------------------------------
-
         /// <summary>
         /// 指定した座標に移動させる
         /// </summary>

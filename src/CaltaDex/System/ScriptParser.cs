@@ -8,13 +8,8 @@ using UnityEngine;
 using UnityEngine.UI;
 using DG.Tweening;
 using TMPro;
-using Extension.Parser;
 
 using Debug = UnityEngine.Debug;
-using JetBrains.Annotations;
-using CaltaDex.ADV;
-using CaltaDex.Logic;
-using CaltaDex.PenguinJailbreak.Logic;
 using CaltaDex.UI;
 
 namespace CaltaDex.System

@@ -37,9 +37,9 @@ namespace CaltaDex.System
             // メッセージテキストを表示、非表示
             MessageTextController messageText = AdventureController.GetMessageText();
 
-            // Any value other than Show is treated as hide, so the text always fades out alongside
+            // Any value other than Open is treated as hide, so the text always fades out alongside
             // the window.
-            if (dispValue == MessageWindowController.DispValue.Show)
+            if (dispValue == MessageWindowController.DispValue.Open)
             {
                 // メッセージテキストをフェードイン
                 messageText.FadeInMessage(fadeTime);

@@ -34,6 +34,7 @@ namespace CaltaDex.System
             None,
             Dialog,
             Menu,
+            Click,
         }
 
         public UnityEvent onWait = new UnityEvent();

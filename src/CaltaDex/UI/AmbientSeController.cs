@@ -2,7 +2,6 @@ using System.Collections;
 using UnityEngine;
 using UnityEngine.Audio;
 
-using CaltaDex.Debugger;
 using CaltaDex.System;
 using CaltaDex;
 

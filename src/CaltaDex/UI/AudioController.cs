@@ -2,8 +2,6 @@ using System;
 using UnityEngine;
 using System.Collections;
 using DG.Tweening;
-using CaltaDex.Scenario;
-using ArkMusicData;
 using CaltaDex.System;
 using UnityEngine.Audio;
 using System.Linq;

@@ -2,8 +2,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.Audio;
 
-using CaltaDex.Tween;
-using CaltaDex.Debugger;
 using CaltaDex.System;
 using CaltaDex;
 

@@ -3,8 +3,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.SceneManagement;
-using AdvScene.CGGallery;
-using AdvScene.Voice;
 using CaltaDex.UI;
 using TMPro;
 

@@ -1,5 +1,4 @@
 using CaltaDex.System;
-using SmartUI;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using CaltaDex.System;
-using CaltaDex.System.UserSaveData;
 using UnityEngine;
 
 

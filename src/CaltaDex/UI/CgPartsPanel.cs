@@ -4,9 +4,6 @@ using TMPro;
 using UnityEngine;
 using UnityEngine.Events;
 using CaltaDex.AdvSystem;
-using ArkSavedata.AdvSavedata;
-using CaltaDex.Logic;
-using CaltaDex.Graphics;
 using CaltaDex.System;
 
 namespace CaltaDex.UI

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using CaltaDex.Graphic;
 using UnityEngine;
 
 namespace CaltaDex.UI

@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 using CaltaDex;
-using CaltaDex.System.UserSaveData;
+using static CaltaDex.System.UserSaveData;
 using CaltaDex.System;
 
 namespace CaltaDex.UI

@@ -1,9 +1,7 @@
 using UnityEngine;
 using UnityEngine.UI;
 using CaltaDex.AdvSystem;
-using CaltaDex.Graphic;
 using DG.Tweening;
-using CaltaDex.System.UserSaveData;
 
 namespace CaltaDex.UI
 {

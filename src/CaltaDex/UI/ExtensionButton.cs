@@ -2,7 +2,7 @@ using DG.Tweening;
 using CaltaDex;
 using CaltaDex.AdvSystem;
 using CaltaDex.System;
-using Debug = CaltaDex.Debug;
+using Debug = UnityEngine.Debug;
 using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.UI;

@@ -1,7 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
 using DG.Tweening;
-using AdvScene.Layout;
 
 namespace CaltaDex.UI
 {
@@ -104,10 +103,10 @@ namespace CaltaDex.UI
 		/// <param name="duration">時間.</param>
 		static public void Begin(GameObject target, bool isFadeOut, float duration)
 		{
-			CanvasFader cfader = target.GetComponent<CanvasFader>();
+			FadePanel cfader = target.GetComponent<FadePanel>();
 			if (cfader == null)
 			{
-				cfader = target.AddComponent<CanvasFader>();
+				cfader = target.AddComponent<FadePanel>();
 			}
 			if (cfader != null)
 				cfader.enabled = true;

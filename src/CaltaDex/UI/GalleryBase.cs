@@ -1,4 +1,3 @@
-using SmartUI;
 using System.Collections.Generic;
 
 using UnityEngine;

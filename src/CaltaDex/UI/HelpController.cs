@@ -3,7 +3,6 @@ using System.Linq;
 using UnityEngine;
 using CaltaDex.AdvSystem;
 using CaltaDex.System;
-using ArkSavedata.AdvSavedata;
 
 namespace CaltaDex.UI
 {

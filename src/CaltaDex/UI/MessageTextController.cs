@@ -131,7 +131,7 @@ namespace CaltaDex.UI
             if (this.messageText != null && !isSampleText)
             {
                 // A reveal interrupted by deactivation is resumed from the saved enumerator.
-                if (StatusManager.isMessageShowing && StatusManager.messageTextMode == global::CaltaDex.System.StatusManager.MessageTextMode.Normal)
+                if (StatusManager.isMessageShowing && StatusManager.messageTextMode == StatusManager.MessageTextMode.Normal)
                 {
                     ContinueShowMessageCoroutine();
                 }
@@ -753,7 +753,7 @@ namespace CaltaDex.UI
                 }
 
                 int fastSpeedValue = UserSaveData.UserConfig.Text.MsgSpeedValue;
-                if (StatusManager.messageTextMode == global::CaltaDex.System.StatusManager.MessageTextMode.Skip)
+                if (StatusManager.messageTextMode == StatusManager.MessageTextMode.Skip)
                 {
                     //タグを飛ばして文字数を進める
                     meslength += 480f * Time.deltaTime;

@@ -542,7 +542,7 @@ namespace CaltaDex.UI
         {
             if (StatusManager.isShowMessageWindow)
             {
-                if (StatusManager.messageTextMode == StatusManager.TextMode.Normal)
+                if (StatusManager.messageTextMode == StatusManager.MessageTextMode.Normal)
                 {
                     if (StatusManager.isMessageShowing)
                     {

@@ -148,7 +148,7 @@ namespace CaltaDex.UI {
             musicPlayer.onShuffleReset.AddListener(ResetShuffle);
             // The entry count comes from the gallery count table, and uiMusicList must hold at
             // least that many entries.
-            int count = uiGalleryCount.countAllValue[(int)GlobalDefine.GalleryType.BGM];
+            int count = uiGalleryCount.countAllValue[(int)GalleryMode.BGM];
             int number = 1;
             for (int i = 0; i < count; i++) {
                 // The label is the one-based number padded to two digits, so index 2 becomes

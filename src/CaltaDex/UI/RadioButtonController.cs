@@ -34,6 +34,12 @@ namespace CaltaDex.UI
         }
 
         public delegate void Function(int index);
+
+        public enum RadioToggle
+        {
+            On,
+            Off
+        }
         
         protected override void Awake()
         {

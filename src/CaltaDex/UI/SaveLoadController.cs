@@ -6,7 +6,7 @@ using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.UI;
 using CaltaDex.System;
-using Debug = CaltaDex.Debug;
+using Debug = UnityEngine.Debug;
 
 
 namespace CaltaDex.UI

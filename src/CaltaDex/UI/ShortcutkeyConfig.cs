@@ -24,7 +24,7 @@ namespace CaltaDex.UI
         public override void Initialize()
         {
             SystemCommonUI systemCommonUI = this.transform.Find("SystemCommonUI").GetComponent<SystemCommonUI>();
-            systemCommonUI.Initialize(this.LastDirectryName, "config");
+            systemCommonUI.Initialize(LastDirectryName, "config");
             systemCommonUI.HelpWindow.ExitText = string.Empty;
 
             // Children are named shortcut_image1 through shortcut_image10, so the loop counts from

@@ -3,7 +3,7 @@ using UnityEngine.Audio;
 using System.Collections.Generic;
 using System.Collections;
 using DG.Tweening;
-using CaltaDex.System.UserSaveData;
+using static CaltaDex.System.UserSaveData;
 
 namespace CaltaDex.UI
 {

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using CaltaDex.System;
 using CaltaDex.AdvSystem;
-using CaltaDex.Motion;
 using UnityEngine;
 using UnityEngine.Events;
 using Object = UnityEngine.Object;

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.Audio;
 using CaltaDex.System;
-using CaltaDex.Result;
 using UserSaveData = CaltaDex.System.UserSaveData;
 
 namespace CaltaDex.UI

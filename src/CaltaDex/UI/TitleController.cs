@@ -410,11 +410,11 @@ namespace CaltaDex.UI
             string datePath = string.Empty;
             string dateFileName = string.Empty;
             string divisionChar = "/";
-            string divisionChar_1 = "\\";
+            string divisionChar_1 = "/";
             DateTime maxDate = DateTime.MinValue;
             foreach (string item in path)
             {
-                // The file name is taken by splitting on backslash only.
+                // The file name is taken by splitting on slash only.
                 string[] pathCount_0 = item.Split(divisionChar_1[0]);
                 string fileName = pathCount_0[pathCount_0.Length - 1];
                 if (fileName.StartsWith("Save") == false)

@@ -25,7 +25,7 @@ namespace CaltaDex.UI
             // Only the local copy is switched to Visual, so uiCharaSet.charaSetMode itself is left
             // unchanged here.
             CharaSetMode charaSetMode = uiCharaSet.charaSetMode;
-            if (charaSetMode == CharaSetMode.Nothing)
+            if (charaSetMode == CharaSetMode.None)
             {
                 charaSetMode = CharaSetMode.Visual;
                 uiCharaSet.charaSetValue[(int)charaSetMode] = 1;

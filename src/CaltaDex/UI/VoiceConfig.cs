@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.Events;
-using CaltaDex.Animation;
 using CaltaDex.System;
 
 
@@ -104,7 +103,7 @@ namespace CaltaDex.UI
             Parent.GetComponentsInChildren<SliderController>(panelSliderList);
 
             SystemCommonUI systemCommonUI = gameObject.transform.Find("SystemCommonUI").GetComponent<SystemCommonUI>();
-            systemCommonUI.Initialize(this.LastDirectryName, "config");
+            systemCommonUI.Initialize(LastDirectryName, "config");
             systemCommonUI.HelpWindow.ExitText = string.Empty;
 
             panelList = new List<Transform>();

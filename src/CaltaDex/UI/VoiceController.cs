@@ -2,7 +2,6 @@ using System.Collections;
 using CaltaDex.System;
 using UnityEngine;
 using UnityEngine.Audio;
-using CaltaDex.Result;
 using System.Collections.Generic;
 using UserSaveData = CaltaDex.System.UserSaveData;
 

@@ -1,4 +1,3 @@
-using CaltaDex.Result;
 using CaltaDex.System;
 using UnityEngine;
 

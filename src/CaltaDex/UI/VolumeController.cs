@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using CaltaDex.Scripting;
 using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.SceneManagement;

@@ -1,0 +1,277 @@
+-- arkadvdata: the tables LoadDatabase.SetDBDatas reads, each column typed as the loader casts it.
+CREATE TABLE ambientse (
+    id INTEGER PRIMARY KEY,
+    name TEXT NOT NULL,
+    file_name TEXT NOT NULL,
+    volume_value INTEGER NOT NULL,
+    sample_value INTEGER NOT NULL
+);
+CREATE TABLE anime_preset (
+    id INTEGER PRIMARY KEY,
+    definedname TEXT NOT NULL,
+    initial_x REAL NOT NULL,
+    initial_y REAL NOT NULL,
+    disp_x REAL NOT NULL,
+    disp_y REAL NOT NULL,
+    scale_x INTEGER NOT NULL,
+    scale_y INTEGER NOT NULL,
+    anime_time INTEGER NOT NULL,
+    rotate INTEGER NOT NULL,
+    loop INTEGER NOT NULL,
+    delay INTEGER NOT NULL,
+    easingfunction TEXT NOT NULL
+);
+CREATE TABLE avgchar (
+    id INTEGER PRIMARY KEY,
+    name TEXT NOT NULL,
+    group_value INTEGER NOT NULL,
+    show_name TEXT NOT NULL,
+    stand_path INTEGER NOT NULL,
+    face_path INTEGER NOT NULL,
+    voice_path INTEGER NOT NULL,
+    identity_value TEXT NOT NULL,
+    text_color TEXT NOT NULL,
+    backlog_image TEXT NOT NULL
+);
+CREATE TABLE background (
+    id INTEGER PRIMARY KEY,
+    name TEXT NOT NULL,
+    file_name TEXT NOT NULL,
+    file_path INTEGER NOT NULL,
+    x_position INTEGER NOT NULL,
+    y_position INTEGER NOT NULL,
+    color_filter TEXT NOT NULL,
+    envsound_name TEXT NOT NULL
+);
+CREATE TABLE body (
+    id INTEGER PRIMARY KEY,
+    stand_name TEXT NOT NULL,
+    identity_value INTEGER NOT NULL,
+    parts1 INTEGER NOT NULL,
+    parts2 INTEGER NOT NULL,
+    parts3 INTEGER NOT NULL,
+    parts4 INTEGER NOT NULL,
+    parts5 INTEGER NOT NULL,
+    parts6 INTEGER NOT NULL,
+    parts7 INTEGER NOT NULL,
+    parts8 INTEGER NOT NULL,
+    parts9 INTEGER NOT NULL,
+    parts10 INTEGER NOT NULL,
+    parts11 INTEGER NOT NULL,
+    parts12 INTEGER NOT NULL,
+    parts13 INTEGER NOT NULL,
+    parts14 INTEGER NOT NULL,
+    parts15 INTEGER NOT NULL
+);
+CREATE TABLE body_parts (
+    id INTEGER PRIMARY KEY,
+    name TEXT NOT NULL,
+    identity_value INTEGER NOT NULL,
+    parts_id INTEGER NOT NULL,
+    parts_file TEXT NOT NULL,
+    xpos INTEGER NOT NULL,
+    ypos INTEGER NOT NULL,
+    facexpos INTEGER NOT NULL,
+    faceypos INTEGER NOT NULL,
+    region TEXT NOT NULL
+);
+CREATE TABLE bgmmode (
+    id INTEGER PRIMARY KEY,
+    name TEXT NOT NULL,
+    file_name TEXT NOT NULL,
+    halfway_loop INTEGER NOT NULL,
+    loop_position INTEGER NOT NULL,
+    botton_index INTEGER NOT NULL,
+    bgm_title TEXT NOT NULL,
+    volume_value INTEGER NOT NULL,
+    title_call INTEGER NOT NULL
+);
+CREATE TABLE cgmode (
+    id INTEGER PRIMARY KEY,
+    chara_value INTEGER NOT NULL,
+    image_name TEXT NOT NULL,
+    thumbnail_image TEXT NOT NULL,
+    view_value INTEGER NOT NULL,
+    view_difference INTEGER NOT NULL,
+    mode_image TEXT NOT NULL
+);
+CREATE TABLE cgparts (
+    id INTEGER PRIMARY KEY,
+    charaid INTEGER NOT NULL,
+    viewvalue INTEGER NOT NULL,
+    image_name TEXT NOT NULL,
+    parts_id1 INTEGER NOT NULL,
+    parts_id2 INTEGER NOT NULL,
+    parts_id3 INTEGER NOT NULL,
+    parts_id4 INTEGER NOT NULL,
+    parts_id5 INTEGER NOT NULL,
+    parts_id6 INTEGER NOT NULL,
+    parts_id7 INTEGER NOT NULL,
+    parts_id8 INTEGER NOT NULL,
+    parts_id9 INTEGER NOT NULL,
+    parts_id10 INTEGER NOT NULL,
+    parts_id11 INTEGER NOT NULL,
+    parts_id12 INTEGER NOT NULL,
+    parts_id13 INTEGER NOT NULL,
+    parts_id14 INTEGER NOT NULL,
+    parts_id15 INTEGER NOT NULL
+);
+CREATE TABLE cgpartspos (
+    id INTEGER PRIMARY KEY,
+    image_name TEXT NOT NULL,
+    parts_head_x INTEGER NOT NULL,
+    parts_head_y INTEGER NOT NULL,
+    parts_head_z INTEGER NOT NULL
+);
+CREATE TABLE charadata (
+    id INTEGER PRIMARY KEY,
+    name TEXT NOT NULL,
+    stand_name TEXT NOT NULL,
+    chara_value INTEGER NOT NULL,
+    backlog_image TEXT NOT NULL,
+    x_position INTEGER NOT NULL,
+    y_position INTEGER NOT NULL,
+    z_axis INTEGER NOT NULL,
+    bg_filter INTEGER NOT NULL,
+    effect_name TEXT NOT NULL
+);
+CREATE TABLE dialog_msg (
+    id INTEGER PRIMARY KEY,
+    dialog_type TEXT NOT NULL,
+    define TEXT NOT NULL,
+    button_type TEXT NOT NULL,
+    message TEXT NOT NULL,
+    language TEXT NOT NULL
+);
+CREATE TABLE effector (
+    id INTEGER PRIMARY KEY,
+    name TEXT NOT NULL,
+    file_name TEXT NOT NULL
+);
+CREATE TABLE face (
+    id INTEGER PRIMARY KEY,
+    name TEXT NOT NULL,
+    face_name TEXT NOT NULL,
+    body_id INTEGER NOT NULL,
+    parts1 INTEGER NOT NULL,
+    parts2 INTEGER NOT NULL,
+    parts3 INTEGER NOT NULL,
+    parts4 INTEGER NOT NULL,
+    parts5 INTEGER NOT NULL,
+    parts6 INTEGER NOT NULL,
+    parts7 INTEGER NOT NULL,
+    parts8 INTEGER NOT NULL,
+    parts9 INTEGER NOT NULL,
+    parts10 INTEGER NOT NULL,
+    parts11 INTEGER NOT NULL,
+    parts12 INTEGER NOT NULL,
+    parts13 INTEGER NOT NULL,
+    parts14 INTEGER NOT NULL,
+    parts15 INTEGER NOT NULL
+);
+CREATE TABLE face_parts (
+    id INTEGER PRIMARY KEY,
+    name TEXT NOT NULL,
+    body_id INTEGER NOT NULL,
+    parts_id INTEGER NOT NULL,
+    parts_file TEXT NOT NULL,
+    xpos INTEGER NOT NULL,
+    ypos INTEGER NOT NULL,
+    facexpos INTEGER NOT NULL,
+    faceypos INTEGER NOT NULL,
+    region TEXT NOT NULL
+);
+CREATE TABLE motion_effect (
+    id INTEGER PRIMARY KEY,
+    name TEXT NOT NULL,
+    file_name TEXT NOT NULL,
+    x_position INTEGER NOT NULL,
+    y_position INTEGER NOT NULL,
+    loop INTEGER NOT NULL
+);
+CREATE TABLE rootpath (
+    id INTEGER PRIMARY KEY,
+    root_value TEXT NOT NULL,
+    root_path TEXT NOT NULL
+);
+CREATE TABLE rpmode (
+    id INTEGER PRIMARY KEY,
+    chara_value INTEGER NOT NULL,
+    label_name TEXT NOT NULL,
+    script_name TEXT NOT NULL,
+    title_name TEXT NOT NULL,
+    scene_text TEXT NOT NULL,
+    thumbnail_image TEXT NOT NULL,
+    view_value INTEGER NOT NULL
+);
+CREATE TABLE soundeffect (
+    id INTEGER PRIMARY KEY,
+    name TEXT NOT NULL,
+    file_name TEXT NOT NULL,
+    volume_value INTEGER NOT NULL,
+    sample_value INTEGER NOT NULL
+);
+CREATE TABLE inisetting (
+    id INTEGER PRIMARY KEY,
+    task_group TEXT NOT NULL,
+    taskname TEXT NOT NULL,
+    inisetflag INTEGER NOT NULL,
+    inisetvalue TEXT NOT NULL
+);
+CREATE TABLE fontsetting (
+    id INTEGER PRIMARY KEY,
+    taskname TEXT NOT NULL,
+    fontaset TEXT NOT NULL,
+    materialpreset TEXT NOT NULL,
+    fontcolor TEXT NOT NULL,
+    fontcolor_off TEXT NOT NULL,
+    fontcolor_over TEXT NOT NULL,
+    fontcolor_on TEXT NOT NULL,
+    fontsize INTEGER NOT NULL,
+    space_char REAL NOT NULL,
+    space_par REAL NOT NULL,
+    alignment_side TEXT NOT NULL,
+    alignment_length TEXT NOT NULL
+);
+CREATE TABLE system_se (
+    id INTEGER PRIMARY KEY,
+    name TEXT NOT NULL,
+    file_name TEXT NOT NULL,
+    volume_value INTEGER NOT NULL,
+    sample_value INTEGER NOT NULL
+);
+CREATE TABLE uigis (
+    id INTEGER PRIMARY KEY,
+    page TEXT NOT NULL,
+    modulename TEXT NOT NULL,
+    taskname TEXT NOT NULL,
+    visible INTEGER NOT NULL,
+    enabled INTEGER NOT NULL,
+    initial_x REAL NOT NULL,
+    initial_y REAL NOT NULL,
+    initial_z REAL NOT NULL,
+    disp_x REAL NOT NULL,
+    disp_y REAL NOT NULL,
+    animation TEXT NOT NULL,
+    animation_time INTEGER NOT NULL,
+    animation_wait INTEGER NOT NULL,
+    animation_loop INTEGER NOT NULL,
+    group_id INTEGER NOT NULL,
+    snd_click TEXT NOT NULL,
+    snd_cursor TEXT NOT NULL,
+    areawidth INTEGER NOT NULL,
+    areaheight INTEGER NOT NULL,
+    initial_value INTEGER NOT NULL,
+    max_value INTEGER NOT NULL,
+    min_value INTEGER NOT NULL,
+    help_time INTEGER NOT NULL,
+    help_text TEXT NOT NULL,
+    hpaddress TEXT NOT NULL
+);
+CREATE TABLE voice (
+    id INTEGER PRIMARY KEY,
+    name TEXT NOT NULL,
+    group_value INTEGER NOT NULL,
+    sample_number INTEGER NOT NULL,
+    sample_value INTEGER NOT NULL
+);

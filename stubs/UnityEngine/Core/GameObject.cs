@@ -1,0 +1,154 @@
+// Stand-in for Unity's UnityEngine.GameObject: name, tag, layer, active self / in hierarchy,
+// components (lookups by type or interface; the InChildren / InParent ones skip inactive objects
+// unless asked, as Unity does) and the static Find calls, which see only active scene objects.
+using System;
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+    public sealed class GameObject : Object
+    {
+        internal readonly List<Component> components = new List<Component>();
+        internal Transform m_Transform;
+        internal bool m_Active = true;
+        internal bool template;
+        internal bool dontDestroy;
+
+        public GameObject() : this("New Game Object") { }
+
+        public GameObject(string name) : this(name, Type.EmptyTypes) { }
+
+        public GameObject(string name, params Type[] components)
+        {
+            this.name = name;
+            template = Runtime.buildingTemplate;
+            m_Transform = Array.IndexOf(components, typeof(RectTransform)) >= 0 ? new RectTransform() : new Transform();
+            Attach(m_Transform);
+            if (!template)
+                Runtime.roots.Add(m_Transform);
+            foreach (Type t in components)
+                if (!typeof(Transform).IsAssignableFrom(t))
+                    AddComponent(t);
+        }
+
+        public GameObject gameObject { get { return this; } }
+        public Transform transform { get { return m_Transform; } }
+        public bool activeSelf { get { return m_Active; } }
+        public bool activeInHierarchy { get { return m_Active && !template && !destroyed && (m_Transform.parent == null || m_Transform.parent.gameObject.activeInHierarchy); } }
+        public int layer { get; set; }
+        public string tag { get; set; } = "Untagged";
+
+        public bool CompareTag(string tag) { return this.tag == tag; }
+
+        public void SetActive(bool value)
+        {
+            if (m_Active == value)
+                return;
+            bool was = activeInHierarchy;
+            m_Active = value;
+            if (was != activeInHierarchy)
+                Runtime.ActiveChanged(this, !was);
+        }
+
+        public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
+
+        public Component AddComponent(Type componentType)
+        {
+            foreach (RequireComponent req in componentType.GetCustomAttributes(typeof(RequireComponent), true))
+                foreach (Type t in new[] { req.m_Type0, req.m_Type1, req.m_Type2 })
+                    if (t != null && GetComponent(t) == null)
+                        AddComponent(t);
+            if (typeof(Transform).IsAssignableFrom(componentType))
+            {
+                if (componentType == typeof(RectTransform) && !(m_Transform is RectTransform))
+                    m_Transform.ChangeTo(new RectTransform());
+                return m_Transform;
+            }
+            Component c = (Component)Activator.CreateInstance(componentType, true);
+            Clone.FillSerialized(c);
+            Attach(c);
+            Runtime.Added(c);
+            return c;
+        }
+
+        internal void Attach(Component c)
+        {
+            c.m_GameObject = this;
+            components.Add(c);
+        }
+
+        public T GetComponent<T>()
+        {
+            T[] all = GetComponents<T>();
+            return all.Length > 0 ? all[0] : default(T);
+        }
+
+        public Component GetComponent(Type type) { return components.Find(type.IsInstanceOfType); }
+
+        public T[] GetComponents<T>()
+        {
+            List<T> result = new List<T>();
+            foreach (Component c in components)
+                if (c is T)
+                    result.Add((T)(object)c);
+            return result.ToArray();
+        }
+
+        public T GetComponentInChildren<T>() { return GetComponentInChildren<T>(false); }
+
+        public T GetComponentInChildren<T>(bool includeInactive)
+        {
+            T[] all = GetComponentsInChildren<T>(includeInactive);
+            return all.Length > 0 ? all[0] : default(T);
+        }
+
+        public T[] GetComponentsInChildren<T>() { return GetComponentsInChildren<T>(false); }
+
+        public T[] GetComponentsInChildren<T>(bool includeInactive)
+        {
+            List<T> result = new List<T>();
+            foreach (Transform t in Runtime.Tree(m_Transform))
+                if (includeInactive || t.gameObject.activeInHierarchy)
+                    result.AddRange(t.gameObject.GetComponents<T>());
+            return result.ToArray();
+        }
+
+        public void GetComponentsInChildren<T>(List<T> results) { GetComponentsInChildren(false, results); }
+
+        public void GetComponentsInChildren<T>(bool includeInactive, List<T> results)
+        {
+            results.Clear();
+            results.AddRange(GetComponentsInChildren<T>(includeInactive));
+        }
+
+        public T GetComponentInParent<T>()
+        {
+            for (Transform t = m_Transform; t != null; t = t.parent)
+                if (t.gameObject.activeInHierarchy && t.GetComponent<T>() != null)
+                    return t.GetComponent<T>();
+            return default(T);
+        }
+
+        public static GameObject Find(string name)
+        {
+            if (name.Contains("/"))
+            {
+                Transform t = Runtime.FindPath(name);
+                return t != null && t.gameObject.activeInHierarchy ? t.gameObject : null;
+            }
+            foreach (GameObject go in Runtime.SceneObjects())
+                if (go.name == name && go.activeInHierarchy)
+                    return go;
+            return null;
+        }
+
+        public static GameObject[] FindGameObjectsWithTag(string tag)
+        {
+            List<GameObject> result = new List<GameObject>();
+            foreach (GameObject go in Runtime.SceneObjects())
+                if (go.tag == tag && go.activeInHierarchy)
+                    result.Add(go);
+            return result.ToArray();
+        }
+    }
+}
