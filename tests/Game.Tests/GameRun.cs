@@ -19,6 +19,9 @@ namespace Game.Tests
         /// <summary>What the game wrote to standard error in the last run (its log).</summary>
         public readonly StringBuilder Errors = new StringBuilder();
 
+        /// <summary>An Assets folder to run with instead of the checkout's (UNITY_DATA_PATH).</summary>
+        public string DataPath;
+
         public string Play(string commands)
         {
             Directory.CreateDirectory(Home);
@@ -33,6 +36,10 @@ namespace Game.Tests
             info.EnvironmentVariables["HOME"] = Home;
             info.EnvironmentVariables["XDG_DATA_HOME"] = Path.Combine(Home, "data");
             info.EnvironmentVariables["TMPDIR"] = Path.Combine(Home, "tmp");
+            if (DataPath != null)
+            {
+                info.EnvironmentVariables["UNITY_DATA_PATH"] = DataPath;
+            }
             Directory.CreateDirectory(Path.Combine(Home, "tmp"));
             using (Process process = Process.Start(info))
             {

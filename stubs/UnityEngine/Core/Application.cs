@@ -13,14 +13,15 @@ namespace UnityEngine
 
         public static int targetFrameRate { get; set; } = -1;
 
-        // The Assets folder of the checkout: the nearest folder, walking up from the program's
-        // folder and then from the current one, that has Assets/StreamingAssets.
+        // The Assets folder of the checkout: the folder the UNITY_DATA_PATH setting names, else the
+        // nearest folder, walking up from the program's folder and then from the current one, that
+        // has Assets/StreamingAssets.
         public static string dataPath
         {
             get
             {
                 if (m_DataPath == null)
-                    m_DataPath = FindAssets(AppDomain.CurrentDomain.BaseDirectory) ?? FindAssets(Directory.GetCurrentDirectory()) ?? Path.Combine(Directory.GetCurrentDirectory(), "Assets");
+                    m_DataPath = Environment.GetEnvironmentVariable("UNITY_DATA_PATH") ?? FindAssets(AppDomain.CurrentDomain.BaseDirectory) ?? FindAssets(Directory.GetCurrentDirectory()) ?? Path.Combine(Directory.GetCurrentDirectory(), "Assets");
                 return m_DataPath;
             }
         }
