@@ -23,7 +23,7 @@ public class CoroutineHandler : MonoBehaviour
 
 	public void OnDisable()
 	{
-		if (m_Instance != null)
+		if (m_Instance == this)
 		{
 			Object.Destroy(((Component)m_Instance).gameObject);
 		}

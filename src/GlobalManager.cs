@@ -184,6 +184,8 @@ public class GlobalManager : SingletonMonoBehaviour<GlobalManager>
 		// Labels found on this path store the full file path, while the pack path stores only the
 		// file name.
 		scrFiles = Directory.GetFiles(UnityEngine.Application.streamingAssetsPath + "/scripts/", "*.snr");
+		// In name order, as Windows lists them, so the same file keeps a label that two files hold.
+		Array.Sort(scrFiles, StringComparer.OrdinalIgnoreCase);
 		string text = string.Empty;
 		string[] array = scrFiles;
 		foreach (string text2 in array)

@@ -45,19 +45,19 @@ INSERT INTO inisetting (id, task_group, taskname, inisetflag, inisetvalue) VALUE
 INSERT INTO inisetting (id, task_group, taskname, inisetflag, inisetvalue) VALUES (23, 'voice', 'voc_chara1', 1, '100');
 INSERT INTO inisetting (id, task_group, taskname, inisetflag, inisetvalue) VALUES (24, 'voice', 'voc_chara2', 1, '100');
 INSERT INTO inisetting (id, task_group, taskname, inisetflag, inisetvalue) VALUES (25, 'voice', 'voc_chara3', 1, '100');
-INSERT INTO inisetting (id, task_group, taskname, inisetflag, inisetvalue) VALUES (26, 'voice', 'voc_chara4', 1, '100');
-INSERT INTO inisetting (id, task_group, taskname, inisetflag, inisetvalue) VALUES (27, 'voice', 'voc_chara5', 1, '100');
-INSERT INTO inisetting (id, task_group, taskname, inisetflag, inisetvalue) VALUES (28, 'voice', 'voc_chara6', 1, '100');
-INSERT INTO inisetting (id, task_group, taskname, inisetflag, inisetvalue) VALUES (29, 'voice', 'voc_chara7', 1, '100');
-INSERT INTO inisetting (id, task_group, taskname, inisetflag, inisetvalue) VALUES (30, 'voice', 'voc_chara8', 1, '100');
-INSERT INTO inisetting (id, task_group, taskname, inisetflag, inisetvalue) VALUES (31, 'voice', 'voc_chara9', 1, '100');
-INSERT INTO inisetting (id, task_group, taskname, inisetflag, inisetvalue) VALUES (32, 'voice', 'voc_chara10', 1, '100');
-INSERT INTO inisetting (id, task_group, taskname, inisetflag, inisetvalue) VALUES (33, 'voice', 'voc_chara11', 1, '100');
-INSERT INTO inisetting (id, task_group, taskname, inisetflag, inisetvalue) VALUES (34, 'voice', 'voc_chara12', 1, '100');
-INSERT INTO inisetting (id, task_group, taskname, inisetflag, inisetvalue) VALUES (35, 'voice', 'voc_chara13', 1, '100');
-INSERT INTO inisetting (id, task_group, taskname, inisetflag, inisetvalue) VALUES (36, 'voice', 'voc_chara14', 1, '100');
-INSERT INTO inisetting (id, task_group, taskname, inisetflag, inisetvalue) VALUES (37, 'voice', 'voc_chara15', 1, '100');
-INSERT INTO inisetting (id, task_group, taskname, inisetflag, inisetvalue) VALUES (38, 'voice', 'voc_chara16', 1, '100');
+INSERT INTO inisetting (id, task_group, taskname, inisetflag, inisetvalue) VALUES (26, 'voice', 'voc_chara4', 0, '100');
+INSERT INTO inisetting (id, task_group, taskname, inisetflag, inisetvalue) VALUES (27, 'voice', 'voc_chara5', 0, '100');
+INSERT INTO inisetting (id, task_group, taskname, inisetflag, inisetvalue) VALUES (28, 'voice', 'voc_chara6', 0, '100');
+INSERT INTO inisetting (id, task_group, taskname, inisetflag, inisetvalue) VALUES (29, 'voice', 'voc_chara7', 0, '100');
+INSERT INTO inisetting (id, task_group, taskname, inisetflag, inisetvalue) VALUES (30, 'voice', 'voc_chara8', 0, '100');
+INSERT INTO inisetting (id, task_group, taskname, inisetflag, inisetvalue) VALUES (31, 'voice', 'voc_chara9', 0, '100');
+INSERT INTO inisetting (id, task_group, taskname, inisetflag, inisetvalue) VALUES (32, 'voice', 'voc_chara10', 0, '100');
+INSERT INTO inisetting (id, task_group, taskname, inisetflag, inisetvalue) VALUES (33, 'voice', 'voc_chara11', 0, '100');
+INSERT INTO inisetting (id, task_group, taskname, inisetflag, inisetvalue) VALUES (34, 'voice', 'voc_chara12', 0, '100');
+INSERT INTO inisetting (id, task_group, taskname, inisetflag, inisetvalue) VALUES (35, 'voice', 'voc_chara13', 0, '100');
+INSERT INTO inisetting (id, task_group, taskname, inisetflag, inisetvalue) VALUES (36, 'voice', 'voc_chara14', 0, '100');
+INSERT INTO inisetting (id, task_group, taskname, inisetflag, inisetvalue) VALUES (37, 'voice', 'voc_chara15', 0, '100');
+INSERT INTO inisetting (id, task_group, taskname, inisetflag, inisetvalue) VALUES (38, 'voice', 'voc_chara16', 0, '100');
 
 -- The dialog text's look (DBUtility.UISetupFromDB for TextMeshProUGUI); alignment 0x2 | 0x200 is Center.
 INSERT INTO fontsetting (id, taskname, fontaset, materialpreset, fontcolor, fontcolor_off, fontcolor_over, fontcolor_on, fontsize, space_char, space_par, alignment_side, alignment_length) VALUES (1, 'common_dialog_area_text', 'MainFont SDF', 'MainFont SDF Outline', '#FFFFFF', '', '', '', 24, 0.0, 0.0, '2', '200');

@@ -2471,13 +2471,11 @@ namespace CaltaDex {
                 rootPathId = OutgroupID[groupID].voice_path;
             }
 
-            // voice_path is a 1-based index into LoadRootpath, and 0 or below means no path. For
-            // example, voice_path 3 reads LoadRootpath[2].
+            // voice_path is a rootpath id, and 0 or below means no path.
             if (rootPathId > 0) {
 
                 Rootpath rootTemp = null;
-                rootPathId -= 1;
-                rootTemp = LoadRootpath[rootPathId];
+                rootTemp = GetRootPath(rootPathId);
                 outString = rootTemp.root_path;
 
             } else {
@@ -2784,18 +2782,18 @@ namespace CaltaDex {
 
                     visualTTcount++;
 
-                    // A character group with no unlocked images gets one placeholder gallery entry
-                    // with difference -1.
+                    // The last view of the character gets one placeholder gallery entry with
+                    // difference -1 when none of its images were unlocked, as at a view change.
                     if(galleryCount == 0) {
 
                         visualDefferenceTemp = -1;
 
-                    }
-
-                    galleryVList = new GalleryVisualList(charaValue,visualThumbnailImageTemp,
-                        visualImageNameTemp, viewValue, visualDefferenceTemp);
+                    galleryVList = new GalleryVisualList(charaValue,visualImageNameTemp,
+                        visualThumbnailImageTemp, viewValue, visualDefferenceTemp);
 
                     LoadGalleryVisualList.Add(galleryVList);
+
+                    }
 
 
                     uiVCount = new UiVisualCount(charaValue, -1, visualTTcount, 0);

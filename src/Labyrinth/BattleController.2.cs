@@ -314,7 +314,7 @@ namespace Labyrinth
 							});
 						} 
 						//スキルボタンを実際に持ってるスキル数まで表示させる
-						else if (itemsize <= MapListManager.Instance.s_playerState.GetMaxSkillSlot)
+						else if (itemsize <= MapListManager.Instance.s_playerState.GetMaxItemSlot)
 						{
 							itemarea.SetupComponent("icon/icon_item_null");
 						}
@@ -324,7 +324,7 @@ namespace Labyrinth
 							itemarea.SetActive (false);
 						}
 					} 
-					else if (itemsize <= MapListManager.Instance.s_playerState.GetMaxSkillSlot) 
+					else if (itemsize <= MapListManager.Instance.s_playerState.GetMaxItemSlot) 
 					{
 						itemarea.SetupComponent("icon/icon_item_null");
 					}
@@ -336,7 +336,7 @@ namespace Labyrinth
 				else 
 				{
 					//スキルボタンを実際に持ってるスキル数まで表示させる
-					if (itemsize <= MapListManager.Instance.s_playerState.GetMaxSkillSlot) 
+					if (itemsize <= MapListManager.Instance.s_playerState.GetMaxItemSlot) 
 					{
 						itemarea.SetupComponent("icon/icon_item_null");
 					}

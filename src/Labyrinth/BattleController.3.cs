@@ -474,7 +474,7 @@ namespace Labyrinth
             {
                 // The charge is spent by this hit. It is reset to 0 and its icon hidden, so it
                 // boosts only one attack.
-                Damage = (MapListManager.Instance.s_enemyData.GetAtk + MapListManager.Instance.s_enemyData.GetBuffDeBuffAtk) * (MapListManager.Instance.s_enemyData.GetChage / 100) * (skilldamage / 100f);
+                Damage = (MapListManager.Instance.s_enemyData.GetAtk + MapListManager.Instance.s_enemyData.GetBuffDeBuffAtk) * (MapListManager.Instance.s_enemyData.GetChage / 100f) * (skilldamage / 100f);
 
                 MapListManager.Instance.s_enemyData.SetChage(0);
 

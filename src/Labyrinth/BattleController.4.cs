@@ -49,9 +49,9 @@ namespace Labyrinth
                    	{
                        	if(MapListManager.Instance.s_enemyData.GetDeBuffDef != 0 || MapListManager.Instance.s_enemyData.GetBuffDef != 0)
                    		{
-                       		// Net defense modifier is buff minus debuff. Example: buff 0, debuff 4
-                       		// gives -4, so def 10 becomes 6.
-                       		totalBuffAndDeBuff = - MapListManager.Instance.s_enemyData.GetDeBuffDef + MapListManager.Instance.s_enemyData.GetBuffDef;
+                       		// Net defense modifier is buff plus debuff (stored negative). Example:
+                       		// buff 0, debuff -4 gives -4, so def 10 becomes 6.
+                       		totalBuffAndDeBuff = MapListManager.Instance.s_enemyData.GetDeBuffDef + MapListManager.Instance.s_enemyData.GetBuffDef;
                     	}
 					}
 
@@ -120,7 +120,7 @@ namespace Labyrinth
 					{
 						if(MapListManager.Instance.s_enemyData.GetDeBuffDef != 0 || MapListManager.Instance.s_enemyData.GetBuffDef != 0)
 						{
-							totalBuffAndDeBuff = - MapListManager.Instance.s_enemyData.GetDeBuffDef + MapListManager.Instance.s_enemyData.GetBuffDef;
+							totalBuffAndDeBuff = MapListManager.Instance.s_enemyData.GetDeBuffDef + MapListManager.Instance.s_enemyData.GetBuffDef;
 						}
 					}
 

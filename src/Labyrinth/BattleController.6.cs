@@ -283,6 +283,7 @@ namespace Labyrinth
                         yield return new WaitForSeconds(1f);
                         battleflag = true;
                         yield return new WaitForSeconds(1f);
+                        yield break;
                     }
                 }
                
@@ -330,6 +331,7 @@ namespace Labyrinth
                         yield return new WaitForSeconds(1f);
                         battleflag = true;
                         yield return new WaitForSeconds(1f);
+                        yield break;
                     }
                 }
             }

@@ -364,9 +364,9 @@ namespace Labyrinth
             //毒行動
             if (enemyAction.poison != 0)
             {
-                // Poison is applied only while GetAntiPoison is nonzero. Otherwise the attempt
-                // shows "miss".
-                if (MapListManager.Instance.s_playerState.GetAntiPoison != 0)
+                // Poison is applied only while GetAntiPoison is zero (no held item guards against
+                // it). Otherwise the attempt shows "miss".
+                if (MapListManager.Instance.s_playerState.GetAntiPoison == 0)
                 {
                     SingletonMonoBehaviour<AudioManager>.Instance.SeSetUp_ForGame("game_battle_poisoned", 0);
                     SingletonMonoBehaviour<AudioManager>.Instance.PlaySE(0);

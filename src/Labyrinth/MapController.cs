@@ -264,6 +264,7 @@ namespace Labyrinth
 
             if (StatusManager.isSceneFromLoad) {
                 StatusManager.isSceneFromLoad = false;
+                StatusManager.isSceneFromQuickLoad = false;
             }
 
             //roomのデータを読み込む
@@ -553,7 +554,7 @@ namespace Labyrinth
                             mapimgselobj.MapSelLeft(selRoomNum);
                             //コリジョンが画面端（左）を超えないように
                         } else {
-                            int selRoomNum = roomObjData.roomNum - 1;
+                            int selRoomNum = roomObjData.roomNum;
                             mapimgselobj = UIManager.Create<MapImgSel>(GameObject.Find("MapSelCreate").gameObject, "MapImgSel", string.Empty);
                             mapimgselobj.Initialize();
                             mapimgselobj.MapSelRight(selRoomNum);
@@ -632,10 +633,10 @@ namespace Labyrinth
                         //イベント選択肢画面
                         }else if (eventData.type == 4) {
                             mapeventflg = true;
-                            mapEventobj = UIManager.Create<MapEventController>(GameObject.Find("MapEventCreate").gameObject, "MapEvent", string.Empty);
                             // Event text 20 shows a plain notice and advances the turn, in place
                             // of the three-choice window.
                             if (eventData.textid != 20) { 
+                                mapEventobj = UIManager.Create<MapEventController>(GameObject.Find("MapEventCreate").gameObject, "MapEvent", string.Empty);
                                 mapEventobj.Initialize();
                                 MapListManager.Instance.s_playerState.SetNowRoomId(roomObjData.roomNum);
                                 SetSelId(eveDb);
@@ -850,12 +851,12 @@ namespace Labyrinth
                             });
                         }
                         //最大所持数まではスロットのみ表示
-                    } else if(a <= MapListManager.Instance.s_playerState.GetMaxSkillSlot){
+                    } else if(a <= MapListManager.Instance.s_playerState.GetMaxItemSlot){
                         itemArea.SetupComponent(icondirectoryName + "icon_item_null");
                     }else {
                         itemArea.SetActive(false);
                     }
-                } else if(a <= MapListManager.Instance.s_playerState.GetMaxSkillSlot) {
+                } else if(a <= MapListManager.Instance.s_playerState.GetMaxItemSlot) {
                         itemArea.SetupComponent(icondirectoryName + "icon_item_null");
                     } else {
                     itemArea.SetActive(false);

@@ -1561,7 +1561,7 @@ namespace Labyrinth
             /// <summary>
             /// Cycles the enemy action through 1 to 10, and nextActionId follows one step ahead.
             /// For example, at 9 the action becomes 10 and next becomes 11, which is then wrapped
-            /// to 1. At 10 the action wraps to 1 and next is not touched.
+            /// to 1. At 10 the action wraps to 1 and next becomes 2.
             /// </summary>
             public void SetPulsEnemyActionId()
             {
@@ -1572,6 +1572,7 @@ namespace Labyrinth
                 }else if (this.enemyActionId == 10)
                 {
                     this.enemyActionId = 1;
+                    this.nextActionId = 2;
                 }
                 
                 // Wraps the step-ahead value so the next action never reads 11.
@@ -3228,14 +3229,11 @@ namespace Labyrinth
             }
 
             /// <summary>
-            /// Called when a skill passes the stun and AP checks of the command phase: from then on
-            /// the player's hits reach the enemy directly. EHpDamege reads this as GetIgnoreDef for
-            /// magic skills (physical skills read the skill's own ignoredef), and SetInitState
-            /// clears it after the battle.
+            /// Called when a skill passes the stun and AP checks of the command phase. No state of
+            /// the player is kept for it: nothing in the battle reads a direct-damage flag.
             /// </summary>
             public void SetCanEnemyDirectDamage()
             {
-                this.ignoredef = 1;
             }
 
 

@@ -110,8 +110,8 @@ namespace Labyrinth
             }
             DBUtility_Labyrinth.Instance.UISetupFromDB(SkillText,SkillText.name);
             
-            // Counts the areas visited so far. Area n, counting from 1, shows held item n-1, and
-            // areas past the held count are hidden.
+            // Counts the areas visited so far. Area n, counting from 1, shows held item n (the
+            // held items are keyed from 1), and areas past the held count are hidden.
             int endindex = 0;
             
             buttonList[(int) button.skip].onClick.AddListener(() =>
@@ -145,7 +145,7 @@ namespace Labyrinth
                 if (MapListManager.Instance.s_haveItemList.Count >= endindex)
                 {
                     // Copied into a local on each pass so every hover closure shows its own item.
-                    MapList.S_HaveItemList haveItemKeyword = MapListManager.Instance.s_haveItemList[endindex - 1];
+                    MapList.S_HaveItemList haveItemKeyword = MapListManager.Instance.s_haveItemList[endindex];
                     skillArea.onEnter.AddListener(() =>
                     {
                         
@@ -167,7 +167,7 @@ namespace Labyrinth
                         itemWindow.SetActive(false);
                     });
                     
-                    MapList.S_HaveItemList skill = MapListManager.Instance.s_haveItemList[endindex - 1];
+                    MapList.S_HaveItemList skill = MapListManager.Instance.s_haveItemList[endindex];
                     skillArea.SetupComponent(icondirectoryName + skill.icon);
                 }
                 else
@@ -196,12 +196,14 @@ namespace Labyrinth
             
             
             //  レアリティ
-            while (true)
+            while (treasureData.itemid1rate + treasureData.itemid2rate + treasureData.itemid3rate + treasureData.itemid4rate
+                + treasureData.itemid5rate + treasureData.itemid6rate + treasureData.itemid7rate + treasureData.itemid8rate
+                + treasureData.itemid9rate + treasureData.itemid10rate > 0)
             {
                 // Each pass tries one entry in order and retries until one hits. This makes real
                 // odds differ from the rates. With item 1 at 50, item 2 at 50 and the rest at 0,
-                // item 1 comes out 2/3 of the time. At least one entry with a non-zero id needs a
-                // rate above 0, or the loop never exits. A hit on id 0 counts as no hit.
+                // item 1 comes out 2/3 of the time. With every rate at 0 nothing is rolled and the
+                // chest stays empty. A hit on id 0 counts as no hit.
                 if (MapListManager.Instance.s_playerState.GetRewardSkill1 == 0)
                 {
                     if (renum == 0)
@@ -269,12 +271,13 @@ namespace Labyrinth
                 }
             }
             
-            // Looked up once. The hover and click closures below all capture this item.
+            // Looked up once. The hover and click closures below all capture this item. An empty
+            // chest has none, and its slot gets no sprite and hides.
             Item itemData1 =
                 SingletonMonoBehaviour<DataBaseHolder_Game>.Instance.GetItem().Find(x => 
                     x.id == MapListManager.Instance.s_playerState.GetRewardSkill1);
             
-            skillImgSelList[(int) selImage.two].SetupComponent(icondirectoryName + itemData1.iconl);
+            skillImgSelList[(int) selImage.two].SetupComponent(icondirectoryName + itemData1?.iconl);
             
             skillImgSelList[(int) selImage.two].onEnter.AddListener(() =>
                 {

@@ -1,11 +1,11 @@
-// Stand-in for the iTween asset: Hash, and FadeTo fading a UI object's alpha (its CanvasGroup, else
-// every Graphic in it and its children) to "alpha" over "time" seconds after "delay" seconds, with
-// iTween's default easing (easeOutExpo). It runs on the DOTween stand-in's tweens.
+// Stand-in for the iTween asset: Hash, and FadeTo fading the material colour alpha of every Renderer
+// in an object and its children to "alpha" over "time" seconds after "delay" seconds, with iTween's
+// default easing (easeOutExpo). As in iTween, a UI object (Graphics, CanvasGroup; no Renderer) is
+// left as it is. It runs on the DOTween stand-in's tweens.
 using System;
 using System.Collections;
 using DG.Tweening;
 using UnityEngine;
-using UnityEngine.UI;
 
 public static class iTween
 {
@@ -24,15 +24,10 @@ public static class iTween
         float alpha = Convert.ToSingle(args["alpha"]);
         float time = args.ContainsKey("time") ? Convert.ToSingle(args["time"]) : 1f;
         float delay = args.ContainsKey("delay") ? Convert.ToSingle(args["delay"]) : 0f;
-        CanvasGroup group = target.GetComponent<CanvasGroup>();
-        if (group != null)
+        foreach (Renderer renderer in target.GetComponentsInChildren<Renderer>())
         {
-            group.DOFade(alpha, time).SetDelay(delay).SetEase(Ease.OutExpo);
-            return;
-        }
-        foreach (Graphic graphic in target.GetComponentsInChildren<Graphic>())
-        {
-            graphic.DOFade(alpha, time).SetDelay(delay).SetEase(Ease.OutExpo);
+            Material material = renderer.material;
+            DOTween.To(() => material.color.a, a => material.color = new Color(material.color.r, material.color.g, material.color.b, a), alpha, time).SetDelay(delay).SetEase(Ease.OutExpo);
         }
     }
 }

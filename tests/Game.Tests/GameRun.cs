@@ -1,6 +1,7 @@
 using System;
 using System.Diagnostics;
 using System.IO;
+using System.Runtime.CompilerServices;
 using System.Text;
 using Xunit;
 
@@ -32,6 +33,8 @@ namespace Game.Tests
                 RedirectStandardOutput = true,
                 RedirectStandardError = true,
                 UseShellExecute = false,
+                // The checkout's Assets folder is found from here when the program is built elsewhere.
+                WorkingDirectory = SourceFolder(),
             };
             info.EnvironmentVariables["HOME"] = Home;
             info.EnvironmentVariables["XDG_DATA_HOME"] = Path.Combine(Home, "data");
@@ -48,10 +51,19 @@ namespace Game.Tests
                 process.BeginErrorReadLine();
                 process.StandardInput.Write(commands.Replace("; ", "\n") + "\n");
                 process.StandardInput.Close();
-                string output = process.StandardOutput.ReadToEnd();
-                Assert.True(process.WaitForExit(120000), "the game did not end");
-                return output;
+                global::System.Threading.Tasks.Task<string> output = process.StandardOutput.ReadToEndAsync();
+                if (!process.WaitForExit(120000))
+                {
+                    process.Kill();
+                    Assert.Fail("the game did not end");
+                }
+                return output.Result;
             }
+        }
+
+        private static string SourceFolder([CallerFilePath] string file = "")
+        {
+            return Path.GetDirectoryName(file);
         }
 
         public string SaveFolder

@@ -204,6 +204,8 @@ namespace CaltaDex.AdvSystem
 
 		public void BackButton_Click()
 		{
+			// The pop-up menu's back button: the window and pop-up flags are reset as a right click does.
+			ClosePopupmenu();
 		}
 
 		public void HelpButton_Click()

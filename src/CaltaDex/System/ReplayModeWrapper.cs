@@ -7,7 +7,7 @@ namespace CaltaDex.System
 {
     /// <summary>
     /// リプレイモードの制御クラス
-    /// ※リプレイの処理は未実装。CGモードと音楽の既読のみ
+    /// ※\RPSETでシーンを既読にし、リプレイ中の\RPENDでギャラリーへ戻る
     /// </summary>
     public class ReplayModeWrapper
     {

@@ -265,7 +265,7 @@ namespace CaltaDex.System
             try
             {
                 // クイックセーブ数を数える
-                string[] files = Directory.GetFiles(SaveDataPath, "QuickSave*.dat");
+                string[] files = Directory.GetFiles(SaveDataPath, "QuickSave*.dat").OrderBy(x => x).ToArray();
                 DataBaseHolder dataBaseHolder = SingletonMonoBehaviour<DataBaseHolder>.Instance;
                 UiDataSourse _UigisQSaveLoadValue = dataBaseHolder.GetUigis("sl_area_qsaveloadvalue");
 
@@ -278,7 +278,7 @@ namespace CaltaDex.System
                     int replaceValue = 0;
 
                     // Despite its name, oldest ends up holding the newest write time; replaceValue
-                    // becomes the slot after the newest file, assuming GetFiles lists files in
+                    // becomes the slot after the newest file, the files being sorted in
                     // slot order. Example: slots 1 to 3 with slot 2 newest give replaceValue 3.
                     foreach (var path in files)
                     {
@@ -342,7 +342,7 @@ namespace CaltaDex.System
             try
             {
                 // クイックセーブ数を数える
-                string[] files = Directory.GetFiles(SaveDataPath, "QuickSave*.dat");
+                string[] files = Directory.GetFiles(SaveDataPath, "QuickSave*.dat").OrderBy(x => x).ToArray();
                 DataBaseHolder dataBaseHolder = SingletonMonoBehaviour<DataBaseHolder>.Instance;
                 UiDataSourse _UigisQSaveLoadValue = dataBaseHolder.GetUigis("sl_area_qsaveloadvalue");
 

@@ -86,7 +86,7 @@ namespace CaltaDex.System
             "\\getSkill",                                 // スキル獲得
             "\\lostItem",                                 // アイテム喪失
             "\\lostTargetSkill",                          // スキル喪失
-            "\\lostTargetItem ",                          // アイテム削除
+            "\\lostTargetItem",                           // アイテム削除
             "\\atk",                                      // 攻撃力ステータス
             "\\def",                                      // 防御力ステータス
             "\\cri",                                      // クリティカルステータス
@@ -106,8 +106,7 @@ namespace CaltaDex.System
         {
             for (int i = 0; i < GameOrderList.Length; i++)
             {
-                // Requires an exact match with the whole line. "\\lostTargetItem " has a trailing
-                // space, so it matches only a line written with that space.
+                // Requires an exact match with the whole line.
                 if (nowViewLine == GameOrderList[i])
                 {
                     return true;
@@ -270,9 +269,7 @@ namespace CaltaDex.System
                 GameOrderAnalysis.Instance.GetItem(nowReadLine);
             }
 
-            // Matching is case-sensitive, so "\\LOSTITEM" from GameOrderList does not reach this
-            // call; only "\\lostItem" does.
-            if (nowReadLine.Contains("\\lostItem"))
+            if (nowReadLine.Contains("\\lostItem") || nowReadLine.Contains("\\LOSTITEM"))
             {
                 GameOrderAnalysis.Instance.ItemLost();
             }
@@ -291,9 +288,7 @@ namespace CaltaDex.System
             {
                 GameOrderAnalysis.Instance.LostTargetSkill(nowReadLine);
             }
-            // "\\lostTargetSkill" does not contain "\\lostSkill", so the two skill handlers never
-            // fire for the same command.
-            if (nowReadLine.Contains("\\lostSkill"))
+            if (nowReadLine.Contains("\\LOSTSKILL"))
             {
                 GameOrderAnalysis.Instance.SkillLost();
             }

@@ -376,7 +376,11 @@ namespace CaltaDex.System
             else if (variableLine[0].StartsWith(@"\SE_WAIT"))
             {
                 SE_Wait(nowViewLine);
-                nowViewLine += 1;
+                // As with \WAIT, the wait started here moves the line on in normal reading.
+                if (StatusManager.messageTextMode != StatusManager.MessageTextMode.Normal)
+                {
+                    nowViewLine += 1;
+                }
             }
             else if (variableLine[0].StartsWith(@"\SE_EFFECT"))
             {
@@ -426,7 +430,11 @@ namespace CaltaDex.System
             else if (variableLine[0].StartsWith(@"\VO_WAIT"))
             {
                 VO_Wait(nowViewLine);
-                nowViewLine += 1;
+                // As with \WAIT, the wait started here moves the line on in normal reading.
+                if (StatusManager.messageTextMode != StatusManager.MessageTextMode.Normal)
+                {
+                    nowViewLine += 1;
+                }
             }
             else if (variableLine[0].StartsWith(@"\VO_EFFECT"))
             {
@@ -440,8 +448,14 @@ namespace CaltaDex.System
             }
             else if (variableLine[0].StartsWith(@"\MSGCLEAR"))
             {
-                // MSGCLEAR does not advance here, so any advance is left to the called method.
+                // In normal reading the wait that MsgClear starts moves the line on when it ends;
+                // as with \WAIT, auto and skip modes move it on here, since that wait does not.
                 MsgClear(nowViewLine);
+                if (StatusManager.messageTextMode == StatusManager.MessageTextMode.Auto ||
+                    StatusManager.messageTextMode == StatusManager.MessageTextMode.Skip)
+                {
+                    nowViewLine += 1;
+                }
             }
             else if (variableLine[0].StartsWith(@"\MSGPOS"))
             {
@@ -472,9 +486,11 @@ namespace CaltaDex.System
             else if (variableLine[0].StartsWith(@"\DIALOG"))
             {
                 // The dialog wait state is set before Dialog runs, so the dialog opens while the
-                // script is already waiting.
+                // script is already waiting; only the dialog's buttons end it, not a click or skip
+                // under the cancel type an earlier wait left.
                 StatusManager.UserActionWait = WaitScriptController.UserActionWaitType.Dialog;
                 StatusManager.isScriptWait = true;
+                StatusManager.WaitCancelType = WaitScriptController.CancelType.None;
                 Dialog(nowViewLine);
                 nowViewLine += 1;
             }

@@ -234,10 +234,11 @@ namespace CaltaDex.System
                 // Same-file jump: scan forward from the current view line up to the label's line,
                 // counting each "\endtext" line as one text block so currentLine ends on the block
                 // index at the label. If the label is at or before the current line, nothing is
-                // counted and currentLine is left at its old value.
+                // counted and currentLine is left at its old value. A jump with no label (a
+                // \RETURN into the same file) goes the other way, which counts nothing.
                 while (true)
                 {
-                    if (nowReadFileName == _nextURL)
+                    if (nowReadFileName == _nextURL && Label.ContainsKey(_goLabelURL))
                     {
                         // 一致する文字列が見つかるまで行数を調べる
                         if (filenameLabelCount < Label[_goLabelURL])

@@ -1434,7 +1434,7 @@ namespace CaltaDex.System
 			var manage = GameManager.Instance.WrapperManager.SetCommandWrapper.CommandManager;
 			// Registered before playing so ambient sound can be restored later.
 			manage.EnvValue.RegisierEnvValue(readingStr, volumeInt, repeatInt, fadeInt);
-			GameManager.Instance.WrapperManager.SoundDataWrapper.PlayAmbSe(readingStr, volumeInt, repeatInt, fadeInt);
+			GameManager.Instance.WrapperManager.SoundDataWrapper.PlayAmbSe(readingStr, volumeInt, fadeInt);
 
 		}
 	}

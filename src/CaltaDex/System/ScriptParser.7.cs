@@ -358,7 +358,7 @@ namespace CaltaDex.System
 			//// 変数リプレイス
 			SubstitutionVariable();
 
-			// The parsed bank and fade time are not passed on anywhere after this switch.
+			// The fade time is parsed but the voice stops at once.
 			switch (_bankLength)
 			{
 				case 1:
@@ -384,6 +384,7 @@ namespace CaltaDex.System
 					}
 					break;
 			}
+			AudioManager.Instance.StopVoice(_bankIndex);
 		}
 
 		/// <summary>
@@ -460,6 +461,7 @@ namespace CaltaDex.System
 			//	StatusManager変数にセット
 			SetCommandManager _command = GameManager.Instance.WrapperManager.SetCommandWrapper.CommandManager;
 			_command.VoiceVolumeValue.RegisterVoiceVolumeValue(_index, _bankVolume, _bankfadeTime);
+			GameManager.Instance.WrapperManager.SoundDataWrapper.SetVolumeVoice(_index, _bankVolume, _bankfadeTime);
 		}
 
 		/// <summary>

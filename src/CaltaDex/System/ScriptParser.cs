@@ -346,7 +346,7 @@ namespace CaltaDex.System
             onLoadFlag = baseSCRstatus.OnLoadFlag;
             ReadFile(URL, label);
             // A normal jump clears the message and the backlog. A load keeps them so that
-            // SetLoadScreen can restore the saved screen.
+            // SetLoadScreen can restore the saved screen; both take the variable tables again.
             if(onLoadFlag == 0)
             {
                 Permans = SingletonMonoBehaviour<GlobalManager>.Instance.GetAllPermans();
@@ -363,6 +363,8 @@ namespace CaltaDex.System
             else
             {
                 onceFlag = false;
+                Permans = SingletonMonoBehaviour<GlobalManager>.Instance.GetAllPermans();
+                Ingames = SingletonMonoBehaviour<GlobalManager>.Instance.GetAllIngames();
             }
 
             MacroDictionary = SingletonMonoBehaviour<GlobalManager>.Instance.GetAllMacro();

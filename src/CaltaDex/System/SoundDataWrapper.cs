@@ -106,7 +106,10 @@ namespace CaltaDex.System
         /// </summary>
         public void SetWaitSe(int playChannel, WaitScriptController.CancelType cancelType = WaitScriptController.CancelType.AllTypeCancel)
         {
-            //なにもしない。二重演奏を行わなくしたい為
+            //鳴っているSEの残り時間(ミリ秒)だけ待つ
+            AudioSource audioSource = AudioManager.Instance.GetAudioSourceSE(playChannel);
+            int waitTime = audioSource.isPlaying ? (int)((audioSource.clip.length - audioSource.time) * 1000) : 0;
+            GameManager.Instance.WrapperManager.WaitWrapper.Wait(waitTime, cancelType);
         }
 
         /// <summary>
@@ -160,9 +163,7 @@ namespace CaltaDex.System
         //環境音停止
         public void StopAmbSe(int fadeTime = 0)
         {
-            // Integer division turns milliseconds into whole seconds, e.g. 1500 becomes 1 and
-            // values under 1000 become 0.
-            AudioManager.Instance.FadeTimeAmbSE = fadeTime / 1000;
+            AudioManager.Instance.FadeTimeAmbSE = fadeTime;
             AudioManager.Instance.StopAmbSE();
         }
 
@@ -210,7 +211,10 @@ namespace CaltaDex.System
         /// </summary>
         public void WaitVoice(int playChannel, WaitScriptController.CancelType cancelType = WaitScriptController.CancelType.AllTypeCancel)
         {
-            //なにもしない。二重演奏を行わなくしたい為
+            //鳴っているボイスの残り時間(ミリ秒)だけ待つ
+            AudioSource audioSource = AudioManager.Instance.GetAudioSourceVoice(playChannel);
+            int waitTime = audioSource.isPlaying ? (int)((audioSource.clip.length - audioSource.time) * 1000) : 0;
+            GameManager.Instance.WrapperManager.WaitWrapper.Wait(waitTime, cancelType);
         }
 
         #endregion

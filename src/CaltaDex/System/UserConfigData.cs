@@ -99,7 +99,7 @@ namespace CaltaDex.System
             Sound.isBgm = loadDatabase.GetIniSetting("vol_bgm").inisetflag;
             Sound.BgmValue = int.Parse(loadDatabase.GetIniSetting("vol_bgm").inisetvalue);
             Sound.isAmbient = loadDatabase.GetIniSetting("vol_ambient").inisetflag;
-            Sound.AmbientValue = int.Parse(loadDatabase.GetIniSetting("vol_voice").inisetvalue);
+            Sound.AmbientValue = int.Parse(loadDatabase.GetIniSetting("vol_ambient").inisetvalue);
             Sound.isSoundEffect = loadDatabase.GetIniSetting("vol_soundeffect").inisetflag;
             Sound.SoundEffectValue = int.Parse(loadDatabase.GetIniSetting("vol_soundeffect").inisetvalue);
             Sound.isSystemSe = loadDatabase.GetIniSetting("vol_syseffect").inisetflag;

@@ -135,6 +135,9 @@ namespace CaltaDex.UI
             messageWindow = UIObject.Find("MessageWindowController").GetComponent<MessageWindowController>();
             messageButton = UIObject.Find("MessageWindowButton").GetComponent<MessageWindowButton>();
             messageWindow.SetupComponent(string.Empty);
+            // The window's setup hides the button panel; it is set up shown, so that its buttons
+            // and toggles are found, and the closed window hides it again on its next update.
+            messageButton.SetActive(true);
             messageButton.SetupComponent(string.Empty);
             messageText.Initialize();
             CanvasScaler scaler = GameManager.Instance.CanvasManager.GetCanvasScaler();
@@ -772,8 +775,8 @@ namespace CaltaDex.UI
         }
 
         /// <summary>
-        /// Handles Escape by EscRightAction: 0 backlog, 1 auto toggle, 2 config screen, 3 skip
-        /// while held.
+        /// Handles Escape by EscRightAction, in the order of the config page's choices: 0 config
+        /// screen, 1 backlog, 2 skip while held, 3 auto toggle.
         /// </summary>
         private void RightMouseClickAndEscapeCheck(ref bool esc, ref bool rightclick)
         {
@@ -782,7 +785,7 @@ namespace CaltaDex.UI
                 esc = true;
                 switch (UserSaveData.UserConfig.System.EscRightAction)
                 {
-                    case 0:
+                    case 1:
                         if (StatusManager.isShowBacklog)
                         {
                             AdvSystemUtility.GetInstance().CloseBacklog();
@@ -793,7 +796,7 @@ namespace CaltaDex.UI
                             AdvSystemUtility.GetInstance().CreateBacklog();
                         }
                         return;
-                    case 1:
+                    case 3:
                         // The toggle is flipped directly after AutoButton_Click so the button
                         // matches the new auto state.
                         messageButton.AutoButton_Click();
@@ -802,18 +805,18 @@ namespace CaltaDex.UI
                         else
                         { messageButton.GetAutoToggleButton().ToggleComponent.isOn = true; }
                         return;
-                    case 2:
+                    case 0:
                         messageButton.SkipAutoStop();
                         SceneManager.Instance.AddScene(new ConfigSceneController(), true, false);
                         return;
                     default: break;
                 }
             }
-            // Action 3 skips only while Escape is held; releasing it stops a skip that Escape
+            // Action 2 skips only while Escape is held; releasing it stops a skip that Escape
             // started.
             if (Input.GetKey(KeyCode.Escape))
             {
-                if (UserSaveData.UserConfig.System.EscRightAction == 3)
+                if (UserSaveData.UserConfig.System.EscRightAction == 2)
                 {
                     isEscSkip = true;
                     messageText.SkipStart();

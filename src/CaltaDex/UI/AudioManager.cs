@@ -1026,6 +1026,11 @@ namespace CaltaDex.UI
                 return voiceController.mixerName;
             }
         }
+
+        public AudioSource GetAudioSourceVoice(int channel)
+        {
+            return voiceController.GetAudioSource(channel);
+        }
         #endregion Voice
 
 

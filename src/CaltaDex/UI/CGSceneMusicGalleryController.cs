@@ -261,11 +261,11 @@ namespace CaltaDex.UI
             button3.onEnter.AddListener(() => NormalButtonSelect("gallery_btn_music", 2));
             button3.onUp.AddListener(() => ButtonClick("gallery_btn_music", 2));
 
-            // Every gallery is initialized and hidden first. SetBackGround at the end turns on
-            // only the current one.
+            // Every gallery is initialized first and stays active while its character tabs are
+            // set up below (GetComponentsInChildren skips inactive objects). SetBackGround at the
+            // end turns on only the current one.
             foreach (var gallery in galleryController) {
                 gallery.Initialize();
-                gallery.SetActive(false);
             }
             
             //キャラタブの設定　Visual / Event

@@ -582,7 +582,7 @@ namespace CaltaDex.UI
             var value = -1;
             var realValue = -1;
             // When several panels are active, the last one wins. If none is active, this returns
-            // MaxPanel*CurrentPage - 1.
+            // -1.
             for (var i = 0; i < currentPanel.Count; i++)
                 //アクティブか
                 if (currentPanel[i].GetActive())
@@ -591,9 +591,9 @@ namespace CaltaDex.UI
                 }
 
 
-            // This turns the slot index on the page into an overall index. For example, slot 2 on
-            // page 1 with 12 per page gives 14.
-            realValue = value + MaxPanel * CurrentPage;
+            // The slot index on the current page: callers index the page's panelList with it and
+            // add MaxPanel * page themselves for the overall index.
+            realValue = value;
 
             return realValue;
         }

@@ -164,6 +164,10 @@ namespace CaltaDex.UI
                         // voice button without knowing its order among the children.
                         voiceNum = n;
                         break;
+                    case "CGPartsButton":
+                        // Recorded the same way, so that Update hides this button and no other.
+                        cgPartsNum = n;
+                        break;
                 }
                 // Copies taskName into a per-iteration local so each lambda below keeps this
                 // button's task name. taskName itself is shared across iterations, and a lambda

@@ -353,8 +353,8 @@ namespace CaltaDex.UI
                     SingletonMonoBehaviour<CaltaDex.AdvSystem.SceneManager>.Instance.AddScene(new SaveLoadSceneController(), true, false);
                     break;
                 case ButtonType.Extra:
-                    // The label is looked up in the global data. Only the file name part of the
-                    // returned path is passed to the scenario loader.
+                    // The label is looked up in the global data. The file name part of the
+                    // returned path is passed to the scenario loader, which starts at the label.
                     string label = "エクストラ";
                     string path_0 = string.Empty;
                     string path_1 = SingletonMonoBehaviour<GlobalManager>.Instance.returnGlobalLabel(label);
@@ -365,7 +365,7 @@ namespace CaltaDex.UI
                     StatusManager.isShowMessageWindow = true;
                     StatusManager.isSceneFromTitle = true;
                     StatusManager.messageContinuation = StatusManager.MessageTextMode.Normal;
-                    GameManager.Instance.AdvSystemCore.LoadScenarioFile(path_0, string.Empty, string.Empty, -1, false);
+                    GameManager.Instance.AdvSystemCore.LoadScenarioFile(path_0, label, string.Empty, -1, false);
                     SingletonMonoBehaviour<CaltaDex.AdvSystem.SceneManager>.Instance.SetScene(new AdventureSceneController(), CaltaDex.AdvSystem.SceneManager.FadeType.Black);
                     break;
                 case ButtonType.Config:

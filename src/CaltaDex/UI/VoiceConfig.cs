@@ -635,7 +635,7 @@ namespace CaltaDex.UI
             for (int i = 0; i < ItemPanelMax; i++)
             {
                 Transform volumeSlider = panelList[i].Find("SliderObject");
-                if (!volumeSlider.GetComponentInChildren<SliderController>().IsActive())
+                if (!volumeSlider.GetComponentInChildren<SliderController>(true).IsActive())
                 {
                     continue;
                 }

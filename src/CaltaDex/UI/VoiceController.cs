@@ -90,6 +90,14 @@ namespace CaltaDex.UI
             }
         }
 
+        /// <summary>
+        /// ChannelのAudioSource
+        /// </summary>
+        public AudioSource GetAudioSource(int _channel)
+        {
+            return VoiceChannelList[_channel];
+        }
+
         #region AudioMixerGroup
 
         /// <summary>
@@ -252,10 +260,10 @@ namespace CaltaDex.UI
                 {   
                     if (voiceName.Contains(loadDatabase.LoadAvgchar[i].identity_value))
                     {
-                        // Database group and path numbers are 1-based; with no match, both indexes
-                        // stay 0.
+                        // The group number is 1-based and the path is a rootpath id; with no
+                        // match, both indexes stay 0.
                         numChara = loadDatabase.LoadAvgchar[i].group_value - 1;
-                        numroot = loadDatabase.LoadAvgchar[i].voice_path - 1;
+                        numroot = global::System.Array.FindIndex(loadDatabase.LoadRootpath, x => x.id == loadDatabase.LoadAvgchar[i].voice_path);
                         break;
                     }
                 }
@@ -328,7 +336,7 @@ namespace CaltaDex.UI
                     && loadDatabase.LoadAvgchar[i].identity_value != string.Empty)
                 {
                     numChara = loadDatabase.LoadAvgchar[i].group_value - 1;
-                    numroot = loadDatabase.LoadAvgchar[i].voice_path - 1;
+                    numroot = global::System.Array.FindIndex(loadDatabase.LoadRootpath, x => x.id == loadDatabase.LoadAvgchar[i].voice_path);
                     break;
                 }
             }

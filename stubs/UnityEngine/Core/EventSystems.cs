@@ -36,6 +36,7 @@ namespace UnityEngine.EventSystems
         public InputButton button { get; set; }
         public int clickCount { get; set; }
         public Vector2 position { get; set; }
+        public Vector2 scrollDelta { get; set; }
     }
 
     public interface IEventSystemHandler { }
@@ -145,6 +146,14 @@ namespace UnityEngine.EventSystems
                 if (c is T && (!(c is Behaviour) || ((Behaviour)c).isActiveAndEnabled))
                     result.Add((T)(object)c);
             return result;
+        }
+
+        // The wheel as the input module sends it, to the object under the pointer or a parent.
+        internal static void Scroll(GameObject pointed)
+        {
+            PointerEventData data = new PointerEventData(EventSystem.current) { position = Input.mousePosition, scrollDelta = Input.mouseScrollDelta };
+            if (pointed != null && pointed.activeInHierarchy)
+                Hierarchy<IScrollHandler>(pointed, h => h.OnScroll(data));
         }
 
         // A left click as the input module sends it: enter, down, up, and click when the object

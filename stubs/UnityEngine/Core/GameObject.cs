@@ -131,10 +131,19 @@ namespace UnityEngine
 
         public static GameObject Find(string name)
         {
+            // A path from a root when it starts with '/', else from any object named as its first part.
             if (name.Contains("/"))
             {
                 Transform t = Runtime.FindPath(name);
-                return t != null && t.gameObject.activeInHierarchy ? t.gameObject : null;
+                if (t != null && t.gameObject.activeInHierarchy)
+                    return t.gameObject;
+                if (name.StartsWith("/"))
+                    return null;
+                string first = name.Substring(0, name.IndexOf('/'));
+                foreach (GameObject go in Runtime.SceneObjects())
+                    if (go.name == first && (t = go.transform.Find(name.Substring(first.Length + 1))) != null && t.gameObject.activeInHierarchy)
+                        return t.gameObject;
+                return null;
             }
             foreach (GameObject go in Runtime.SceneObjects())
                 if (go.name == name && go.activeInHierarchy)

@@ -6,12 +6,16 @@
 //   wait N        N frames
 //   click PATH    a left click on the object: pointer exit (on the object entered before), enter,
 //                 down, up and click, each sent up the parents to the first that handles it;
-//                 mouse button 0 is down in that frame; runs one frame
+//                 mouse button 0 is down in that frame; runs one frame; an Image or other
+//                 Graphic with raycastTarget off is not hit (an error line)
 //   rclick        mouse button 1 down for one frame        key NAME     a KeyCode down for one frame
 //   hold NAME N   a KeyCode held for N frames              wheel N      the wheel turned by N, one frame
+//                 (and a scroll event to the object last clicked, under the pointer, or a parent)
 //   screen        what shows, see Print below              quit         Application.Quit, at once
-// PATH is a path from a scene root, or the name of one active object. Errors print "error: ...".
+// PATH is a path from a scene root, or the name of one active object; PATH#N is the N-th active
+// object of that path or name, for siblings of the same name. Errors print "error: ...".
 using System;
+using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
 using System.Text;
@@ -87,6 +91,13 @@ namespace UnityEngine
                         output.WriteLine("error: click " + arg + ": " + error);
                         break;
                     }
+                    // As Unity's GraphicRaycaster: a Graphic with raycastTarget off is not hit.
+                    Graphic graphic = target.GetComponent<Graphic>();
+                    if (graphic != null && !graphic.raycastTarget)
+                    {
+                        output.WriteLine("error: click " + arg + ": not hit (raycastTarget off)");
+                        break;
+                    }
                     GameObject entered = lastEntered;
                     lastEntered = target;
                     Input.Press(KeyCode.Mouse0, 1);
@@ -113,6 +124,8 @@ namespace UnityEngine
                     if (args.Length == 1 && float.TryParse(args[0], NumberStyles.Float, CultureInfo.InvariantCulture, out delta))
                     {
                         Input.Scroll(delta);
+                        GameObject pointed = lastEntered;
+                        Runtime.beforeUpdate = () => EventDispatch.Scroll(pointed);
                         Frame();
                     }
                     else
@@ -137,6 +150,18 @@ namespace UnityEngine
         private static GameObject Resolve(string path, out string error)
         {
             error = null;
+            int hash = path.LastIndexOf('#'), nth;
+            if (hash > 0 && int.TryParse(path.Substring(hash + 1), out nth))
+            {
+                string name = path.Substring(0, hash);
+                List<GameObject> same = new List<GameObject>();
+                foreach (GameObject go in Runtime.SceneObjects())
+                    if (go.activeInHierarchy && (name.Contains("/") ? PathOf(go) == name.TrimStart('/') : go.name == name))
+                        same.Add(go);
+                if (nth < 1 || nth > same.Count)
+                    error = same.Count + " active objects have that path";
+                return error == null ? same[nth - 1] : null;
+            }
             if (path.Contains("/"))
             {
                 Transform t = Runtime.FindPath(path);
@@ -167,12 +192,14 @@ namespace UnityEngine
             return found;
         }
 
-        // Screen: one line for each enabled Graphic of an active object, in hierarchy order,
+        // Screen: one line for each enabled Graphic of an active object, in hierarchy order (not
+        // one that an enabled Mask with showMaskGraphic off hides, as Unity does not draw it),
         //   PATH: text="shown text" alpha=A          (TMP_Text up to maxVisibleCharacters, Text)
         //   PATH: sprite=NAME alpha=A                (Image; texture=NAME for RawImage; - for none)
         //   PATH: alpha=A                            (any other Graphic)
-        // A is the Graphic's color alpha times the alphas of the enabled CanvasGroups above it; then
-        //   audio PATH: clip=NAME volume=V           (each playing AudioSource)
+        // A is the Graphic's color alpha times the alphas of the enabled CanvasGroups above it (and
+        // " value=V" follows on the object of a Scrollbar: where its handle stands, 0 to 1); then
+        //   audio PATH: clip=NAME volume=V [mute]    (each playing AudioSource; mute: not heard)
         // Numbers are printed with up to three decimals, text with \\, \" and \n escaped.
         internal static void Print(TextWriter output)
         {
@@ -180,9 +207,10 @@ namespace UnityEngine
             {
                 if (!go.activeInHierarchy)
                     continue;
+                Mask mask = go.GetComponent<Mask>();
                 foreach (Graphic g in go.GetComponents<Graphic>())
                 {
-                    if (!g.enabled)
+                    if (!g.enabled || mask != null && mask.enabled && !mask.showMaskGraphic)
                         continue;
                     StringBuilder line = new StringBuilder(PathOf(go) + ":");
                     if (g is TMP_Text)
@@ -200,13 +228,16 @@ namespace UnityEngine
                     else if (g is RawImage)
                         line.Append(" texture=" + NameOf(((RawImage)g).texture));
                     line.Append(" alpha=" + Number(g.color.a * GroupAlpha(go.transform)));
+                    Scrollbar bar = go.GetComponent<Scrollbar>();
+                    if (bar != null)
+                        line.Append(" value=" + Number(bar.value));
                     output.WriteLine(line);
                 }
             }
             foreach (GameObject go in Runtime.SceneObjects())
                 foreach (AudioSource a in go.GetComponents<AudioSource>())
                     if (a.isPlaying)
-                        output.WriteLine("audio " + PathOf(go) + ": clip=" + NameOf(a.clip) + " volume=" + Number(a.volume));
+                        output.WriteLine("audio " + PathOf(go) + ": clip=" + NameOf(a.clip) + " volume=" + Number(a.volume) + (a.mute ? " mute" : ""));
         }
 
         private static float GroupAlpha(Transform t)

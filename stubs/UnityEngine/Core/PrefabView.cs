@@ -2,7 +2,7 @@
 // one object a line,
 //     name: Type, Type          (types by short name, or full name where two share a name)
 // and, indented under an object, lines that set serialized fields of its components,
-//     .Component.field = value
+//     .Component.field = value          (or .Component.field.field = value, into a struct too)
 // where value is a "string" (\" \\ \n escapes), a number, true / false, null, an enum name, a list
 // [a, b], or a path from the prefab's root ("." or the root's name for the root itself) that gives
 // the object, its Transform or its component of the field's type. A "string" given to an asset
@@ -105,14 +105,20 @@ namespace UnityEngine
                 object target = go.components.Find(c => Named(c.GetType(), typeName));
                 if (target == null)
                     continue;
+                List<object> owners = new List<object>();
                 for (int i = k; i < parts.Length - 1; i++)
+                {
+                    owners.Add(target);
                     target = Get(target, Member(target.GetType(), parts[i]));
+                }
                 MemberInfo m = Member(target.GetType(), parts[parts.Length - 1]);
-                object value = Convert(text.Substring(eq + 1).Trim(), m is FieldInfo ? ((FieldInfo)m).FieldType : ((PropertyInfo)m).PropertyType, root);
-                if (m is FieldInfo)
-                    ((FieldInfo)m).SetValue(target, value);
-                else
-                    ((PropertyInfo)m).SetValue(target, value, null);
+                Put(target, m, Convert(text.Substring(eq + 1).Trim(), m is FieldInfo ? ((FieldInfo)m).FieldType : ((PropertyInfo)m).PropertyType, root));
+                // A struct got on the way is a copy: it goes back into its owner, up to the component.
+                for (int i = owners.Count - 1; i >= 0; i--)
+                {
+                    Put(owners[i], Member(owners[i].GetType(), parts[k + i]), target);
+                    target = owners[i];
+                }
                 return;
             }
             throw new FormatException(eq < 0 ? "expected .Component.field = value" : "no such component on " + go.name);
@@ -137,6 +143,14 @@ namespace UnityEngine
                     return t.GetProperty(name, flags);
             }
             throw new FormatException("no field '" + name + "' in " + type.FullName);
+        }
+
+        private static void Put(object target, MemberInfo m, object value)
+        {
+            if (m is FieldInfo)
+                ((FieldInfo)m).SetValue(target, value);
+            else
+                ((PropertyInfo)m).SetValue(target, value, null);
         }
 
         private static object Get(object target, MemberInfo m)

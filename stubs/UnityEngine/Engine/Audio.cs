@@ -32,6 +32,7 @@ namespace UnityEngine
     public sealed class AudioSource : Behaviour
     {
         [System.NonSerialized] private readonly List<float> oneShots = new List<float>();
+        private AudioClip sourceClip;
         private float sourceVolume = 1f;
         [System.NonSerialized] private bool playing;
         [System.NonSerialized] private bool paused;
@@ -43,7 +44,19 @@ namespace UnityEngine
             AudioTick.sources.Add(this);
         }
 
-        public AudioClip clip { get; set; }
+        /// <summary>Another clip stops the source, as in Unity; Play starts the new one.</summary>
+        public AudioClip clip
+        {
+            get { return sourceClip; }
+            set
+            {
+                if (value != sourceClip)
+                {
+                    Stop();
+                }
+                sourceClip = value;
+            }
+        }
         public float volume { get { return sourceVolume; } set { sourceVolume = Mathf.Clamp01(value); } }
         public bool loop { get; set; }
         public bool mute { get; set; }

@@ -1,6 +1,7 @@
-// Stand-in for Unity's UnityEngine.UI layout and canvas helpers (LayoutGroup, HorizontalLayoutGroup,
-// GridLayoutGroup, Mask, CanvasScaler, GraphicRaycaster, Dropdown): their settings are stored; no
-// layout, masking, scaling or raycasting is computed.
+// Stand-in for Unity's UnityEngine.UI layout and canvas helpers (LayoutGroup, Horizontal- and
+// VerticalLayoutGroup, GridLayoutGroup, ContentSizeFitter, Mask, CanvasScaler, GraphicRaycaster,
+// Dropdown): their settings are stored; no layout, masking, scaling or raycasting is computed, but for
+// the height a ContentSizeFitter gives a vertical group (below).
 using UnityEngine.EventSystems;
 
 namespace UnityEngine.UI
@@ -17,6 +18,47 @@ namespace UnityEngine.UI
 
     public class HorizontalLayoutGroup : HorizontalOrVerticalLayoutGroup
     {
+    }
+
+    public class VerticalLayoutGroup : HorizontalOrVerticalLayoutGroup
+    {
+    }
+
+    // With verticalFit PreferredSize over a VerticalLayoutGroup, the height is set after Update to the
+    // group's preferred height: its active children's heights (their own, as with childControlHeight
+    // off) and the spacing between them.
+    [RequireComponent(typeof(RectTransform))]
+    public class ContentSizeFitter : UIBehaviour
+    {
+        public enum FitMode
+        {
+            Unconstrained,
+            MinSize,
+            PreferredSize
+        }
+
+        public FitMode horizontalFit { get; set; }
+
+        public FitMode verticalFit { get; set; }
+
+        protected virtual void LateUpdate()
+        {
+            VerticalLayoutGroup group = GetComponent<VerticalLayoutGroup>();
+            if (verticalFit != FitMode.PreferredSize || group == null || !group.enabled)
+                return;
+            float height = 0f;
+            int count = 0;
+            foreach (Transform child in transform)
+            {
+                if (child.gameObject.activeSelf)
+                {
+                    height += ((RectTransform)child).rect.height;
+                    count++;
+                }
+            }
+            RectTransform rt = (RectTransform)transform;
+            rt.sizeDelta = new Vector2(rt.sizeDelta.x, height + group.spacing * Mathf.Max(0, count - 1));
+        }
     }
 
     public class GridLayoutGroup : LayoutGroup

@@ -1,6 +1,7 @@
 // Stand-in for Unity's UnityEngine.UI.ScrollRect: the normalized scroll position (0 to 1; vertical 1
 // is the top), kept in step with the vertical Scrollbar both ways while enabled, and onValueChanged
-// when it moves. Content is not measured or moved.
+// when it moves; the wheel (OnScroll) moves it by scrollSensitivity pixels a step over the part of
+// the content's height that the view's does not show, stopping at the ends. Content is not moved.
 using System;
 using UnityEngine.Events;
 using UnityEngine.EventSystems;
@@ -8,7 +9,7 @@ using UnityEngine.EventSystems;
 namespace UnityEngine.UI
 {
     [RequireComponent(typeof(RectTransform))]
-    public class ScrollRect : UIBehaviour
+    public class ScrollRect : UIBehaviour, IScrollHandler
     {
         [Serializable]
         public class ScrollRectEvent : UnityEvent<Vector2>
@@ -23,6 +24,8 @@ namespace UnityEngine.UI
         public bool horizontal { get; set; } = true;
 
         public bool vertical { get; set; } = true;
+
+        public float scrollSensitivity { get; set; } = 1f;
 
         public Scrollbar verticalScrollbar
         {
@@ -70,6 +73,20 @@ namespace UnityEngine.UI
                 m_VerticalScrollbar.onValueChanged.RemoveListener(SetVerticalNormalizedPosition);
             }
             base.OnDisable();
+        }
+
+        // The wheel turned up (positive) shows the content above.
+        public virtual void OnScroll(PointerEventData data)
+        {
+            if (!IsActive() || !vertical || content == null)
+            {
+                return;
+            }
+            float hidden = content.rect.height - ((RectTransform)transform).rect.height;
+            if (hidden > 0f)
+            {
+                SetVerticalNormalizedPosition(verticalNormalizedPosition + data.scrollDelta.y * scrollSensitivity / hidden);
+            }
         }
 
         private void SetVerticalNormalizedPosition(float value)

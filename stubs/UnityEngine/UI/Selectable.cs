@@ -1,6 +1,7 @@
-// Stand-in for Unity's UnityEngine.UI Selectable, Button, ColorBlock and SpriteState: interactable
-// state (with the CanvasGroups above), selection on pointer down through the EventSystem, and
-// Button.onClick on a left click. Colour tints and sprite swaps are stored, not drawn.
+// Stand-in for Unity's UnityEngine.UI Selectable, Button, ColorBlock, SpriteState and Navigation:
+// interactable state (with the CanvasGroups above), selection on pointer down through the
+// EventSystem (not with navigation mode None), and Button.onClick on a left click. Colour tints
+// and sprite swaps are stored, not drawn.
 using System;
 using UnityEngine.Events;
 using UnityEngine.EventSystems;
@@ -38,6 +39,26 @@ namespace UnityEngine.UI
         public Sprite disabledSprite;
     }
 
+    [Serializable]
+    public struct Navigation
+    {
+        public enum Mode
+        {
+            None = 0,
+            Horizontal = 1,
+            Vertical = 2,
+            Automatic = 3,
+            Explicit = 4
+        }
+
+        public Mode mode { get; set; }
+
+        public static Navigation defaultNavigation
+        {
+            get { return new Navigation { mode = Mode.Automatic }; }
+        }
+    }
+
     public class Selectable : UIBehaviour, IPointerDownHandler, IPointerUpHandler, IPointerEnterHandler, IPointerExitHandler, ISelectHandler, IDeselectHandler
     {
         public enum Transition
@@ -57,6 +78,8 @@ namespace UnityEngine.UI
         public Graphic targetGraphic { get; set; }
 
         public bool interactable { get; set; } = true;
+
+        public Navigation navigation { get; set; } = Navigation.defaultNavigation;
 
         public Image image
         {
@@ -101,7 +124,7 @@ namespace UnityEngine.UI
 
         public virtual void OnPointerDown(PointerEventData eventData)
         {
-            if (eventData.button == PointerEventData.InputButton.Left && IsInteractable() && EventSystem.current != null)
+            if (eventData.button == PointerEventData.InputButton.Left && IsInteractable() && navigation.mode != Navigation.Mode.None && EventSystem.current != null)
             {
                 EventSystem.current.SetSelectedGameObject(gameObject, eventData);
             }

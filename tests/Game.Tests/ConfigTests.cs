@@ -1,0 +1,58 @@
+using System.Linq;
+using Xunit;
+
+namespace Game.Tests
+{
+    public class ConfigTests
+    {
+        private const string Title = "wait 60; click Canvas/BootController; wait 120; click Canvas/BootController; wait 300; ";
+        private const string Open = Title + "click Canvas/TitleController/title_btn_config; wait 120; ";
+        private const string Tab = "click Canvas/ConfigController/CommonSystemPanel/PageTab/";
+        private const string Page = "Canvas/ConfigController/ConfigScene/";
+
+        private static string Clicks(string path, int times)
+        {
+            return string.Concat(Enumerable.Repeat("click " + path + "; wait 3; ", times));
+        }
+
+        [Fact]
+        public void TheBgmSliderSetsThePlayingBgmAndTheNextStartKeepsIt()
+        {
+            using (GameRun game = new GameRun())
+            {
+                string output = game.Play(Open + Tab + "Sound; wait 30; " + Clicks(Page + "SoundConfig/Item1/VolumeSlider/DownButton", 3) + "screen; quit");
+                Assert.Contains(Page + "SoundConfig/Item1/SliderText: text=\"77\"", output);
+                Assert.Contains("audio AudioManager/: clip=bgm_title volume=0.77", output);
+
+                output = game.Play(Open + Tab + "Sound; wait 30; screen");
+                Assert.Contains(Page + "SoundConfig/Item1/SliderText: text=\"77\"", output);
+                Assert.Contains("audio AudioManager/: clip=bgm_title volume=0.77", output);
+                Assert.DoesNotContain("Exception", game.Errors.ToString());
+            }
+        }
+
+        [Fact]
+        public void VolumesStayInRangeMutesSilenceAndAVoiceTakesItsCharactersVolume()
+        {
+            using (GameRun game = new GameRun())
+            {
+                string sound = Page + "SoundConfig/";
+                string output = game.Play(Open + Tab + "Sound; wait 30; "
+                    + Clicks(sound + "Item0/VolumeSlider/UpButton", 2) + "screen; "
+                    + "click " + sound + "Item1/ToggleButton/Off; wait 3; screen; "
+                    + "click " + sound + "Item1/ToggleButton/On; wait 3; click " + sound + "Item0/ToggleButton/Off; wait 3; screen; "
+                    + "click " + sound + "Item0/ToggleButton/On; wait 3; " + Tab + "Voice; wait 30; " + Clicks(Page + "VoiceConfig/Item3/SliderObject/DownButton", 2)
+                    + "click " + Page + "VoiceConfig/Item3/ButtonObject/TestButton; wait 3; screen");
+                string[] screens = output.Split(new[] { "Canvas/ControlPanel" }, System.StringSplitOptions.RemoveEmptyEntries);
+
+                Assert.Contains(sound + "Item0/SliderText: text=\"100\"", screens[0]);
+                Assert.Contains("clip=bgm_title volume=0.8\n", screens[0].Replace("\r", ""));
+                Assert.Contains("clip=bgm_title volume=0.8 mute", screens[1]);
+                Assert.Contains("clip=bgm_title volume=0.8 mute", screens[2]);
+                Assert.Contains(Page + "VoiceConfig/Item3/TextMesh/SliderValue: text=\"98\"", screens[3]);
+                Assert.Contains(screens[3].Split('\n'), line => line.StartsWith("audio AudioManager/VoiceController:") && line.TrimEnd().EndsWith(" volume=0.98"));
+                Assert.DoesNotContain("Exception", game.Errors.ToString());
+            }
+        }
+    }
+}

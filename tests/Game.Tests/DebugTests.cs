@@ -1,0 +1,68 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Text.RegularExpressions;
+using Xunit;
+
+namespace Game.Tests
+{
+    public class DebugTests
+    {
+        private const string Screen = "Canvas/DebugSceneController/";
+
+        [Fact]
+        public void DebugScreenListsTheLabelsOfTheScriptsAndAClickStartsTheScriptThere()
+        {
+            using (GameRun game = new GameRun())
+            {
+                // The shipped Assets with debugmode=1, as the game's own developers run it.
+                string assets = Path.Combine(game.Home, "Assets");
+                Copy(UnityEngine.Application.dataPath, assets);
+                string ini = Path.Combine(assets, "StreamingAssets/system/system.ini");
+                File.WriteAllText(ini, File.ReadAllText(ini).Replace("debugmode=0", "debugmode=1"));
+                game.DataPath = assets;
+                string[] files = Directory.GetFiles(Path.Combine(assets, "StreamingAssets/scripts"), "*.snr").Select(Path.GetFileName).OrderBy(x => x, StringComparer.OrdinalIgnoreCase).ToArray();
+                string[] start = File.ReadAllLines(Path.Combine(assets, "StreamingAssets/scripts/start.snr"));
+                string[] labels = start.Where(x => x.StartsWith(":") && !x.StartsWith(":@")).Select(x => x.Substring(1)).ToArray();
+
+                string output = game.Play("wait 60; click Canvas/BootController; wait 120; click Canvas/BootController; wait 300; key LeftShift; wait 60; screen; "
+                    + "click " + Screen + "ScrollRect/Content/DebugSceneButton(Clone)#" + (Array.IndexOf(files, "start.snr") + 1) + "; screen; "
+                    + "click " + Screen + "ScrollRect2/Content/" + Array.IndexOf(labels, "talk") + "; wait 120; screen; key F12");
+                string[] screens = output.Split(new[] { "Canvas/ControlPanel:" }, StringSplitOptions.RemoveEmptyEntries);
+
+                // One button per script file, in name order; start.snr's shows one per global label in it.
+                Assert.Equal(files, Shown(screens[0], "ScrollRect/Content/DebugSceneButton\\(Clone\\)"));
+                Assert.Equal(labels, Shown(screens[1], "ScrollRect2/Content/\\d+"));
+
+                // The label "talk" starts the adventure there: its first message is from below the label.
+                Assert.DoesNotContain(Screen, screens[2]);
+                string shown = Regex.Match(screens[2], "MessageTextController/Text: text=\"([^\"\\\\]+)").Groups[1].Value;
+                Assert.NotEmpty(shown);
+                Assert.Contains(shown, start.SkipWhile(x => x != ":talk"));
+                Assert.DoesNotContain(shown, start.TakeWhile(x => x != ":talk"));
+
+                // F12 writes the variables out.
+                Assert.Contains("*Permans変数*", File.ReadAllText(Path.Combine(assets, "StreamingAssets/CheckDebugVariable.txt")));
+                Assert.DoesNotContain("Exception", game.Errors.ToString());
+            }
+        }
+
+        private static string[] Shown(string screen, string button)
+        {
+            return Regex.Matches(screen, Regex.Escape(Screen) + button + "/Text: text=\"([^\"]*)\"").Cast<Match>().Select(m => m.Groups[1].Value).ToArray();
+        }
+
+        private static void Copy(string from, string to)
+        {
+            Directory.CreateDirectory(to);
+            foreach (string file in Directory.GetFiles(from))
+            {
+                File.Copy(file, Path.Combine(to, Path.GetFileName(file)));
+            }
+            foreach (string dir in Directory.GetDirectories(from))
+            {
+                Copy(dir, Path.Combine(to, Path.GetFileName(dir)));
+            }
+        }
+    }
+}

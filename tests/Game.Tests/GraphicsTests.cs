@@ -1,0 +1,85 @@
+using System;
+using Xunit;
+
+namespace Game.Tests
+{
+    public class GraphicsTests
+    {
+        private const string Next = "click Canvas/AdventureSceneController/ClickArea; wait 200; ";
+        private const string Graphics = "Canvas/GraphicController/ScreenBase/";
+        private const string Face = "MessageWindowController/CharacterIcon/";
+
+        [Fact]
+        public void TheGraphicsChoiceShowsBackgroundsStandsWithFacesAndTheEventCgAndClearsThem()
+        {
+            using (GameRun game = new GameRun())
+            {
+                string[] screens = game.Play(
+                    "wait 60; click Canvas/BootController; wait 120; click Canvas/BootController; wait 300; " +
+                    "click Canvas/TitleController/title_btn_start; wait 300; " + Next + Next +
+                    "click Canvas/SelectObject/selection#2; wait 200; screen; " +
+                    "click Canvas/AdventureSceneController/ClickArea; wait 10; screen; wait 200; screen; " +
+                    Next + "screen; " + Next + Next + "screen; " + Next + Next + Next + "screen; " + Next + "screen")
+                    .Split(new[] { "SceneManager/FadeCanvas/FadePanel" }, StringSplitOptions.None);
+
+                // \CG(PosBg,1,bg_room) and \DISP: the background in the back screen.
+                Assert.Contains(Graphics + "PosBg/SpNonObject/GraphicBase/BodyBase/", screens[0]);
+                Assert.Contains("gis/bg/bg_room: sprite= alpha=1", screens[0]);
+
+                // \CG(SpA,1,aoi_uniform,デフォルト), \DISP(BLEND,500): body and face layers fade in, and the
+                // message window's face panel shows the speaker.
+                Assert.Matches("SpAObject/GraphicBase/BodyBase/[^:]*gis/stand/aoi_body: sprite= alpha=0\\.[0-9]+", screens[1]);
+                foreach (string part in new[] { "BodyBase/[^:]*gis/stand/aoi_body", "FaceBase/[^:]*gis/stand/aoi_eye_normal", "FaceBase/[^:]*gis/stand/aoi_mouth_normal" })
+                {
+                    Assert.Matches("SpAObject/GraphicBase/" + part + ": sprite= alpha=1", screens[2]);
+                }
+                Assert.Contains("NamePlate: text=\"Aoi\"", screens[2]);
+                Assert.Matches(Face + "BodyParts/[^:]*gis/face/aoi_body:", screens[2]);
+                Assert.Matches(Face + "FaceParts/[^:]*gis/face/aoi_eye_normal:", screens[2]);
+
+                // Aoi's face changes, Ren comes in front of her at layer 2, the face panel follows Ren.
+                Assert.Matches("SpAObject/GraphicBase/FaceBase/[^:]*gis/stand/aoi_eye_smile: sprite= alpha=1", screens[3]);
+                Assert.DoesNotContain("gis/stand/aoi_eye_normal", screens[3]);
+                int bg = screens[3].IndexOf("gis/bg/bg_room"), aoi = screens[3].IndexOf("gis/stand/aoi_body"), ren = screens[3].IndexOf("gis/stand/ren_body");
+                Assert.True(bg < aoi && aoi < ren, "back to front: background, SpA (layer 1), SpB (layer 2)");
+                Assert.Matches(Face + "BodyParts/[^:]*gis/face/ren_body:", screens[3]);
+                Assert.DoesNotMatch(Face + "BodyParts/[^:]*gis/face/aoi_body:", screens[3]);
+
+                // \CLEAR(SpB,300,1) removes Ren; Aoi stays.
+                Assert.DoesNotContain("SpBObject", screens[4]);
+                Assert.Contains("gis/stand/aoi_body: sprite= alpha=1", screens[4]);
+                Assert.Contains("text=\"レンを消しました。\"", screens[4]);
+
+                // A new background with BLEND, then the event CG with WIPE replace everything before them.
+                Assert.Contains("gis/ev/ev_graphics01: sprite= alpha=1", screens[5]);
+                Assert.DoesNotContain("gis/stand/", screens[5]);
+                Assert.DoesNotContain("gis/bg/", screens[5]);
+
+                // \CLEAR(PosAll,300,1) removes it too.
+                Assert.DoesNotContain(Graphics + "Pos", screens[6]);
+                Assert.DoesNotContain("Exception", game.Errors.ToString());
+            }
+        }
+
+        [Fact]
+        public void DisplayEffectsAndPlacesFollowTheScriptsNames()
+        {
+            // \DISP(<effect>,...): the three effect names; any other name keeps the default, and only NORMAL
+            // has no default time.
+            DoTweenOperator tween = DoTweenOperator.Instance;
+            Assert.Equal(DoTweenOperator.EffectType.BLEND, tween.ConvertEffectType("BLEND", DoTweenOperator.EffectType.NORMAL));
+            Assert.Equal(DoTweenOperator.EffectType.WIPE, tween.ConvertEffectType("WIPE", DoTweenOperator.EffectType.NORMAL));
+            Assert.Equal(DoTweenOperator.EffectType.NORMAL, tween.ConvertEffectType("FADE", DoTweenOperator.EffectType.NORMAL));
+            Assert.Equal(0, tween.GetDefaultEffectTime("NORMAL"));
+            Assert.True(tween.GetDefaultEffectTime("BLEND") > 0);
+
+            // \POS(PosAll,..) places the background and all stands; a stand's own \POS takes over from
+            // the all-stands place.
+            SetCgPositionValue places = new SetCgPositionValue();
+            places.SetCgPosition("PosAll", "SpNon", 10, 20);
+            places.SetCgPosition("PosSp", "SpA", -300, 0);
+            Assert.Equal(new[] { "PosBg SpNon 10 20", "PosSp SpA -300 0" },
+                places.CgPositionValueList.ConvertAll(x => x.CgPosition + " " + x.CgPositionSp + " " + x.PosXValue + " " + x.PosYValue));
+        }
+    }
+}

@@ -1,0 +1,132 @@
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Text.RegularExpressions;
+using Xunit;
+
+namespace Game.Tests
+{
+    public class RewardTests
+    {
+        private const string Next = "click Canvas/AdventureSceneController/ClickArea; wait 200; ";
+        private const string Map = "Canvas/GameSceneParent/MapSceneController/";
+        private const string Rooms = Map + "RoomArea/Roomdungeon_room_";
+        private const string Skill = "Canvas/GameSceneParent/SkillGetScreen/skill_canvas/";
+        private const string Treasure = "Canvas/GameSceneParent/TreasureGetScreen/skill_canvas/";
+
+        // New game, the hub's dungeon, rooms 2 (a choice), 4 (a script scene) and 5: the battle with
+        // enemy 9001, won in four turns of a slash (skill slot 2), then the click after the victory.
+        private const string ToSkillScreen =
+            "wait 60; click Canvas/BootController; wait 120; click Canvas/BootController; wait 300; " +
+            "click Canvas/TitleController/title_btn_start; wait 300; " + Next + Next +
+            "click Canvas/SelectObject/selection#4; wait 200; " + Next + "wait 100; " +
+            "click " + Rooms + "2/map_room; wait 30; click map_sel_2; wait 100; click " + Rooms + "4/map_room; wait 200; " + Next + "wait 100; " +
+            "click " + Rooms + "5/map_room; wait 300; " +
+            "click battle_skill_2; click battle_btn_decision; wait 800; click battle_skill_2; click battle_btn_decision; wait 800; " +
+            "click battle_skill_2; click battle_btn_decision; wait 800; click battle_skill_2; click battle_btn_decision; wait 800; " +
+            "click battle_btn_decision; wait 300; screen; ";
+
+        // The reward pools 9001, 9002 and 9003 of enemy 9001 (gamedata.battle.sql).
+        private static readonly string[][] Pools =
+        {
+            new[] { "icon_skill_drain", "icon_skill_charge" },
+            new[] { "icon_skill_charge", "icon_skill_guard" },
+            new[] { "icon_skill_guard", "icon_skill_drain" },
+        };
+
+        [Fact]
+        public void WonBattleOffersTheEnemysRewardSkillsAndTakingOneAddsItToThePlayersSkills()
+        {
+            using (GameRun game = new GameRun())
+            {
+                string[] screens = game.Play(ToSkillScreen).Split(new[] { "SceneManager/FadeCanvas" }, System.StringSplitOptions.None);
+
+                // One reward rolled from each pool (the stand-in's Random starts from a fixed seed),
+                // then the held skills.
+                string[] icons = Icons(screens[0], Skill);
+                for (int i = 0; i < 3; i++)
+                {
+                    Assert.Contains(icons[i], Pools[i]);
+                }
+                Assert.Equal("icon_skill_8001", icons.Last());
+
+                string output = game.Play(ToSkillScreen + "click " + Skill + "icon/" + icons[0] + "#1; wait 60; screen; " +
+                    "click Canvas/mgs_skill_check/YesButton; wait 10; screen; wait 250; screen");
+                screens = output.Split(new[] { "SceneManager/FadeCanvas" }, System.StringSplitOptions.None);
+                Assert.Contains("Canvas/mgs_skill_check/Text: text=\"", screens[1]);
+                Assert.Contains("NoticeWindowController/Text: text=\"", screens[2]);
+                Assert.DoesNotContain("SkillGetScreen", screens[3]);
+                Assert.Equal(icons.Skip(3).Concat(new[] { icons[0] }), Icons(screens[3], Map));
+                Assert.DoesNotContain("Exception", game.Errors.ToString());
+            }
+        }
+
+        [Fact]
+        public void FullSlotsAskWhatToGiveUpAndPoolsThatCannotRollOfferNothing()
+        {
+            using (GameRun game = new GameRun())
+            {
+                // Three item and three skill slots, all held. The enemy's pool 1 can only give the
+                // drain, its pool 2 has every rate at 0 and its pool 3 id is 0; the exit room's chest
+                // 10001 can only give the elixir.
+                string assets = Path.Combine(game.Home, "Assets");
+                Copy(UnityEngine.Application.dataPath, assets);
+                string script = Path.Combine(assets, "StreamingAssets/scripts/dungeon.snr");
+                File.WriteAllText(script, File.ReadAllText(script).Replace("\\FLOORSET(", "\\maxItemslot(\"-1\")\n\\getSkill(\"61\")\n\\FLOORSET("));
+                Sql(Path.Combine(assets, "StreamingAssets/gamedata.db"), "UPDATE db_rewardskill SET skillid2rate = 0 WHERE id = 9001; " +
+                    "UPDATE db_rewardskill SET skillid1rate = 0, skillid2rate = 0 WHERE id = 9002; UPDATE db_enemy SET rewardskillid3 = 0 WHERE id = 9001; " +
+                    "UPDATE db_treasure SET itemid2rate = 0 WHERE id = 10001; UPDATE db_event SET treasureid = 10001 WHERE id = 8007;");
+                game.DataPath = assets;
+
+                string output = game.Play(ToSkillScreen +
+                    "click " + Skill + "icon/icon_skill_drain#1; wait 60; click Canvas/mgs_skill_check/YesButton; wait 60; screen; " +
+                    "click Canvas/mgs_skill_overwrite/OkButton; wait 60; click " + Skill + "icon/icon_skill_poison#1; wait 250; screen; " +
+                    "click " + Rooms + "7/map_room; wait 60; click map_sel_3; wait 200; screen; " +
+                    "click " + Treasure + "icon/icon_item_10001#1; wait 60; click Canvas/mgs_item_check/YesButton; wait 60; screen; " +
+                    "click Canvas/mgs_item_overwrite/OkButton; wait 60; click " + Treasure + "icon/icon_item_8002#1; wait 250; click " + Map + "map_item_02; screen");
+                string[] screens = output.Split(new[] { "SceneManager/FadeCanvas" }, System.StringSplitOptions.None);
+
+                // The one reward, then the held skills 1, 8001 and 61; taking it asks which held one to
+                // forget: the poison in slot 3.
+                string[] icons = Icons(screens[0], Skill);
+                Assert.Equal(new[] { "icon_skill_drain", "icon_skill_8001", "icon_skill_poison" }, icons.Take(1).Concat(icons.Skip(2)));
+                Assert.Contains("Canvas/mgs_skill_overwrite/Text: text=\"", screens[1]);
+                Assert.Equal(new[] { icons[1], "icon_skill_8001", "icon_skill_drain" }, Icons(screens[2], Map));
+
+                // The chest's item, then the held ones (slots from 1); it takes the potion's slot 2.
+                Assert.Equal(new[] { "icon_item_10001", "icon_item_8001", "icon_item_8002", "icon_item_8003" }, Icons(screens[3], Treasure));
+                Assert.Contains("Canvas/mgs_item_overwrite/Text: text=\"", screens[4]);
+                Assert.Contains(Map + "InfoItemWindow/map_item_name: text=\"霊薬\"", screens[5]);
+                Assert.DoesNotContain("Exception", game.Errors.ToString());
+            }
+        }
+
+        // The icons shown under a screen, in hierarchy order (an icon's object takes its sprite's name).
+        private static string[] Icons(string screen, string under)
+        {
+            return Regex.Matches(screen, Regex.Escape(under) + "icon/(\\w+): sprite=").Cast<Match>().Select(m => m.Groups[1].Value).ToArray();
+        }
+
+        private static void Sql(string db, string sql)
+        {
+            using (Process process = Process.Start(new ProcessStartInfo("sqlite3", "\"" + db + "\" \"" + sql + "\"") { UseShellExecute = false }))
+            {
+                process.WaitForExit();
+                Assert.Equal(0, process.ExitCode);
+            }
+        }
+
+        private static void Copy(string from, string to)
+        {
+            Directory.CreateDirectory(to);
+            foreach (string file in Directory.GetFiles(from))
+            {
+                File.Copy(file, Path.Combine(to, Path.GetFileName(file)));
+            }
+            foreach (string dir in Directory.GetDirectories(from))
+            {
+                Copy(dir, Path.Combine(to, Path.GetFileName(dir)));
+            }
+        }
+    }
+}

@@ -1,0 +1,137 @@
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.IO;
+using System.Text;
+using Xunit;
+
+namespace Game.Tests
+{
+    public class SoundTests
+    {
+        private const string Boot = "wait 60; click Canvas/BootController; wait 120; click Canvas/BootController; wait 300; click Canvas/TitleController/title_btn_start; wait 200; ";
+        private const string Hub = "click Canvas/AdventureSceneController/ClickArea; wait 60; click Canvas/AdventureSceneController/ClickArea; wait 60; click Canvas/SelectObject/selection#3; ";
+        private const string Next = "click Canvas/AdventureSceneController/ClickArea; ";
+        private const string Text = "MessageTextController/Text: text=";
+
+        [Fact]
+        public void SoundChoicePlaysItsBgmAtTheConfiguredVolumeAndStopsIt()
+        {
+            using (GameRun game = new GameRun())
+            {
+                // New game, the hub's "サウンド"; a step a click, past the BGM's 3 s fade-in first.
+                List<string> screens = Screens(game.Play(Boot + Hub + "wait 240; screen; " + Next + "wait 90; screen; " + Next + "wait 30; screen; "
+                    + Next + "wait 30; screen; " + Next + "wait 90; screen; " + Next + "wait 90; screen"));
+
+                // Master 100 x BGM 80 (the config's defaults) x the command's 100 % x the row's 100 %.
+                Assert.Contains(Text + "\"BGMを鳴らしました。\"", screens[0]);
+                Plays("AudioManager/: clip=bgm_snd_a volume=0.8", screens[0]);
+                Plays("clip=bgm_snd_a volume=0.4", screens[1]);
+                Assert.DoesNotContain("clip=bgm_", screens[2]);
+                Plays("clip=bgm_snd_a volume=0.4", screens[3]);
+                // The intro, then its loop (scheduled for the intro's end), at the row's 50 %.
+                Plays("clip=bgm_snd_b volume=0.4", screens[4]);
+                Plays("clip=bgm_snd_b_loop volume=0.4", screens[4]);
+                Assert.Contains(Text + "\"BGMを1秒かけて止めました。\"", screens[5]);
+                Assert.DoesNotContain("clip=bgm_", screens[5]);
+                Assert.DoesNotContain("Exception", game.Errors.ToString());
+            }
+        }
+
+        [Fact]
+        public void VolumesFollowTheConfigAndSeWaitHoldsTheScript()
+        {
+            using (GameRun game = new GameRun())
+            {
+                // A new user's config comes from the inisetting rows: master 50, BGM 60, SE 40,
+                // ambience 20, voice 80, the voice group 3 character 50, system SE off.
+                string assets = Path.Combine(game.Home, "Assets");
+                Copy(UnityEngine.Application.dataPath, assets);
+                Sqlite(Path.Combine(assets, "StreamingAssets/arkadvdata.db"),
+                    "UPDATE inisetting SET inisetvalue = '50' WHERE taskname IN ('vol_master', 'voc_chara3');"
+                    + "UPDATE inisetting SET inisetvalue = '60' WHERE taskname = 'vol_bgm';"
+                    + "UPDATE inisetting SET inisetvalue = '40' WHERE taskname = 'vol_soundeffect';"
+                    + "UPDATE inisetting SET inisetvalue = '20' WHERE taskname = 'vol_ambient';"
+                    + "UPDATE inisetting SET inisetvalue = '80' WHERE taskname = 'vol_voice';"
+                    + "UPDATE inisetting SET inisetflag = 0 WHERE taskname = 'vol_syseffect';");
+                game.DataPath = assets;
+
+                StringBuilder commands = new StringBuilder(Boot + Hub + "wait 60; screen; ");
+                for (int i = 0; i < 5; i++)
+                {
+                    commands.Append(Next + "wait 60; ");
+                }
+                // \SE_PLAY then \SE_WAIT: the 3 s chime holds the next text until it ends.
+                commands.Append(Next + "wait 60; screen; wait 240; screen; " + Next + "wait 60; screen; " + Next + "wait 60; screen; ");
+                commands.Append(Next + "wait 60; " + Next + "wait 90; " + Next + "wait 60; screen; " + Next + "wait 60; screen; wait 200; screen");
+                List<string> screens = Screens(game.Play(commands.ToString()));
+
+                Plays("SystemSeController: clip=sysse_click1 volume=0 mute", screens[0]);
+                Plays("clip=bgm_snd_a volume=0.3", screens[0]);
+                Assert.Contains(Text + "\"BGMを1秒かけて止めました。\"", screens[1]);
+                Plays("clip=se_snd_chime volume=0.2", screens[1]);
+                Assert.Contains(Text + "\"チャイムが鳴り終わるまで待ちました。\"", screens[2]);
+                Assert.DoesNotContain("se_snd_chime", screens[2]);
+                // \SE_VOLUME 50 % x the row's 50 %; ambience 50 x 20; a voice 50 % x master 50 x voice 80.
+                Plays("clip=se_snd_knock volume=0.05", screens[3]);
+                Plays("AmbientSeController: clip= volume=0.1", screens[4]);
+                Plays("amb_snd_rain: clip= volume=0.1", screens[5]);
+                Plays("clip=kana0001 volume=0.2", screens[6]);
+                Assert.Contains("NamePlate: text=\"Kana\"", screens[7]);
+                Plays("clip=kana0002 volume=0.2", screens[7]);
+                Assert.DoesNotContain("Exception", game.Errors.ToString());
+            }
+        }
+
+        /// <summary>A sound playing at exactly this volume (and muted only where the line says so).</summary>
+        private static void Plays(string sound, string screen)
+        {
+            Assert.Contains(sound + System.Environment.NewLine, screen);
+        }
+
+        /// <summary>The output cut into screens: each ends with the SceneManager's lines and the sounds.</summary>
+        private static List<string> Screens(string output)
+        {
+            List<string> screens = new List<string>();
+            StringBuilder screen = new StringBuilder();
+            bool tail = false;
+            foreach (string line in output.Split('\n'))
+            {
+                bool end = line.StartsWith("audio ") || line.StartsWith("SceneManager/");
+                if (tail && !end)
+                {
+                    screens.Add(screen.ToString());
+                    screen.Clear();
+                }
+                screen.AppendLine(line.TrimEnd('\r'));
+                tail = end;
+            }
+            screens.Add(screen.ToString());
+            return screens;
+        }
+
+        private static void Sqlite(string database, string sql)
+        {
+            ProcessStartInfo info = new ProcessStartInfo("sqlite3", "\"" + database + "\"") { RedirectStandardInput = true, UseShellExecute = false };
+            using (Process process = Process.Start(info))
+            {
+                process.StandardInput.Write(sql);
+                process.StandardInput.Close();
+                process.WaitForExit();
+                Assert.Equal(0, process.ExitCode);
+            }
+        }
+
+        private static void Copy(string from, string to)
+        {
+            Directory.CreateDirectory(to);
+            foreach (string file in Directory.GetFiles(from))
+            {
+                File.Copy(file, Path.Combine(to, Path.GetFileName(file)));
+            }
+            foreach (string dir in Directory.GetDirectories(from))
+            {
+                Copy(dir, Path.Combine(to, Path.GetFileName(dir)));
+            }
+        }
+    }
+}
