@@ -11,9 +11,10 @@ INSERT INTO dialog_msg (id, dialog_type, define, button_type, message, language)
 INSERT INTO fontsetting (id, taskname, fontaset, materialpreset, fontcolor, fontcolor_off, fontcolor_over, fontcolor_on, fontsize, space_char, space_par, alignment_side, alignment_length) VALUES (6000, 'config_area_opacitysample', 'MainFont SDF', 'MainFont SDF Outline', '#FFFFFF', '', '', '', 24, 0.0, 0.0, '1', '100');
 
 -- The voice page's characters are voice groups 1 to 3 (avgchar Aoi, Ren, Kana); a uigis row that
--- names a group needs a voice row of it. Aoi and Ren have no voice samples (sample_value 0).
-INSERT INTO voice (id, name, group_value, sample_number, sample_value) VALUES (6001, 'Aoi', 1, 0, 0);
-INSERT INTO voice (id, name, group_value, sample_number, sample_value) VALUES (6002, 'Ren', 2, 0, 0);
+-- names a group needs a voice row of it. The voice test plays <identity_value>0001 .. 0002 (sample_number,
+-- sample_value) from the character's voice folder (avgchar rows in arkadvdata.graphics.sql).
+INSERT INTO voice (id, name, group_value, sample_number, sample_value) VALUES (6001, 'Aoi', 1, 1, 2);
+INSERT INTO voice (id, name, group_value, sample_number, sample_value) VALUES (6002, 'Ren', 2, 1, 2);
 
 -- uigis rows by their own fields; the rest: page 'config', enabled, initial = disp position, no
 -- animation, the click / cursor sounds.
@@ -116,18 +117,18 @@ INSERT INTO config_uigis VALUES
 (6223, 'config_btn_clickstop_on', 'config_radio', 1, 60, -130, 80, 40, 0, 0, 0, -1, '', ''),
 (6224, 'config_btn_clickstop_off', 'config_radio', 1, 160, -130, 80, 40, 0, 0, 0, -1, '', ''),
 -- Voice page: characters 1 to 3 are voice groups 1 to 3 (group_id of _test); the _select row's help
--- text names the character's picture. Only Kana has voice samples, so only her test is shown.
+-- text names the character's picture.
 (6300, 'config_voiceimage_view', 'config_chara1', 1, 380, 0, 400, 600, 0, 0, 0, -1, '', ''),
 (6301, 'config_voiceimage_change', 'config_chara1', 1, 380, 0, 400, 600, 0, 0, 0, -1, '', ''),
 (6302, 'config_bg_voicechara1', 'config_bg_item', 1, -300, 230, 500, 50, 0, 0, 0, -1, 'Aoiの音声の音量を変更します。', ''),
 (6303, 'config_btn_voicechara1_on', 'config_radio', 1, -10, 230, 80, 40, 0, 0, 0, -1, '', ''),
 (6304, 'config_btn_voicechara1_off', 'config_radio', 1, 70, 230, 80, 40, 0, 0, 0, -1, '', ''),
-(6305, 'config_voicechara1_test', 'config_btn', 0, 150, 230, 160, 48, 0, 0, 0, 1, '', ''),
+(6305, 'config_voicechara1_test', 'config_btn', 1, 150, 230, 160, 48, 0, 0, 0, 1, '', ''),
 (6306, 'config_voicechara1_select', 'config_btn', 1, -480, 230, 160, 48, 0, 0, 0, -1, 'config_chara1', ''),
 (6307, 'config_bg_voicechara2', 'config_bg_item', 1, -300, 170, 500, 50, 0, 0, 0, -1, 'Renの音声の音量を変更します。', ''),
 (6308, 'config_btn_voicechara2_on', 'config_radio', 1, -10, 170, 80, 40, 0, 0, 0, -1, '', ''),
 (6309, 'config_btn_voicechara2_off', 'config_radio', 1, 70, 170, 80, 40, 0, 0, 0, -1, '', ''),
-(6310, 'config_voicechara2_test', 'config_btn', 0, 150, 170, 160, 48, 0, 0, 0, 2, '', ''),
+(6310, 'config_voicechara2_test', 'config_btn', 1, 150, 170, 160, 48, 0, 0, 0, 2, '', ''),
 (6311, 'config_voicechara2_select', 'config_btn', 1, -480, 170, 160, 48, 0, 0, 0, -1, 'config_chara2', ''),
 (6312, 'config_bg_voicechara3', 'config_bg_item', 1, -300, 110, 500, 50, 0, 0, 0, -1, 'Kanaの音声の音量を変更します。', ''),
 (6313, 'config_btn_voicechara3_on', 'config_radio', 1, -10, 110, 80, 40, 0, 0, 0, -1, '', ''),

@@ -8,11 +8,15 @@
 INSERT INTO rootpath (id, root_value, root_path) VALUES (2001, 'stand', 'gis/stand');
 INSERT INTO rootpath (id, root_value, root_path) VALUES (2002, 'face', 'gis/face');
 INSERT INTO rootpath (id, root_value, root_path) VALUES (2003, 'bg', 'gis/bg/');
+-- Voice folders (avgchar.voice_path): voice/<identity_value>/<identity_value>0001.ogg ... for the voice test.
+INSERT INTO rootpath (id, root_value, root_path) VALUES (2004, 'voice', 'voice/aoi');
+INSERT INTO rootpath (id, root_value, root_path) VALUES (2005, 'voice', 'voice/ren');
 
 -- Two characters. avgchar.name and show_name must equal charadata.name (SetAdventureDatabase.BodySet and
--- SetPath); with two different body identities every character gets its face-panel path. No voice here.
-INSERT INTO avgchar (id, name, group_value, show_name, stand_path, face_path, voice_path, identity_value, text_color, backlog_image) VALUES (2001, 'Aoi', 1, 'Aoi', 2001, 2002, 0, '', '#FFFFFF', '');
-INSERT INTO avgchar (id, name, group_value, show_name, stand_path, face_path, voice_path, identity_value, text_color, backlog_image) VALUES (2002, 'Ren', 2, 'Ren', 2001, 2002, 0, '', '#FFFFFF', '');
+-- SetPath); with two different body identities every character gets its face-panel path. A voice file whose
+-- name holds identity_value is this character's.
+INSERT INTO avgchar (id, name, group_value, show_name, stand_path, face_path, voice_path, identity_value, text_color, backlog_image) VALUES (2001, 'Aoi', 1, 'Aoi', 2001, 2002, 2004, 'aoi', '#FFFFFF', '');
+INSERT INTO avgchar (id, name, group_value, show_name, stand_path, face_path, voice_path, identity_value, text_color, backlog_image) VALUES (2002, 'Ren', 2, 'Ren', 2001, 2002, 2005, 'ren', '#FFFFFF', '');
 
 -- A stand is a charadata row and the body row at the same index (LoadDatabase.GetGraphicDataSource), so
 -- both tables get their rows in the same order. \CG(SpA,<layer>,<stand_name>,<face_name>) shows one.

@@ -19,11 +19,7 @@ namespace Game.Tests
                 // HP, atk 10, def 2, 4 AP. Skill slot 2 raises atk by 5 and evades the next hit (1 AP),
                 // slot 3 hits for 60 %, poisons and lowers def by 30 % (2 AP). The enemy charges (x1.5),
                 // then strikes twice.
-                string assets = Path.Combine(game.Home, "Assets");
-                Copy(UnityEngine.Application.dataPath, assets);
-                string ini = Path.Combine(assets, "StreamingAssets/system/system.ini");
-                File.WriteAllText(ini, File.ReadAllText(ini).Replace("debugmode=0", "debugmode=1"));
-                game.DataPath = assets;
+                string assets = game.CopyAssets(true);
 
                 string[] screens = game.Play("wait 60; click Canvas/BootController; wait 120; click Canvas/BootController; wait 300; key C; wait 250; screen; "
                     + "click battle_skill_3; click battle_btn_decision; wait 800; screen; "
@@ -73,19 +69,6 @@ namespace Game.Tests
             Match m = Regex.Match(screen, Regex.Escape(Battle + name) + ": text=\"([^\"]*)\"");
             Assert.True(m.Success, name + " not shown");
             return m.Groups[1].Value;
-        }
-
-        private static void Copy(string from, string to)
-        {
-            Directory.CreateDirectory(to);
-            foreach (string file in Directory.GetFiles(from))
-            {
-                File.Copy(file, Path.Combine(to, Path.GetFileName(file)));
-            }
-            foreach (string dir in Directory.GetDirectories(from))
-            {
-                Copy(dir, Path.Combine(to, Path.GetFileName(dir)));
-            }
         }
     }
 }

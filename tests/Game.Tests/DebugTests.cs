@@ -16,11 +16,7 @@ namespace Game.Tests
             using (GameRun game = new GameRun())
             {
                 // The shipped Assets with debugmode=1, as the game's own developers run it.
-                string assets = Path.Combine(game.Home, "Assets");
-                Copy(UnityEngine.Application.dataPath, assets);
-                string ini = Path.Combine(assets, "StreamingAssets/system/system.ini");
-                File.WriteAllText(ini, File.ReadAllText(ini).Replace("debugmode=0", "debugmode=1"));
-                game.DataPath = assets;
+                string assets = game.CopyAssets(true);
                 string[] files = Directory.GetFiles(Path.Combine(assets, "StreamingAssets/scripts"), "*.snr").Select(Path.GetFileName).OrderBy(x => x, StringComparer.OrdinalIgnoreCase).ToArray();
                 string[] start = File.ReadAllLines(Path.Combine(assets, "StreamingAssets/scripts/start.snr"));
                 string[] labels = start.Where(x => x.StartsWith(":") && !x.StartsWith(":@")).Select(x => x.Substring(1)).ToArray();
@@ -50,19 +46,6 @@ namespace Game.Tests
         private static string[] Shown(string screen, string button)
         {
             return Regex.Matches(screen, Regex.Escape(Screen) + button + "/Text: text=\"([^\"]*)\"").Cast<Match>().Select(m => m.Groups[1].Value).ToArray();
-        }
-
-        private static void Copy(string from, string to)
-        {
-            Directory.CreateDirectory(to);
-            foreach (string file in Directory.GetFiles(from))
-            {
-                File.Copy(file, Path.Combine(to, Path.GetFileName(file)));
-            }
-            foreach (string dir in Directory.GetDirectories(from))
-            {
-                Copy(dir, Path.Combine(to, Path.GetFileName(dir)));
-            }
         }
     }
 }

@@ -61,6 +61,48 @@ namespace Game.Tests
             }
         }
 
+        /// <summary>
+        /// Runs the game from a copy of the checkout's Assets folder in the home, which a test may
+        /// change (debugmode=1 as the game's own developers run it, a script, a row); returns it.
+        /// </summary>
+        public string CopyAssets(bool debugMode = false)
+        {
+            DataPath = Path.Combine(Home, "Assets");
+            Copy(Path.Combine(SourceFolder(), "../../Assets"), DataPath);
+            if (debugMode)
+            {
+                string ini = Path.Combine(DataPath, "StreamingAssets/system/system.ini");
+                File.WriteAllText(ini, File.ReadAllText(ini).Replace("debugmode=0", "debugmode=1"));
+            }
+            return DataPath;
+        }
+
+        /// <summary>Runs SQL on a database of the copied Assets (StreamingAssets/NAME.db).</summary>
+        public void Sql(string database, string sql)
+        {
+            ProcessStartInfo info = new ProcessStartInfo("sqlite3", "\"" + Path.Combine(DataPath, "StreamingAssets", database + ".db") + "\"") { RedirectStandardInput = true, UseShellExecute = false };
+            using (Process process = Process.Start(info))
+            {
+                process.StandardInput.Write(sql);
+                process.StandardInput.Close();
+                process.WaitForExit();
+                Assert.Equal(0, process.ExitCode);
+            }
+        }
+
+        private static void Copy(string from, string to)
+        {
+            Directory.CreateDirectory(to);
+            foreach (string file in Directory.GetFiles(from))
+            {
+                File.Copy(file, Path.Combine(to, Path.GetFileName(file)));
+            }
+            foreach (string dir in Directory.GetDirectories(from))
+            {
+                Copy(dir, Path.Combine(to, Path.GetFileName(dir)));
+            }
+        }
+
         private static string SourceFolder([CallerFilePath] string file = "")
         {
             return Path.GetDirectoryName(file);

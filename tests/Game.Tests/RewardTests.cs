@@ -1,4 +1,3 @@
-using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Text.RegularExpressions;
@@ -69,14 +68,12 @@ namespace Game.Tests
                 // Three item and three skill slots, all held. The enemy's pool 1 can only give the
                 // drain, its pool 2 has every rate at 0 and its pool 3 id is 0; the exit room's chest
                 // 10001 can only give the elixir.
-                string assets = Path.Combine(game.Home, "Assets");
-                Copy(UnityEngine.Application.dataPath, assets);
+                string assets = game.CopyAssets();
                 string script = Path.Combine(assets, "StreamingAssets/scripts/dungeon.snr");
                 File.WriteAllText(script, File.ReadAllText(script).Replace("\\FLOORSET(", "\\maxItemslot(\"-1\")\n\\getSkill(\"61\")\n\\FLOORSET("));
-                Sql(Path.Combine(assets, "StreamingAssets/gamedata.db"), "UPDATE db_rewardskill SET skillid2rate = 0 WHERE id = 9001; " +
+                game.Sql("gamedata", "UPDATE db_rewardskill SET skillid2rate = 0 WHERE id = 9001; " +
                     "UPDATE db_rewardskill SET skillid1rate = 0, skillid2rate = 0 WHERE id = 9002; UPDATE db_enemy SET rewardskillid3 = 0 WHERE id = 9001; " +
                     "UPDATE db_treasure SET itemid2rate = 0 WHERE id = 10001; UPDATE db_event SET treasureid = 10001 WHERE id = 8007;");
-                game.DataPath = assets;
 
                 string output = game.Play(ToSkillScreen +
                     "click " + Skill + "icon/icon_skill_drain#1; wait 60; click Canvas/mgs_skill_check/YesButton; wait 60; screen; " +
@@ -105,28 +102,6 @@ namespace Game.Tests
         private static string[] Icons(string screen, string under)
         {
             return Regex.Matches(screen, Regex.Escape(under) + "icon/(\\w+): sprite=").Cast<Match>().Select(m => m.Groups[1].Value).ToArray();
-        }
-
-        private static void Sql(string db, string sql)
-        {
-            using (Process process = Process.Start(new ProcessStartInfo("sqlite3", "\"" + db + "\" \"" + sql + "\"") { UseShellExecute = false }))
-            {
-                process.WaitForExit();
-                Assert.Equal(0, process.ExitCode);
-            }
-        }
-
-        private static void Copy(string from, string to)
-        {
-            Directory.CreateDirectory(to);
-            foreach (string file in Directory.GetFiles(from))
-            {
-                File.Copy(file, Path.Combine(to, Path.GetFileName(file)));
-            }
-            foreach (string dir in Directory.GetDirectories(from))
-            {
-                Copy(dir, Path.Combine(to, Path.GetFileName(dir)));
-            }
         }
     }
 }

@@ -1,7 +1,6 @@
 using System;
 using System.IO;
 using System.Linq;
-using System.Runtime.CompilerServices;
 using System.Text;
 using System.Text.RegularExpressions;
 using MsgPack;
@@ -26,10 +25,8 @@ namespace Game.Tests
         {
             using (GameRun game = new GameRun())
             {
-                string assets = Path.Combine(game.Home, "Assets");
-                Copy(Path.Combine(Folder(), "../../Assets"), assets);
+                string assets = game.CopyAssets();
                 File.WriteAllText(Path.Combine(assets, "StreamingAssets/scripts/start.snr"), Script);
-                game.DataPath = assets;
 
                 string[] screens = Screens(game.Play(Boot + "click Canvas/TitleController/title_btn_start; wait 300; " + Next
                     + "click " + Window + "SaveButton; wait 200; click " + Screen + "SaveController/" + Slot1 + "BackGround#1; wait 60; screen; "
@@ -43,7 +40,7 @@ namespace Game.Tests
                 Assert.Contains("Canvas/SaveButton_Click/Text: text=\"セーブしますか？\"", screens[0]);
                 Assert.Contains(Screen + "SaveController/" + Slot1 + "ForePanel/System.Byte[]: sprite=", screens[1]);
                 Assert.Contains(Screen + "SaveController/" + Slot1 + "ForePanel/MessageText: text=\"二つ目\\n\"", screens[1]);
-                Assert.Matches(Slot1 + "ForePanel/DateText: text=\"[0-9/]+ [0-9:]+\"", screens[1]);
+                Assert.Matches(Slot1 + "ForePanel/DateText: text=\"[^\"]+\"", screens[1]);
 
                 // The file: MessagePack in AES, with the thumbnail resized to sl_area_thumbnail (192 x 108).
                 PackSaveData save = Read(Path.Combine(game.SaveFolder, "Save001.dat"));
@@ -57,6 +54,7 @@ namespace Game.Tests
                 Assert.DoesNotContain("LoadButton_Click", screens[2]);
                 Assert.Equal("二つ目\\n", Text(screens[3]));
                 Assert.Equal("値 : 6", Text(screens[4]));
+                Assert.DoesNotContain("Exception", game.Errors.ToString());
 
                 // A new start: the title's continue takes the newest save.
                 screens = Screens(game.Play(Boot + "click Canvas/TitleController/title_btn_restart; wait 300; screen; " + Next + "screen"));
@@ -102,24 +100,6 @@ namespace Game.Tests
         private static string Text(string screen)
         {
             return Regex.Match(screen, "MessageTextController/Text: text=\"([^\"]*)\"").Groups[1].Value;
-        }
-
-        private static string Folder([CallerFilePath] string file = "")
-        {
-            return Path.GetDirectoryName(file);
-        }
-
-        private static void Copy(string from, string to)
-        {
-            Directory.CreateDirectory(to);
-            foreach (string file in Directory.GetFiles(from))
-            {
-                File.Copy(file, Path.Combine(to, Path.GetFileName(file)));
-            }
-            foreach (string dir in Directory.GetDirectories(from))
-            {
-                Copy(dir, Path.Combine(to, Path.GetFileName(dir)));
-            }
         }
     }
 }

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using System.Diagnostics;
 using System.IO;
 using System.Text;
 using Xunit;
@@ -44,16 +43,14 @@ namespace Game.Tests
             {
                 // A new user's config comes from the inisetting rows: master 50, BGM 60, SE 40,
                 // ambience 20, voice 80, the voice group 3 character 50, system SE off.
-                string assets = Path.Combine(game.Home, "Assets");
-                Copy(UnityEngine.Application.dataPath, assets);
-                Sqlite(Path.Combine(assets, "StreamingAssets/arkadvdata.db"),
+                game.CopyAssets();
+                game.Sql("arkadvdata",
                     "UPDATE inisetting SET inisetvalue = '50' WHERE taskname IN ('vol_master', 'voc_chara3');"
                     + "UPDATE inisetting SET inisetvalue = '60' WHERE taskname = 'vol_bgm';"
                     + "UPDATE inisetting SET inisetvalue = '40' WHERE taskname = 'vol_soundeffect';"
                     + "UPDATE inisetting SET inisetvalue = '20' WHERE taskname = 'vol_ambient';"
                     + "UPDATE inisetting SET inisetvalue = '80' WHERE taskname = 'vol_voice';"
                     + "UPDATE inisetting SET inisetflag = 0 WHERE taskname = 'vol_syseffect';");
-                game.DataPath = assets;
 
                 StringBuilder commands = new StringBuilder(Boot + Hub + "wait 60; screen; ");
                 for (int i = 0; i < 5; i++)
@@ -107,31 +104,6 @@ namespace Game.Tests
             }
             screens.Add(screen.ToString());
             return screens;
-        }
-
-        private static void Sqlite(string database, string sql)
-        {
-            ProcessStartInfo info = new ProcessStartInfo("sqlite3", "\"" + database + "\"") { RedirectStandardInput = true, UseShellExecute = false };
-            using (Process process = Process.Start(info))
-            {
-                process.StandardInput.Write(sql);
-                process.StandardInput.Close();
-                process.WaitForExit();
-                Assert.Equal(0, process.ExitCode);
-            }
-        }
-
-        private static void Copy(string from, string to)
-        {
-            Directory.CreateDirectory(to);
-            foreach (string file in Directory.GetFiles(from))
-            {
-                File.Copy(file, Path.Combine(to, Path.GetFileName(file)));
-            }
-            foreach (string dir in Directory.GetDirectories(from))
-            {
-                Copy(dir, Path.Combine(to, Path.GetFileName(dir)));
-            }
         }
     }
 }
