@@ -78,6 +78,12 @@ namespace Game.Tests
                 Assert.Equal(new[] { "QuickSave003.dat", "QuickSave001.dat", "QuickSave002.dat" }, byAge);
                 Assert.Equal("クリックで次の文へ進みます。\\n", Text(output));
                 Assert.DoesNotContain("Exception", game.Errors.ToString());
+
+                // After a quick load, a new game from the title starts at the top, not at the save.
+                output = game.Play(Boot + "click Canvas/TitleController/title_btn_start; wait 300; " + quickSave + Next
+                    + "click " + Window + "QuickLoadButton; wait 300; click " + Window + "TitleButton; wait 60; click Canvas/TitleButton_Click/YesButton; wait 300; "
+                    + "click Canvas/TitleController/title_btn_start; wait 300; screen");
+                Assert.Equal("ようこそ。ここは動作確認のためのシナリオです。", Text(output));
             }
         }
 

@@ -195,6 +195,7 @@ namespace CaltaDex.UI
             if (StatusManager.isSceneFromQuickLoad)
             {
                 StatusManager.isSceneFromLoad = true;
+                StatusManager.isSceneFromQuickLoad = false;
             }
 
             // After a load, the saved message and face are restored instead of starting a new
