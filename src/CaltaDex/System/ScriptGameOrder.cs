@@ -292,6 +292,10 @@ namespace CaltaDex.System
             {
                 GameOrderAnalysis.Instance.SkillLost();
             }
+            if (nowReadLine.Contains("\\CHARASELECT"))
+            {
+                GameOrderAnalysis.Instance.SetCharaSelect();
+            }
 
             #endregion
         }
