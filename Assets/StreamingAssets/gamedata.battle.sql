@@ -153,8 +153,8 @@ INSERT INTO db_rewardskill (id, name, skillid1, skillid2, skillid3, skillid4, sk
     (9002, 'goblin_2', 9003, 9005, 0, 0, 0, 0, 0, 0, 0, 0, 50, 50, 0, 0, 0, 0, 0, 0, 0, 0),
     (9003, 'goblin_3', 9005, 9001, 0, 0, 0, 0, 0, 0, 0, 0, 50, 50, 0, 0, 0, 0, 0, 0, 0, 0);
 INSERT INTO db_item (id, name, dispname, icon, iconl, se, consumable, value1, value2, value3, heal, food, atk, def, buffturn, debuffturn, antichaos, antifood, antipoison, atkcounttoap, lock, textid) VALUES
-    (1, '傷薬', '傷薬', 'icon_item_potion', 'icon_item_potion', '', 1, 0, 0, 0, 20, 0, 0, 0, 0, 0, 0, 0, 0, 0, 0, 9301),
-    (2, '干し肉', '干し肉', 'icon_item_meat', 'icon_item_meat', '', 1, 0, 0, 0, 0, 10, 0, 0, 0, 0, 0, 0, 0, 0, 0, 9302),
+    (1, '傷薬', '傷薬', 'icon_item_potion', 'icon_item_potion', '', 1, 20, 0, 0, 1, 0, 0, 0, 0, 0, 0, 0, 0, 0, 0, 9301),
+    (2, '干し肉', '干し肉', 'icon_item_meat', 'icon_item_meat', '', 1, 10, 0, 0, 0, 1, 0, 0, 0, 0, 0, 0, 0, 0, 0, 9302),
     (3, '毒消し', '毒消し', 'icon_item_antidote', 'icon_item_antidote', '', 0, 0, 0, 0, 0, 0, 0, 0, 0, 0, 0, 0, 1, 0, 0, 9303);
 
 -- Descriptions shown while the pointer is on an enemy, an action, a skill or an item.

@@ -40,6 +40,11 @@ namespace Game.Tests
                 // F12 writes the variables out.
                 Assert.Contains("*Permans変数*", File.ReadAllText(Path.Combine(assets, "StreamingAssets/CheckDebugVariable.txt")));
                 Assert.DoesNotContain("Exception", game.Errors.ToString());
+
+                // On the title, Z opens the map with the code's test data (floor 1: gamedata.debugkeys.sql).
+                output = game.Play("wait 60; click Canvas/BootController; wait 120; click Canvas/BootController; wait 300; key Z; wait 200; screen");
+                Assert.Contains("MapSceneController/map_floorname_text: text=\"テスト階層\"", output);
+                Assert.DoesNotContain("Exception", game.Errors.ToString());
             }
         }
 
