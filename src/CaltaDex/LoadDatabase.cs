@@ -2788,8 +2788,8 @@ namespace CaltaDex {
 
                         visualDefferenceTemp = -1;
 
-                    galleryVList = new GalleryVisualList(charaValue,visualImageNameTemp,
-                        visualThumbnailImageTemp, viewValue, visualDefferenceTemp);
+                    galleryVList = new GalleryVisualList(charaValue,visualThumbnailImageTemp,
+                        visualImageNameTemp, viewValue, visualDefferenceTemp);
 
                     LoadGalleryVisualList.Add(galleryVList);
 

@@ -3228,10 +3228,7 @@ namespace Labyrinth
                 this.ignoredef = _ignoredef;
             }
 
-            /// <summary>
-            /// Called when a skill passes the stun and AP checks of the command phase. No state of
-            /// the player is kept for it: nothing in the battle reads a direct-damage flag.
-            /// </summary>
+            // Nothing in the battle reads a direct-damage flag, so no state is kept for it.
             public void SetCanEnemyDirectDamage()
             {
             }

@@ -190,7 +190,7 @@ namespace Labyrinth
             int  skillid2count = 0;
             int  skillid3count = 0;
             // The three reward slots are cleared first because the loop below treats 0 as "not yet
-            // drawn" and only stops once every slot is non-zero.
+            // drawn" and only stops once every slot that can roll is non-zero.
             MapListManager.Instance.s_playerState.SetRewardSkill1(0);
             MapListManager.Instance.s_playerState.SetRewardSkill2(0);
             MapListManager.Instance.s_playerState.SetRewardSkill3(0);

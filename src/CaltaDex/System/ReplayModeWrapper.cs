@@ -7,7 +7,7 @@ namespace CaltaDex.System
 {
     /// <summary>
     /// リプレイモードの制御クラス
-    /// ※\RPSETでシーンを既読にし、リプレイ中の\RPENDでギャラリーへ戻る
+    /// ※リプレイの処理は未実装。CGモードと音楽の既読のみ
     /// </summary>
     public class ReplayModeWrapper
     {

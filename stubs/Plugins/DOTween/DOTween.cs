@@ -48,7 +48,7 @@ namespace DG.Tweening
 
         public static TweenerCore<Vector3, Vector3, SpiralOptions> To(SpiralPlugin plugin, DOGetter<Vector3> getter, DOSetter<Vector3> setter, Vector3 endValue, float duration)
         {
-            var t = new TweenerCore<Vector3, Vector3, SpiralOptions> { getter = getter, setter = setter, endValue = endValue, duration = duration };
+            var t = new TweenerCore<Vector3, Vector3, SpiralOptions> { endValue = endValue, duration = duration };
             t.capture = () =>
             {
                 t.startValue = getter();
@@ -206,25 +206,11 @@ namespace DG.Tweening
             t.active = false;
         }
 
-        public static bool IsActive(this Tween t)
-        {
-            return t != null && t.active;
-        }
-
         public static T Play<T>(this T t) where T : Tween
         {
             if (t != null)
             {
                 t.isPlaying = true;
-            }
-            return t;
-        }
-
-        public static T Pause<T>(this T t) where T : Tween
-        {
-            if (t != null)
-            {
-                t.isPlaying = false;
             }
             return t;
         }

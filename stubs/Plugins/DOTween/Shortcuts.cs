@@ -1,9 +1,8 @@
 // Stand-in for DOTween's shortcut extensions: ShortcutExtensions (Transform, Material) and the
-// modules DOTweenModuleUI (CanvasGroup, Graphic) and DOTweenModuleAudio (AudioSource). Each tween
+// modules DOTweenModuleUI (CanvasGroup) and DOTweenModuleAudio (AudioSource). Each tween
 // targets the component it moves, so it dies with it.
 using System;
 using UnityEngine;
-using UnityEngine.UI;
 
 namespace DG.Tweening
 {
@@ -132,12 +131,6 @@ namespace DG.Tweening
         public static Tweener DOFade(this CanvasGroup target, float endValue, float duration)
         {
             return DOTween.To(() => target.alpha, x => target.alpha = x, endValue, duration).SetTarget(target);
-        }
-
-        /// <summary>Images and TextMeshPro texts are Graphics.</summary>
-        public static Tweener DOFade(this Graphic target, float endValue, float duration)
-        {
-            return DOTween.ToAlpha(() => target.color, x => target.color = x, endValue, duration).SetTarget(target);
         }
     }
 

@@ -385,14 +385,12 @@ namespace DG.Tweening.Core
 
     public delegate void DOSetter<in T>(T pNewValue);
 
-    /// <summary>A Tweener that keeps its getter, setter, values and plugin options, as the spiral uses it.</summary>
+    /// <summary>A Tweener that keeps its values and plugin options, as the spiral uses it.</summary>
     public class TweenerCore<T1, T2, TPlugOptions> : Tweener where TPlugOptions : struct
     {
         public T1 startValue;
         public T2 endValue;
         public TPlugOptions plugOptions;
-        public DOGetter<T1> getter;
-        public DOSetter<T1> setter;
 
         internal TweenerCore()
         {

@@ -27,7 +27,6 @@ namespace UnityEngine
         }
 
         public static string streamingAssetsPath { get { return dataPath + "/StreamingAssets"; } }
-        public static string persistentDataPath { get { return TempFolder("persistent"); } }
         public static string temporaryCachePath { get { return TempFolder("cache"); } }
 
         private static string FindAssets(string dir)
@@ -52,8 +51,6 @@ namespace UnityEngine
         }
 
         public static void CancelQuit() { quitCancelled = true; }
-
-        internal static void Reset() { quitRequested = quitCancelled = quitting = false; }
     }
 
     public struct Resolution
@@ -75,21 +72,6 @@ namespace UnityEngine
             Screen.height = height;
             fullScreen = fullscreen;
         }
-
-        internal static void Reset() { SetResolution(1920, 1080, false); }
-    }
-
-    public enum CursorLockMode
-    {
-        None,
-        Locked,
-        Confined
-    }
-
-    public enum CursorMode
-    {
-        Auto,
-        ForceSoftware
     }
 
     public static class Cursor

@@ -33,7 +33,5 @@ namespace UnityEngine
         }
 
         internal static void Report(Exception e) { Console.Error.WriteLine("Exception: " + e); }
-
-        internal static void Reset() { logger.logEnabled = true; }
     }
 }

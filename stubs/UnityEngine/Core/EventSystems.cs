@@ -35,7 +35,6 @@ namespace UnityEngine.EventSystems
 
         public InputButton button { get; set; }
         public int clickCount { get; set; }
-        public Vector2 position { get; set; }
         public Vector2 scrollDelta { get; set; }
     }
 
@@ -45,7 +44,6 @@ namespace UnityEngine.EventSystems
     public interface IPointerDownHandler : IEventSystemHandler { void OnPointerDown(PointerEventData eventData); }
     public interface IPointerUpHandler : IEventSystemHandler { void OnPointerUp(PointerEventData eventData); }
     public interface IPointerClickHandler : IEventSystemHandler { void OnPointerClick(PointerEventData eventData); }
-    public interface IBeginDragHandler : IEventSystemHandler { void OnBeginDrag(PointerEventData eventData); }
     public interface IDragHandler : IEventSystemHandler { void OnDrag(PointerEventData eventData); }
     public interface IEndDragHandler : IEventSystemHandler { void OnEndDrag(PointerEventData eventData); }
     public interface IScrollHandler : IEventSystemHandler { void OnScroll(PointerEventData eventData); }
@@ -96,8 +94,6 @@ namespace UnityEngine.EventSystems
             systems.Remove(this);
             base.OnDisable();
         }
-
-        internal static void Reset() { systems.Clear(); }
     }
 
     // Unity's ExecuteEvents: a handler gets the event if it is an active and enabled behaviour
@@ -151,7 +147,7 @@ namespace UnityEngine.EventSystems
         // The wheel as the input module sends it, to the object under the pointer or a parent.
         internal static void Scroll(GameObject pointed)
         {
-            PointerEventData data = new PointerEventData(EventSystem.current) { position = Input.mousePosition, scrollDelta = Input.mouseScrollDelta };
+            PointerEventData data = new PointerEventData(EventSystem.current) { scrollDelta = Input.mouseScrollDelta };
             if (pointed != null && pointed.activeInHierarchy)
                 Hierarchy<IScrollHandler>(pointed, h => h.OnScroll(data));
         }
@@ -161,7 +157,7 @@ namespace UnityEngine.EventSystems
         internal static void Click(GameObject target, GameObject lastEntered)
         {
             EventSystem es = EventSystem.current;
-            PointerEventData data = new PointerEventData(es) { button = PointerEventData.InputButton.Left, clickCount = 1, position = Input.mousePosition };
+            PointerEventData data = new PointerEventData(es) { button = PointerEventData.InputButton.Left, clickCount = 1 };
             if (lastEntered != null && lastEntered != target)
                 Hierarchy<IPointerExitHandler>(lastEntered, h => h.OnPointerExit(data));
             if (lastEntered != target)

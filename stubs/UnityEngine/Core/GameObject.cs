@@ -1,6 +1,6 @@
 // Stand-in for Unity's UnityEngine.GameObject: name, tag, layer, active self / in hierarchy,
-// components (lookups by type or interface; the InChildren / InParent ones skip inactive objects
-// unless asked, as Unity does) and the static Find calls, which see only active scene objects.
+// components (lookups by type or interface; the InChildren ones skip inactive objects unless
+// asked, as Unity does) and the static Find calls, which see only active scene objects.
 using System;
 using System.Collections.Generic;
 
@@ -38,8 +38,6 @@ namespace UnityEngine
         public int layer { get; set; }
         public string tag { get; set; } = "Untagged";
 
-        public bool CompareTag(string tag) { return this.tag == tag; }
-
         public void SetActive(bool value)
         {
             if (m_Active == value)
@@ -55,9 +53,8 @@ namespace UnityEngine
         public Component AddComponent(Type componentType)
         {
             foreach (RequireComponent req in componentType.GetCustomAttributes(typeof(RequireComponent), true))
-                foreach (Type t in new[] { req.m_Type0, req.m_Type1, req.m_Type2 })
-                    if (t != null && GetComponent(t) == null)
-                        AddComponent(t);
+                if (GetComponent(req.m_Type0) == null)
+                    AddComponent(req.m_Type0);
             if (typeof(Transform).IsAssignableFrom(componentType))
             {
                 if (componentType == typeof(RectTransform) && !(m_Transform is RectTransform))
@@ -119,14 +116,6 @@ namespace UnityEngine
         {
             results.Clear();
             results.AddRange(GetComponentsInChildren<T>(includeInactive));
-        }
-
-        public T GetComponentInParent<T>()
-        {
-            for (Transform t = m_Transform; t != null; t = t.parent)
-                if (t.gameObject.activeInHierarchy && t.GetComponent<T>() != null)
-                    return t.GetComponent<T>();
-            return default(T);
         }
 
         public static GameObject Find(string name)

@@ -30,8 +30,6 @@ namespace UnityEngine
         internal static bool quit;
         private static GameObject lastEntered;
 
-        public static bool HasQuit { get { return quit; } }
-
         public static void RegisterScene(string name, Action build) { Runtime.scenes[name] = build; }
 
         public static void Start(string sceneName)
@@ -272,19 +270,5 @@ namespace UnityEngine
         private static string Number(float f) { return f.ToString("0.###", CultureInfo.InvariantCulture); }
 
         private static string Escape(string s) { return s.Replace("\\", "\\\\").Replace("\"", "\\\"").Replace("\r", "").Replace("\n", "\\n"); }
-
-        public static void Reset()
-        {
-            Runtime.Reset();
-            Time.Reset();
-            Input.Reset();
-            Application.Reset();
-            Screen.Reset();
-            Debug.Reset();
-            EventSystem.Reset();
-            Cursor.visible = true;
-            quit = false;
-            lastEntered = null;
-        }
     }
 }

@@ -11,7 +11,7 @@ namespace UnityEngine
         private static readonly HashSet<KeyCode> down = new HashSet<KeyCode>();
         private static float wheel, nextWheel;
 
-        public static Vector3 mousePosition { get; private set; }
+        public static Vector3 mousePosition { get; }
         public static Vector2 mouseScrollDelta { get { return new Vector2(0f, wheel); } }
 
         public static bool GetKey(KeyCode key) { return held.ContainsKey(key); }
@@ -46,15 +46,6 @@ namespace UnityEngine
             foreach (KeyCode k in new List<KeyCode>(held.Keys))
                 if (--held[k] <= 0)
                     held.Remove(k);
-        }
-
-        internal static void Reset()
-        {
-            held.Clear();
-            pressed.Clear();
-            down.Clear();
-            wheel = nextWheel = 0f;
-            mousePosition = Vector3.zero;
         }
     }
 }

@@ -16,14 +16,6 @@ namespace UnityEngine
 
         public Coroutine StartCoroutine(IEnumerator routine) { return Run(routine, null); }
 
-        public Coroutine StartCoroutine(string methodName) { return StartCoroutine(methodName, null); }
-
-        public Coroutine StartCoroutine(string methodName, object value)
-        {
-            object routine = Messages.Call(this, methodName, value);
-            return routine is IEnumerator ? Run((IEnumerator)routine, methodName) : null;
-        }
-
         private Coroutine Run(IEnumerator routine, string methodName)
         {
             if (!gameObject.activeInHierarchy)
@@ -68,21 +60,12 @@ namespace UnityEngine
 
         public void InvokeRepeating(string methodName, float time, float repeatRate)
         {
-            invokes.Add(new Invocation { owner = this, methodName = methodName, time = Time.time + time, repeatRate = repeatRate });
+            invokes.Add(new Invocation { methodName = methodName, time = Time.time + time, repeatRate = repeatRate });
         }
-
-        public void CancelInvoke() { invokes.Clear(); }
-
-        public void CancelInvoke(string methodName) { invokes.RemoveAll(i => i.methodName == methodName); }
-
-        public bool IsInvoking() { return invokes.Count > 0; }
-
-        public bool IsInvoking(string methodName) { return invokes.Exists(i => i.methodName == methodName); }
     }
 
     internal sealed class Invocation
     {
-        internal MonoBehaviour owner;
         internal string methodName;
         internal float time;
         internal float repeatRate;

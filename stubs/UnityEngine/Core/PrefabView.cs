@@ -257,17 +257,5 @@ namespace UnityEngine
                 }
             }
         }
-
-        // Host.Reset: the templates go too, so cached references to them read as null.
-        internal static void Clear()
-        {
-            foreach (GameObject root in templates.Values)
-                foreach (Transform t in Runtime.Tree(root.transform))
-                {
-                    t.gameObject.destroyed = true;
-                    t.gameObject.components.ForEach(c => c.destroyed = true);
-                }
-            templates.Clear();
-        }
     }
 }

@@ -95,11 +95,5 @@ namespace UnityEngine
             }
             return current;
         }
-
-        internal static void Clear()
-        {
-            assets.Clear();
-            PrefabView.Clear();
-        }
     }
 }

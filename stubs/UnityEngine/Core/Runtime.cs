@@ -6,7 +6,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Reflection;
-using UnityEngine.SceneManagement;
 
 namespace UnityEngine
 {
@@ -357,33 +356,6 @@ namespace UnityEngine
             foreach (MonoBehaviour mb in behaviours.ToArray())
                 if (!mb.destroyed && mb.isActiveAndEnabled)
                     Messages.Call(mb, "OnApplicationFocus", focus);
-        }
-
-        // Drops every object and all state silently (Host.Reset).
-        internal static void Reset()
-        {
-            foreach (Transform root in roots.ToArray())
-                foreach (Transform t in Tree(root))
-                {
-                    foreach (Component c in t.gameObject.components)
-                        c.destroyed = true;
-                    t.gameObject.destroyed = true;
-                }
-            roots.Clear();
-            behaviours.Clear();
-            startQueue.Clear();
-            foreach (Coroutine co in coroutines)
-                co.done = true;
-            coroutines.Clear();
-            destroyQueue.Clear();
-            delayedDestroys.Clear();
-            scenes.Clear();
-            activeScene = "";
-            pendingScene = null;
-            pendingSceneOp = null;
-            beforeUpdate = null;
-            deferred = null;
-            Resources.Clear();
         }
     }
 

@@ -1,4 +1,4 @@
-// Stand-in for Unity's UnityEngine.SceneManagement (SceneManager, Scene, LoadSceneMode) and
+// Stand-in for Unity's UnityEngine.SceneManagement (SceneManager, Scene) and
 // UnityEngine.AsyncOperation. A scene is the builder registered with Host.RegisterScene; loading
 // one (at the start of the next frame, as in Unity) destroys every root object that is not
 // DontDestroyOnLoad and runs the builder again.
@@ -9,7 +9,6 @@ namespace UnityEngine
     public class AsyncOperation : YieldInstruction
     {
         public bool isDone { get; private set; }
-        public float progress { get { return isDone ? 1f : 0f; } }
         public event Action<AsyncOperation> completed;
 
         internal void Finish()
@@ -23,12 +22,6 @@ namespace UnityEngine
 
 namespace UnityEngine.SceneManagement
 {
-    public enum LoadSceneMode
-    {
-        Single,
-        Additive
-    }
-
     public struct Scene
     {
         internal Scene(string name) { this.name = name; }
@@ -39,8 +32,6 @@ namespace UnityEngine.SceneManagement
     public static class SceneManager
     {
         public static Scene GetActiveScene() { return new Scene(Runtime.activeScene); }
-
-        public static void LoadScene(string sceneName) { LoadSceneAsync(sceneName); }
 
         public static AsyncOperation LoadSceneAsync(string sceneName)
         {

@@ -21,12 +21,5 @@ namespace UnityEngine
             timeD += Step * timeScale;
             timeSinceLevelLoadD += Step * timeScale;
         }
-
-        internal static void Reset()
-        {
-            timeD = unscaledTimeD = timeSinceLevelLoadD = 0;
-            timeScale = 1f;
-            frameCount = 0;
-        }
     }
 }

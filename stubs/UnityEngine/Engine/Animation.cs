@@ -7,13 +7,11 @@ namespace UnityEngine
 {
     public struct AnimatorStateInfo
     {
-        internal AnimatorStateInfo(float length, float normalizedTime)
+        internal AnimatorStateInfo(float normalizedTime)
         {
-            this.length = length;
             this.normalizedTime = normalizedTime;
         }
 
-        public float length { get; }
         public float normalizedTime { get; }
     }
 
@@ -28,7 +26,7 @@ namespace UnityEngine
             {
                 startTime = Time.time;
             }
-            return new AnimatorStateInfo(StateLength, (Time.time - startTime) / StateLength);
+            return new AnimatorStateInfo((Time.time - startTime) / StateLength);
         }
     }
 

@@ -20,7 +20,7 @@ namespace UnityEngine.Audio
         {
             if (!groups.TryGetValue(subPath, out AudioMixerGroup group))
             {
-                groups[subPath] = group = new AudioMixerGroup { name = subPath, audioMixer = this };
+                groups[subPath] = group = new AudioMixerGroup { name = subPath };
             }
             return new[] { group };
         }
@@ -29,15 +29,6 @@ namespace UnityEngine.Audio
     public class AudioMixerGroup : Object
     {
         internal AudioMixerGroup()
-        {
-        }
-
-        public AudioMixer audioMixer { get; internal set; }
-    }
-
-    public class AudioMixerSnapshot : Object
-    {
-        internal AudioMixerSnapshot()
         {
         }
     }

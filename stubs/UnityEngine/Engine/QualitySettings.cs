@@ -8,7 +8,6 @@ namespace UnityEngine
     public enum ShadowProjection { CloseFit, StableFit }
     public enum ShadowmaskMode { Shadowmask, DistanceShadowmask }
     public enum BlendWeights { OneBone = 1, TwoBones = 2, FourBones = 4 }
-    public enum FullScreenMode { ExclusiveFullScreen, FullScreenWindow, MaximizedWindow, Windowed }
 
     public static class QualitySettings
     {

@@ -30,9 +30,6 @@ namespace UnityEngine
         /// <summary>A float in [0, 1], both ends included.</summary>
         public static float value { get { return (Next() & 0x7FFFFFu) / 8388607f; } }
 
-        /// <summary>A float in [min, max], both ends included.</summary>
-        public static float Range(float min, float max) { return min + (max - min) * value; }
-
         /// <summary>An int in [min, max), or min when both are equal; (max, min] when max is lower.</summary>
         public static int Range(int min, int max)
         {

@@ -1,4 +1,4 @@
-// Stand-in for Unity's rendering objects: Shader, Material, Mesh, Font, Graphics, Renderer,
+// Stand-in for Unity's rendering objects: Shader, Material, Graphics, Renderer,
 // Camera, Canvas, CanvasGroup. Nothing is drawn; they hold the state the game sets and reads.
 using System.Collections.Generic;
 
@@ -59,21 +59,7 @@ namespace UnityEngine
 
         public void SetFloat(string name, float value) { floats[name] = value; }
 
-        public Texture GetTexture(string name)
-        {
-            textures.TryGetValue(name, out Texture value);
-            return value;
-        }
-
         public void SetTexture(string name, Texture value) { textures[name] = value; }
-    }
-
-    public sealed class Mesh : Object
-    {
-    }
-
-    public sealed class Font : Object
-    {
     }
 
     public static class Graphics
@@ -125,7 +111,6 @@ namespace UnityEngine
         /// <summary>Kept within 0..1, as Unity does.</summary>
         public float alpha { get { return groupAlpha; } set { groupAlpha = Mathf.Clamp01(value); } }
         public bool interactable { get; set; } = true;
-        public bool blocksRaycasts { get; set; } = true;
         public bool ignoreParentGroups { get; set; }
     }
 }

@@ -2,7 +2,6 @@
 // hold their size and settings but no pixels (nothing is drawn here). LoadImage takes the size
 // from a PNG's IHDR header; EncodeToPNG writes a real PNG of the texture's size, all pixels
 // transparent black (the stand-in's picture of a screen that draws nothing).
-using System;
 using System.IO;
 using System.IO.Compression;
 
@@ -12,14 +11,11 @@ namespace UnityEngine
 
     public enum TextureWrapMode { Repeat, Clamp, Mirror, MirrorOnce }
 
-    public enum FilterMode { Point, Bilinear, Trilinear }
-
     public class Texture : Object
     {
         public virtual int width { get; set; }
         public virtual int height { get; set; }
         public TextureWrapMode wrapMode { get; set; }
-        public FilterMode filterMode { get; set; } = FilterMode.Bilinear;
     }
 
     public class Texture2D : Texture
@@ -32,18 +28,10 @@ namespace UnityEngine
         {
             this.width = width;
             this.height = height;
-            format = textureFormat;
         }
-
-        public TextureFormat format { get; private set; }
-        public bool isReadable { get; private set; } = true;
 
         public void Apply(bool updateMipmaps = true, bool makeNoLongerReadable = false)
         {
-            if (makeNoLongerReadable)
-            {
-                isReadable = false;
-            }
         }
 
         /// <summary>Reads the screen into the texture; the screen draws nothing, so the texture stays blank.</summary>
@@ -54,11 +42,6 @@ namespace UnityEngine
 
     public class RenderTexture : Texture
     {
-        public RenderTexture(int width, int height, int depth)
-        {
-            this.width = width;
-            this.height = height;
-        }
     }
 
     public static class ImageConversion

@@ -37,8 +37,6 @@ namespace UnityEngine.UI
             PreferredSize
         }
 
-        public FitMode horizontalFit { get; set; }
-
         public FitMode verticalFit { get; set; }
 
         protected virtual void LateUpdate()

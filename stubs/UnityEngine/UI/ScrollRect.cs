@@ -46,11 +46,6 @@ namespace UnityEngine.UI
 
         public ScrollRectEvent onValueChanged { get; set; } = new ScrollRectEvent();
 
-        public Vector2 normalizedPosition
-        {
-            get { return m_NormalizedPosition; }
-        }
-
         public float verticalNormalizedPosition
         {
             get { return m_NormalizedPosition.y; }

@@ -70,11 +70,6 @@ namespace UnityEngine.UI
 
         public SliderEvent onValueChanged { get; set; } = new SliderEvent();
 
-        public virtual void SetValueWithoutNotify(float input)
-        {
-            Set(input, false);
-        }
-
         protected virtual void Set(float input, bool sendCallback = true)
         {
             float newValue = Mathf.Clamp(input, minValue, maxValue);
@@ -102,7 +97,6 @@ namespace UnityEngine.UI
         }
 
         private float m_Value;
-        private float m_Size = 0.2f;
 
         public RectTransform handleRect { get; set; }
 
@@ -119,20 +113,9 @@ namespace UnityEngine.UI
             set { Set(value); }
         }
 
-        public float size
-        {
-            get { return m_Size; }
-            set { m_Size = Mathf.Clamp01(value); }
-        }
-
         public int numberOfSteps { get; set; }
 
         public ScrollEvent onValueChanged { get; set; } = new ScrollEvent();
-
-        public virtual void SetValueWithoutNotify(float input)
-        {
-            Set(input, false);
-        }
 
         // The event reports the stepped value and fires only when that value changes.
         private void Set(float input, bool sendCallback = true)
