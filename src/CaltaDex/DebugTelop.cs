@@ -57,6 +57,7 @@ namespace CaltaDex
 		{
 			if (StatusManager.gameMode == StatusManager.GameMode.Debug && Input.GetKeyDown(KeyCode.F11))
 			{
+				WriteTextVariable();
 			}
 		}
 

@@ -45,6 +45,13 @@ namespace Game.Tests
                 output = game.Play("wait 60; click Canvas/BootController; wait 120; click Canvas/BootController; wait 300; key Z; wait 200; screen");
                 Assert.Contains("MapSceneController/map_floorname_text: text=\"テスト階層\"", output);
                 Assert.DoesNotContain("Exception", game.Errors.ToString());
+
+                // A missing sound shows on the debug telop, and F11 writes the in-game variables out then.
+                File.Delete(Path.Combine(assets, "StreamingAssets/sound/bgm/bgm_snd_a.ogg"));
+                output = game.Play("wait 60; click Canvas/BootController; wait 120; click Canvas/BootController; wait 300; click Canvas/TitleController/title_btn_start; wait 300; "
+                    + "click Canvas/AdventureSceneController/ClickArea; wait 90; click Canvas/AdventureSceneController/ClickArea; wait 90; click Canvas/SelectObject/selection#3; wait 60; screen; key F11");
+                Assert.Contains("DebugTelop/DebugText: text=\"BGM：bgm_snd_aがありませんでした\"", output);
+                Assert.Contains("*Ingame変数*", File.ReadAllText(Path.Combine(assets, "StreamingAssets/CheckDebugImage.txt")));
             }
         }
 
