@@ -33,6 +33,7 @@ namespace Labyrinth
 			{
 				MapListManager.Instance.s_enemyData.SetBattleTurn (1);
 			}
+			MapListManager.Instance.SetItem ();
 			MapListManager.Instance.s_playerState.SetAtkP ();
 			MapListManager.Instance.s_playerState.SetDefP ();
 

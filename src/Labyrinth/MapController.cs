@@ -274,6 +274,7 @@ namespace Labyrinth
                 MapListManager.Instance.SetRoomData(MapListManager.Instance.s_date.GetNowFloorId);
             }
 
+            MapListManager.Instance.SetItem();
             MapListManager.Instance.s_playerState.SetAtkP();
             MapListManager.Instance.s_playerState.SetDefP();
 

@@ -44,6 +44,8 @@ namespace Game.Tests
                 // On the title, Z opens the map with the code's test data (floor 1: gamedata.debugkeys.sql).
                 output = game.Play("wait 60; click Canvas/BootController; wait 120; click Canvas/BootController; wait 300; key Z; wait 200; screen");
                 Assert.Contains("MapSceneController/map_floorname_text: text=\"テスト階層\"", output);
+                // Its charm (item 4, atk +2) counts on the map, as the held items' buffs do.
+                Assert.Contains("MapSceneController/map_atk_bonus: text=\"+2\"", output);
                 Assert.DoesNotContain("Exception", game.Errors.ToString());
 
                 // A missing sound shows on the debug telop, and F11 writes the in-game variables out then.
