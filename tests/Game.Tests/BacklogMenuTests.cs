@@ -5,9 +5,8 @@ namespace Game.Tests
 {
     public class BacklogMenuTests
     {
-        private const string Title = "wait 60; click Canvas/BootController; wait 120; click Canvas/BootController; wait 300; ";
         private const string Next = "click Canvas/AdventureSceneController/ClickArea; wait 120; ";
-        private const string Hub = Title + "click Canvas/TitleController/title_btn_start; wait 300; " + Next + Next + "click Canvas/SelectObject/selection#";
+        private const string Hub = GameRun.ToTitle + "click Canvas/TitleController/title_btn_start; wait 300; " + Next + Next + "click Canvas/SelectObject/selection#";
         private const string Popup = "rclick; wait 60; click Canvas/PopUpMenuController/UI/";
         private const string Log = "Canvas/BacklogController/LogPanelView/Content/BacklogController";
         private const string Text = "MessageTextController/Text: text=";
@@ -63,7 +62,7 @@ namespace Game.Tests
                 // next start reads the setting back. The title button goes straight to the title
                 // with the BGM stopped, and the title's exit button ends the program.
                 string system = "click Canvas/ConfigController/ConfigScene/SystemConfig/";
-                Assert.Empty(game.Play(Title + "click Canvas/TitleController/title_btn_config; wait 120; click Canvas/ConfigController/CommonSystemPanel/PageTab/System; wait 30; "
+                Assert.Empty(game.Play(GameRun.ToTitle + "click Canvas/TitleController/title_btn_config; wait 120; click Canvas/ConfigController/CommonSystemPanel/PageTab/System; wait 30; "
                     + system + "Item1/ToggleButton/Off; wait 10; " + system + "SystemCommonUI/SystemButtonGrid/ExitButton; wait 30; screen"));
                 screens = Screens(game.Play(Hub + "3; wait 120; screen; click Canvas/AdventureSceneController/MessageWindowObject/UIObject/MessageWindowButton/TitleButton; wait 200; screen; "
                     + "click Canvas/TitleController/title_btn_exit; wait 30; screen"));

@@ -21,7 +21,7 @@ namespace Game.Tests
                 // then strikes twice.
                 string assets = game.CopyAssets(true);
 
-                string[] screens = game.Play("wait 60; click Canvas/BootController; wait 120; click Canvas/BootController; wait 300; key C; wait 250; screen; "
+                string[] screens = game.Play(GameRun.ToTitle + "key C; wait 250; screen; "
                     + "click battle_skill_3; click battle_btn_decision; wait 800; screen; "
                     + "click battle_skill_3; click battle_btn_decision; wait 800; screen; "
                     + "click battle_skill_2; click battle_skill_3; click battle_btn_decision; wait 800; screen; "

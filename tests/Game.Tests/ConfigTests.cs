@@ -5,8 +5,7 @@ namespace Game.Tests
 {
     public class ConfigTests
     {
-        private const string Title = "wait 60; click Canvas/BootController; wait 120; click Canvas/BootController; wait 300; ";
-        private const string Open = Title + "click Canvas/TitleController/title_btn_config; wait 120; ";
+        private const string Open = GameRun.ToTitle + "click Canvas/TitleController/title_btn_config; wait 120; ";
         private const string Tab = "click Canvas/ConfigController/CommonSystemPanel/PageTab/";
         private const string Page = "Canvas/ConfigController/ConfigScene/";
 

@@ -21,7 +21,7 @@ namespace Game.Tests
                 string[] start = File.ReadAllLines(Path.Combine(assets, "StreamingAssets/scripts/start.snr"));
                 string[] labels = start.Where(x => x.StartsWith(":") && !x.StartsWith(":@")).Select(x => x.Substring(1)).ToArray();
 
-                string output = game.Play("wait 60; click Canvas/BootController; wait 120; click Canvas/BootController; wait 300; key LeftShift; wait 60; screen; "
+                string output = game.Play(GameRun.ToTitle + "key LeftShift; wait 60; screen; "
                     + "click " + Screen + "ScrollRect/Content/DebugSceneButton(Clone)#" + (Array.IndexOf(files, "start.snr") + 1) + "; screen; "
                     + "click " + Screen + "ScrollRect2/Content/" + Array.IndexOf(labels, "talk") + "; wait 120; screen; key F12");
                 string[] screens = output.Split(new[] { "Canvas/ControlPanel:" }, StringSplitOptions.RemoveEmptyEntries);
@@ -42,7 +42,7 @@ namespace Game.Tests
                 Assert.DoesNotContain("Exception", game.Errors.ToString());
 
                 // On the title, Z opens the map with the code's test data (floor 1: gamedata.debugkeys.sql).
-                output = game.Play("wait 60; click Canvas/BootController; wait 120; click Canvas/BootController; wait 300; key Z; wait 200; screen");
+                output = game.Play(GameRun.ToTitle + "key Z; wait 200; screen");
                 Assert.Contains("MapSceneController/map_floorname_text: text=\"テスト階層\"", output);
                 // Its charm (item 4, atk +2) counts on the map, as the held items' buffs do.
                 Assert.Contains("MapSceneController/map_atk_bonus: text=\"+2\"", output);
@@ -50,7 +50,7 @@ namespace Game.Tests
 
                 // A missing sound shows on the debug telop, and F11 writes the in-game variables out then.
                 File.Delete(Path.Combine(assets, "StreamingAssets/sound/bgm/bgm_snd_a.ogg"));
-                output = game.Play("wait 60; click Canvas/BootController; wait 120; click Canvas/BootController; wait 300; click Canvas/TitleController/title_btn_start; wait 300; "
+                output = game.Play(GameRun.ToTitle + "click Canvas/TitleController/title_btn_start; wait 300; "
                     + "click Canvas/AdventureSceneController/ClickArea; wait 90; click Canvas/AdventureSceneController/ClickArea; wait 90; click Canvas/SelectObject/selection#3; wait 60; screen; key F11");
                 Assert.Contains("DebugTelop/DebugText: text=\"BGM：bgm_snd_aがありませんでした\"", output);
                 Assert.Contains("*Ingame変数*", File.ReadAllText(Path.Combine(assets, "StreamingAssets/CheckDebugImage.txt")));

@@ -16,7 +16,7 @@ namespace Game.Tests
             using (GameRun game = new GameRun())
             {
                 string output = game.Play(
-                    "wait 60; click Canvas/BootController; wait 120; click Canvas/BootController; wait 300; " +
+                    GameRun.ToTitle +
                     "click Canvas/TitleController/title_btn_start; wait 300; " + Next + Next +
                     "click Canvas/SelectObject/selection#4; wait 200; " + Next + "wait 100; screen; " +
                     "click " + Rooms + "4/map_room; click " + Rooms + "2/map_room; wait 30; screen; " +

@@ -8,7 +8,6 @@ namespace Game.Tests
 {
     public class GalleryTests
     {
-        private const string Boot = "wait 60; click Canvas/BootController; wait 120; click Canvas/BootController; wait 300; ";
         private const string Next = "click Canvas/AdventureSceneController/ClickArea; wait 200; ";
         private const string Gallery = "Canvas/CGSceneGalleryController/";
         private const string Visual = Gallery + "CGGalleryController/";
@@ -21,7 +20,7 @@ namespace Game.Tests
             using (GameRun game = new GameRun())
             {
                 // The hub's "回想" plays replay.snr: \RPSET, bgm_01, the CGs ev_002 and ev_006; then back to the title.
-                string[] screens = Screens(game.Play(Boot + "click Canvas/TitleController/title_btn_start; wait 300; " + Next + Next +
+                string[] screens = Screens(game.Play(GameRun.ToTitle + "click Canvas/TitleController/title_btn_start; wait 300; " + Next + Next +
                     "click Canvas/SelectObject/selection#5; wait 200; " + Next + Next +
                     "click Canvas/AdventureSceneController/MessageWindowObject/UIObject/MessageWindowButton/TitleButton; wait 60; " +
                     "click Canvas/TitleButton_Click/YesButton; wait 200; " +
@@ -69,7 +68,7 @@ namespace Game.Tests
                 Assert.DoesNotContain("Exception", game.Errors.ToString());
 
                 // Quitting writes UserSaveData, and the next start reads what was seen back from it.
-                string output = game.Play(Boot + "click Canvas/TitleController/title_btn_visual; wait 120; screen");
+                string output = game.Play(GameRun.ToTitle + "click Canvas/TitleController/title_btn_visual; wait 120; screen");
                 Assert.Contains(Visual + Page + "ThumbnailPanel0/thumbs/ev_002_thumb: sprite= alpha=1", output);
             }
         }

@@ -17,6 +17,9 @@ namespace Game.Tests
     {
         public readonly string Home = Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N"));
 
+        /// <summary>The boot's two clicks past the logos, then the title.</summary>
+        public const string ToTitle = "wait 60; click Canvas/BootController; wait 120; click Canvas/BootController; wait 300; ";
+
         /// <summary>What the game wrote to standard error in the last run (its log).</summary>
         public readonly StringBuilder Errors = new StringBuilder();
 

@@ -15,7 +15,7 @@ namespace Game.Tests
             using (GameRun game = new GameRun())
             {
                 string[] screens = game.Play(
-                    "wait 60; click Canvas/BootController; wait 120; click Canvas/BootController; wait 300; " +
+                    GameRun.ToTitle +
                     "click Canvas/TitleController/title_btn_start; wait 300; " + Next + Next +
                     "click Canvas/SelectObject/selection#2; wait 200; screen; " +
                     "click Canvas/AdventureSceneController/ClickArea; wait 10; screen; wait 200; screen; " +

@@ -16,7 +16,7 @@ namespace Game.Tests
         // New game, the hub's dungeon, rooms 2 (a choice), 4 (a script scene) and 5: the battle with
         // enemy 9001, won in four turns of a slash (skill slot 2), then the click after the victory.
         private const string ToSkillScreen =
-            "wait 60; click Canvas/BootController; wait 120; click Canvas/BootController; wait 300; " +
+            GameRun.ToTitle +
             "click Canvas/TitleController/title_btn_start; wait 300; " + Next + Next +
             "click Canvas/SelectObject/selection#4; wait 200; " + Next + "wait 100; " +
             "click " + Rooms + "2/map_room; wait 30; click map_sel_2; wait 100; click " + Rooms + "4/map_room; wait 200; " + Next + "wait 100; " +

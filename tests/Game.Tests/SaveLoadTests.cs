@@ -10,7 +10,6 @@ namespace Game.Tests
 {
     public class SaveLoadTests
     {
-        private const string Boot = "wait 60; click Canvas/BootController; wait 120; click Canvas/BootController; wait 300; ";
         private const string Next = "click Canvas/AdventureSceneController/ClickArea; wait 90; ";
         private const string Window = "Canvas/AdventureSceneController/MessageWindowObject/UIObject/MessageWindowButton/";
         private const string Screen = "Canvas/SaveLoadController/";
@@ -28,7 +27,7 @@ namespace Game.Tests
                 string assets = game.CopyAssets();
                 File.WriteAllText(Path.Combine(assets, "StreamingAssets/scripts/start.snr"), Script);
 
-                string[] screens = Screens(game.Play(Boot + "click Canvas/TitleController/title_btn_start; wait 300; " + Next
+                string[] screens = Screens(game.Play(GameRun.ToTitle + "click Canvas/TitleController/title_btn_start; wait 300; " + Next
                     + "click " + Window + "SaveButton; wait 200; click " + Screen + "SaveController/" + Slot1 + "BackGround#1; wait 60; screen; "
                     + "click Canvas/SaveButton_Click/YesButton; wait 300; screen; "
                     + "click " + Screen + "CommonSystem/SystemCommonUI/SystemButtonGrid/BackButton; wait 200; " + Next + Next
@@ -57,7 +56,7 @@ namespace Game.Tests
                 Assert.DoesNotContain("Exception", game.Errors.ToString());
 
                 // A new start: the title's continue takes the newest save.
-                screens = Screens(game.Play(Boot + "click Canvas/TitleController/title_btn_restart; wait 300; screen; " + Next + "screen"));
+                screens = Screens(game.Play(GameRun.ToTitle + "click Canvas/TitleController/title_btn_restart; wait 300; screen; " + Next + "screen"));
                 Assert.Equal("二つ目\\n", Text(screens[0]));
                 Assert.Equal("値 : 6", Text(screens[1]));
                 Assert.DoesNotContain("Exception", game.Errors.ToString());
@@ -71,7 +70,7 @@ namespace Game.Tests
             {
                 // Three quick slots (sl_area_qsaveloadvalue): the 4th and 5th saves go over the oldest.
                 string quickSave = "click " + Window + "QuickSaveButton; wait 60; click Canvas/SaveButton_Click/YesButton; wait 60; ";
-                string output = game.Play(Boot + "click Canvas/TitleController/title_btn_start; wait 300; "
+                string output = game.Play(GameRun.ToTitle + "click Canvas/TitleController/title_btn_start; wait 300; "
                     + quickSave + quickSave + quickSave + quickSave + Next + quickSave + Next + Next + "click " + Window + "QuickLoadButton; wait 300; screen");
 
                 string[] byAge = Directory.GetFiles(game.SaveFolder, "QuickSave*.dat").OrderBy(File.GetLastWriteTimeUtc).Select(Path.GetFileName).ToArray();
@@ -80,7 +79,7 @@ namespace Game.Tests
                 Assert.DoesNotContain("Exception", game.Errors.ToString());
 
                 // After a quick load, a new game from the title starts at the top, not at the save.
-                output = game.Play(Boot + "click Canvas/TitleController/title_btn_start; wait 300; " + quickSave + Next
+                output = game.Play(GameRun.ToTitle + "click Canvas/TitleController/title_btn_start; wait 300; " + quickSave + Next
                     + "click " + Window + "QuickLoadButton; wait 300; click " + Window + "TitleButton; wait 60; click Canvas/TitleButton_Click/YesButton; wait 300; "
                     + "click Canvas/TitleController/title_btn_start; wait 300; screen");
                 Assert.Equal("ようこそ。ここは動作確認のためのシナリオです。", Text(output));

@@ -8,8 +8,7 @@ namespace Game.Tests
 {
     public class ScenarioTests
     {
-        private const string Boot = "wait 60; click Canvas/BootController; wait 120; click Canvas/BootController; wait 300; ";
-        private const string NewGame = Boot + "click Canvas/TitleController/title_btn_start; ";
+        private const string NewGame = GameRun.ToTitle + "click Canvas/TitleController/title_btn_start; ";
         private const string Click = "click Canvas/AdventureSceneController/ClickArea; ";
         private const string Next = Click + "wait 90; screen; ";
         private const string Hub = NewGame + "wait 150; " + Click + "wait 90; " + Click + "wait 90; click Canvas/SelectObject/selection#1; wait 100; screen; ";

@@ -7,7 +7,7 @@ namespace Game.Tests
 {
     public class SoundTests
     {
-        private const string Boot = "wait 60; click Canvas/BootController; wait 120; click Canvas/BootController; wait 300; click Canvas/TitleController/title_btn_start; wait 200; ";
+        private const string Boot = GameRun.ToTitle + "click Canvas/TitleController/title_btn_start; wait 200; ";
         private const string Hub = "click Canvas/AdventureSceneController/ClickArea; wait 60; click Canvas/AdventureSceneController/ClickArea; wait 60; click Canvas/SelectObject/selection#3; ";
         private const string Next = "click Canvas/AdventureSceneController/ClickArea; ";
         private const string Text = "MessageTextController/Text: text=";

@@ -28,7 +28,7 @@ namespace Game.Tests
                 Assert.True(File.Exists(Path.Combine(game.SaveFolder, "UserSaveData.dat")));
 
                 // A later start reads the user data back and reaches the title again.
-                output = game.Play("wait 60; click Canvas/BootController; wait 120; click Canvas/BootController; wait 300; screen");
+                output = game.Play(GameRun.ToTitle + "screen");
                 Assert.Contains("Canvas/TitleController/title_btn_start: sprite= alpha=1", output);
                 Assert.DoesNotContain("Exception", game.Errors.ToString());
             }
