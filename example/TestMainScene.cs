@@ -49,6 +49,23 @@ namespace Example
             GameObject gameSceneParent = new GameObject("GameSceneParent");
             gameSceneParent.transform.SetParent(canvas.transform, false);
             gameSceneParent.AddComponent<RectTransform>();
+
+            // GlobalManager sits in the scene with the developers' lists of its labels and variables,
+            // which look for it on their own object; GameViewController then makes no other.
+            GameObject globalManager = new GameObject("GlobalManager");
+            globalManager.AddComponent<GlobalManager>();
+            globalManager.AddComponent<Canvas>();
+            globalManager.AddComponent<Label_View>().textList = ListText(globalManager, "LabelList");
+            globalManager.AddComponent<Variable_View>().textList = ListText(globalManager, "VariableList");
+        }
+
+        private static GameObject ListText(GameObject parent, string name)
+        {
+            GameObject list = new GameObject(name);
+            list.transform.SetParent(parent.transform, false);
+            list.AddComponent<RectTransform>();
+            list.AddComponent<Text>();
+            return list;
         }
     }
 }

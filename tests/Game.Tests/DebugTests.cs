@@ -37,6 +37,10 @@ namespace Game.Tests
                 Assert.Contains(shown, start.SkipWhile(x => x != ":talk"));
                 Assert.DoesNotContain(shown, start.TakeWhile(x => x != ":talk"));
 
+                // The scene's lists show the labels and variables that GlobalManager gathered from the scripts.
+                Assert.Matches("GlobalManager/LabelList: text=\"[^\"]*GLOBAL[^\"]*\\\\ntalk : [^\"]*start.snr", screens[0]);
+                Assert.Matches("GlobalManager/VariableList: text=\"[^\"]*Global_Permans1[^\"]*\\\\n\\$visits : 0", screens[0]);
+
                 // F12 writes the variables out.
                 Assert.Contains("*Permans変数*", File.ReadAllText(Path.Combine(assets, "StreamingAssets/CheckDebugVariable.txt")));
                 Assert.DoesNotContain("Exception", game.Errors.ToString());
