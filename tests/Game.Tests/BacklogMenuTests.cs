@@ -1,4 +1,3 @@
-using System.Text.RegularExpressions;
 using Xunit;
 
 namespace Game.Tests
@@ -16,7 +15,7 @@ namespace Game.Tests
         {
             using (GameRun game = new GameRun())
             {
-                string[] screens = Screens(game.Play(Hub + "1; wait 120; key Backspace; wait 60; screen; rclick; wait 30; screen; " + Next + "screen"));
+                string[] screens = GameRun.Screens(game.Play(Hub + "1; wait 120; key Backspace; wait 60; screen; rclick; wait 30; screen; " + Next + "screen"));
 
                 Assert.Contains(Log + "0/Text: text=\"ようこそ。ここは動作確認のためのシナリオです。\\n\"", screens[0]);
                 Assert.Contains(Log + "0/NamePlate: text=\"ナビ\"", screens[0]);
@@ -41,7 +40,7 @@ namespace Game.Tests
                 // The setting on (new user): the popup's back button and a right click close it
                 // and help, and the next click goes on; the title button and quit ask first, No
                 // keeps the game, Yes goes to the title with the graphics cleared.
-                string[] screens = Screens(game.Play(Hub + "2; wait 200; " + Next + Popup + "BackButton; wait 30; " + Next
+                string[] screens = GameRun.Screens(game.Play(Hub + "2; wait 200; " + Next + Popup + "BackButton; wait 30; " + Next
                     + Popup + "HelpButton; wait 120; screen; rclick; wait 120; screen; "
                     + Popup + "TitleButton; wait 60; screen; click Canvas/TitleButton_Click/NoButton; wait 60; rclick; wait 30; screen; "
                     + "quit; wait 30; screen; click SceneManager/FadeCanvas/ExitButton_Click/NoButton; wait 60; "
@@ -64,7 +63,7 @@ namespace Game.Tests
                 string system = "click Canvas/ConfigController/ConfigScene/SystemConfig/";
                 Assert.Empty(game.Play(GameRun.ToTitle + "click Canvas/TitleController/title_btn_config; wait 120; click Canvas/ConfigController/CommonSystemPanel/PageTab/System; wait 30; "
                     + system + "Item1/ToggleButton/Off; wait 10; " + system + "SystemCommonUI/SystemButtonGrid/ExitButton; wait 30; screen"));
-                screens = Screens(game.Play(Hub + "3; wait 120; screen; click Canvas/AdventureSceneController/MessageWindowObject/UIObject/MessageWindowButton/TitleButton; wait 200; screen; "
+                screens = GameRun.Screens(game.Play(Hub + "3; wait 120; screen; click Canvas/AdventureSceneController/MessageWindowObject/UIObject/MessageWindowButton/TitleButton; wait 200; screen; "
                     + "click Canvas/TitleController/title_btn_exit; wait 30; screen"));
                 Assert.Contains("audio AudioManager/: clip=bgm_snd_a", screens[0]);
                 Assert.DoesNotContain("TitleButton_Click", screens[1]);
@@ -73,12 +72,6 @@ namespace Game.Tests
                 Assert.Equal(2, screens.Length);
                 Assert.DoesNotContain("Exception", game.Errors.ToString());
             }
-        }
-
-        // A screen ends with the lines of what lies outside the canvas (the fade canvas) and of sound.
-        private static string[] Screens(string output)
-        {
-            return Regex.Split(output, "(?<=^(?:SceneManager/|audio )[^\n]*\n)(?=Canvas/)", RegexOptions.Multiline);
         }
     }
 }

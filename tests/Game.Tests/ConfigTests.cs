@@ -42,7 +42,7 @@ namespace Game.Tests
                     + "click " + sound + "Item1/ToggleButton/On; wait 3; click " + sound + "Item0/ToggleButton/Off; wait 3; screen; "
                     + "click " + sound + "Item0/ToggleButton/On; wait 3; " + Tab + "Voice; wait 30; " + Clicks(Page + "VoiceConfig/Item3/SliderObject/DownButton", 2)
                     + "click " + Page + "VoiceConfig/Item3/ButtonObject/TestButton; wait 3; screen");
-                string[] screens = output.Split(new[] { "Canvas/ControlPanel" }, System.StringSplitOptions.RemoveEmptyEntries);
+                string[] screens = GameRun.Screens(output);
 
                 Assert.Contains(sound + "Item0/SliderText: text=\"100\"", screens[0]);
                 Assert.Contains("clip=bgm_title volume=0.8\n", screens[0].Replace("\r", ""));

@@ -24,7 +24,7 @@ namespace Game.Tests
                 string output = game.Play(GameRun.ToTitle + "key LeftShift; wait 60; screen; "
                     + "click " + Screen + "ScrollRect/Content/DebugSceneButton(Clone)#" + (Array.IndexOf(files, "start.snr") + 1) + "; screen; "
                     + "click " + Screen + "ScrollRect2/Content/" + Array.IndexOf(labels, "talk") + "; wait 120; screen; key F12");
-                string[] screens = output.Split(new[] { "Canvas/ControlPanel:" }, StringSplitOptions.RemoveEmptyEntries);
+                string[] screens = GameRun.Screens(output);
 
                 // One button per script file, in name order; start.snr's shows one per global label in it.
                 Assert.Equal(files, Shown(screens[0], "ScrollRect/Content/DebugSceneButton\\(Clone\\)"));

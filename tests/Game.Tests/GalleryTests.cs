@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using System.Text.RegularExpressions;
 using CaltaDex;
 using UnityEngine;
 using Xunit;
@@ -20,7 +19,7 @@ namespace Game.Tests
             using (GameRun game = new GameRun())
             {
                 // The hub's "回想" plays replay.snr: \RPSET, bgm_01, the CGs ev_002 and ev_006; then back to the title.
-                string[] screens = Screens(game.Play(GameRun.ToTitle + "click Canvas/TitleController/title_btn_start; wait 300; " + Next + Next +
+                string[] screens = GameRun.Screens(game.Play(GameRun.ToTitle + "click Canvas/TitleController/title_btn_start; wait 300; " + Next + Next +
                     "click Canvas/SelectObject/selection#5; wait 200; " + Next + Next +
                     "click Canvas/AdventureSceneController/MessageWindowObject/UIObject/MessageWindowButton/TitleButton; wait 60; " +
                     "click Canvas/TitleButton_Click/YesButton; wait 200; " +
@@ -74,10 +73,6 @@ namespace Game.Tests
         }
 
         // One screen a "screen" command: its lines end with the fade panel's and those of the playing sounds.
-        private static string[] Screens(string output)
-        {
-            return Regex.Split(output, "(?<=SceneManager/FadeCanvas/FadePanel[^\n]*\n(?:audio [^\n]*\n)*)(?!audio )");
-        }
 
         [Fact]
         public void EachViewOfACharacterIsCountedAndAnUnseenViewKeepsOneLockedEntry()

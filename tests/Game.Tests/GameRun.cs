@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
 using System.Runtime.CompilerServices;
@@ -91,6 +92,27 @@ namespace Game.Tests
                 process.WaitForExit();
                 Assert.Equal(0, process.ExitCode);
             }
+        }
+
+        /// <summary>The output cut into screens: each ends with the SceneManager's lines and the sounds.</summary>
+        public static string[] Screens(string output)
+        {
+            List<string> screens = new List<string>();
+            StringBuilder screen = new StringBuilder();
+            bool tail = false;
+            foreach (string line in output.TrimEnd('\r', '\n').Split('\n'))
+            {
+                bool end = line.StartsWith("audio ") || line.StartsWith("SceneManager/");
+                if (tail && !end)
+                {
+                    screens.Add(screen.ToString());
+                    screen.Clear();
+                }
+                screen.AppendLine(line.TrimEnd('\r'));
+                tail = end;
+            }
+            screens.Add(screen.ToString());
+            return screens.ToArray();
         }
 
         private static void Copy(string from, string to)

@@ -1,4 +1,3 @@
-using System;
 using System.IO;
 using System.Linq;
 using System.Text;
@@ -27,7 +26,7 @@ namespace Game.Tests
                 string assets = game.CopyAssets();
                 File.WriteAllText(Path.Combine(assets, "StreamingAssets/scripts/start.snr"), Script);
 
-                string[] screens = Screens(game.Play(GameRun.ToTitle + "click Canvas/TitleController/title_btn_start; wait 300; " + Next
+                string[] screens = GameRun.Screens(game.Play(GameRun.ToTitle + "click Canvas/TitleController/title_btn_start; wait 300; " + Next
                     + "click " + Window + "SaveButton; wait 200; click " + Screen + "SaveController/" + Slot1 + "BackGround#1; wait 60; screen; "
                     + "click Canvas/SaveButton_Click/YesButton; wait 300; screen; "
                     + "click " + Screen + "CommonSystem/SystemCommonUI/SystemButtonGrid/BackButton; wait 200; " + Next + Next
@@ -56,7 +55,7 @@ namespace Game.Tests
                 Assert.DoesNotContain("Exception", game.Errors.ToString());
 
                 // A new start: the title's continue takes the newest save.
-                screens = Screens(game.Play(GameRun.ToTitle + "click Canvas/TitleController/title_btn_restart; wait 300; screen; " + Next + "screen"));
+                screens = GameRun.Screens(game.Play(GameRun.ToTitle + "click Canvas/TitleController/title_btn_restart; wait 300; screen; " + Next + "screen"));
                 Assert.Equal("二つ目\\n", Text(screens[0]));
                 Assert.Equal("値 : 6", Text(screens[1]));
                 Assert.DoesNotContain("Exception", game.Errors.ToString());
@@ -95,11 +94,6 @@ namespace Game.Tests
                 new DataEncrypt().DecryptAes(reader.ReadBytes(reader.ReadInt32()), iv, out data);
                 return new ObjectPacker().Unpack<PackSaveData>(data);
             }
-        }
-
-        private static string[] Screens(string output)
-        {
-            return output.Split(new[] { "SceneManager/FadeCanvas/FadePanel" }, StringSplitOptions.None);
         }
 
         private static string Text(string screen)

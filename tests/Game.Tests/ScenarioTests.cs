@@ -1,4 +1,3 @@
-using System;
 using System.IO;
 using System.Linq;
 using System.Text.RegularExpressions;
@@ -19,7 +18,7 @@ namespace Game.Tests
         {
             using (GameRun game = new GameRun())
             {
-                string[] screens = Screens(game.Play(NewGame + "wait 80; screen; " + Click + "screen; " + Click + "wait 5; screen; "
+                string[] screens = GameRun.Screens(game.Play(NewGame + "wait 80; screen; " + Click + "screen; " + Click + "wait 5; screen; "
                     + "wait 90; " + Click + "wait 60; screen; click Canvas/SelectObject/selection#1; wait 100; screen"));
 
                 // The first \text block types out under the speaker's name; a click shows all of it.
@@ -45,7 +44,7 @@ namespace Game.Tests
         {
             using (GameRun game = new GameRun())
             {
-                string[] screens = Screens(game.Play(Hub + string.Concat(Enumerable.Repeat(Next, 19)) + Yes + Next
+                string[] screens = GameRun.Screens(game.Play(Hub + string.Concat(Enumerable.Repeat(Next, 19)) + Yes + Next
                     // Again: Ctrl held skips the lines read before, up to the first unread one and then to the dialog.
                     + "click Canvas/SelectObject/selection#1; wait 90; hold LeftControl 100; screen; " + Next + "hold LeftControl 300; screen; " + Yes + Next
                     + "click Canvas/SelectObject/selection#3; wait 200; click Canvas/TitleController/title_btn_extra; wait 200; screen"));
@@ -78,14 +77,9 @@ namespace Game.Tests
                 Assert.DoesNotContain("Exception", game.Errors.ToString());
 
                 // A later start keeps the permanent variable; in-game ones begin again from the script.
-                shown = Screens(game.Play(Hub + Next + Next + Next + Next)).Select(Text).ToArray();
+                shown = GameRun.Screens(game.Play(Hub + Next + Next + Next + Next)).Select(Text).ToArray();
                 Assert.Equal(new[] { "訪問回数 : 3", "また来てくれましたね。", "カウント : 10", "スコア : 6" }, shown.Skip(1).Take(4));
             }
-        }
-
-        private static string[] Screens(string output)
-        {
-            return output.Split(new[] { "SceneManager/FadeCanvas/FadePanel" }, StringSplitOptions.None);
         }
 
         private static string Text(string screen)

@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using System.IO;
 using System.Text;
 using Xunit;
@@ -18,7 +17,7 @@ namespace Game.Tests
             using (GameRun game = new GameRun())
             {
                 // New game, the hub's "サウンド"; a step a click, past the BGM's 3 s fade-in first.
-                List<string> screens = Screens(game.Play(Boot + Hub + "wait 240; screen; " + Next + "wait 90; screen; " + Next + "wait 30; screen; "
+                string[] screens = GameRun.Screens(game.Play(Boot + Hub + "wait 240; screen; " + Next + "wait 90; screen; " + Next + "wait 30; screen; "
                     + Next + "wait 30; screen; " + Next + "wait 90; screen; " + Next + "wait 90; screen"));
 
                 // Master 100 x BGM 80 (the config's defaults) x the command's 100 % x the row's 100 %.
@@ -60,7 +59,7 @@ namespace Game.Tests
                 // \SE_PLAY then \SE_WAIT: the 3 s chime holds the next text until it ends.
                 commands.Append(Next + "wait 60; screen; wait 240; screen; " + Next + "wait 60; screen; " + Next + "wait 60; screen; ");
                 commands.Append(Next + "wait 60; " + Next + "wait 90; " + Next + "wait 60; screen; " + Next + "wait 60; screen; wait 200; screen");
-                List<string> screens = Screens(game.Play(commands.ToString()));
+                string[] screens = GameRun.Screens(game.Play(commands.ToString()));
 
                 Plays("SystemSeController: clip=sysse_click1 volume=0 mute", screens[0]);
                 Plays("clip=bgm_snd_a volume=0.3", screens[0]);
@@ -83,27 +82,6 @@ namespace Game.Tests
         private static void Plays(string sound, string screen)
         {
             Assert.Contains(sound + System.Environment.NewLine, screen);
-        }
-
-        /// <summary>The output cut into screens: each ends with the SceneManager's lines and the sounds.</summary>
-        private static List<string> Screens(string output)
-        {
-            List<string> screens = new List<string>();
-            StringBuilder screen = new StringBuilder();
-            bool tail = false;
-            foreach (string line in output.Split('\n'))
-            {
-                bool end = line.StartsWith("audio ") || line.StartsWith("SceneManager/");
-                if (tail && !end)
-                {
-                    screens.Add(screen.ToString());
-                    screen.Clear();
-                }
-                screen.AppendLine(line.TrimEnd('\r'));
-                tail = end;
-            }
-            screens.Add(screen.ToString());
-            return screens;
         }
     }
 }
