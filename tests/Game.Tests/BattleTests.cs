@@ -36,6 +36,9 @@ namespace Game.Tests
                 Assert.Equal(new[] { "2", "17", "-1", "50", "5" }, new[] { "battle_turn", "battle_ehp_now", "battle_edef_bonus", "battle_hp_now", "battle_ap_now" }.Select(x => Text(screens[1], x)));
                 // Turn 2: the charged strike, 6 x 1.5 - def 2.
                 Assert.Equal(new[] { "10", "43" }, new[] { "battle_ehp_now", "battle_hp_now" }.Select(x => Text(screens[2], x)));
+                // The enemy's BGM (a 3 s clip) still plays 1050 frames in: it loops (the sounds of
+                // the second screen open the third piece).
+                Assert.Contains("audio AudioManager/: clip=bgm_battle", screens[2]);
                 // Turn 3: (10 + 5) x 60 % leaves 1 HP, the strike is evaded, the poison ends the battle.
                 Assert.Equal(new[] { "0", "43", "+5" }, new[] { "battle_ehp_now", "battle_hp_now", "battle_atk_bonus" }.Select(x => Text(screens[3], x)));
                 Assert.Single(Regex.Matches(screens[3], "PlayerVictoryBanner"));
