@@ -137,21 +137,31 @@ INSERT INTO db_enemy_action (id, name, dispname, numberatk, damage, ignoredef, d
     (9009, '叩きつけ', '叩きつけ', 1, 150, 0, 0, 0, 1, 0, 0, 0, 0, 0, 0, 0, 0, 0, 0, 9109),
     (9010, '再生', '再生', 1, 0, 0, 0, 0, 0, 0, 0, 0, 0, 10, 0, 0, 0, 0, 0, 9110);
 
--- Skills. A level-up is the next id (MapListManager.SetHaveSkill), so 9002, 9004 and 9006 are
--- level 2 of 9001, 9003 and 9005.
+-- Skills. A skill's levels 1 to 5 are five consecutive ids, and a level-up is the next id
+-- (SkillGetScreenController, MapListManager.SetHaveSkill; level 5 is the top): drain 9001-9005,
+-- charge 9006-9010, guard 9011-9015. The reward pools name their level 1.
 INSERT INTO db_skill (id, typeid, name, dispname, level, icon, iconl, type, ap, numberatk, damage, ignoredef, drainhp, poison, defend, avo, defendvalue, chargemultiplier, healnumber, turn, atkbuff, defbuff, atkdebuff, defdebuff, resistdebuff, nextturnapgain, magicdamage, skillusecount, attackcount, enemydebuff, enemypoison, textid) VALUES
     (61, 61, '毒牙', '毒牙', 1, 'icon_skill_poison', 'icon_skill_poison', 0, 2, 1, 60, 0, 0, 1, 0, 0, 0, 0, 0, 2, 0, 0, 0, 30, 0, 0, 0, 0, 0, 0, 0, 9202),
     (91, 91, '影走り', '影走り', 1, 'icon_skill_shadow', 'icon_skill_shadow', 0, 1, 1, 0, 0, 0, 0, 0, 1, 0, 0, 0, 2, 150, 0, 0, 0, 0, 0, 0, 0, 0, 0, 0, 9203),
     (9001, 9001, '吸血', '吸血', 1, 'icon_skill_drain', 'icon_skill_drain', 0, 2, 1, 80, 0, 5, 0, 0, 0, 0, 0, 0, 0, 0, 0, 0, 0, 0, 0, 0, 0, 0, 0, 0, 9204),
     (9002, 9001, '吸血', '吸血', 2, 'icon_skill_drain', 'icon_skill_drain', 0, 2, 1, 100, 0, 8, 0, 0, 0, 0, 0, 0, 0, 0, 0, 0, 0, 0, 0, 0, 0, 0, 0, 0, 9204),
-    (9003, 9003, '溜め', '溜め', 1, 'icon_skill_charge', 'icon_skill_charge', 0, 1, 1, 0, 0, 0, 0, 0, 0, 0, 150, 0, 0, 0, 0, 0, 0, 0, 1, 0, 0, 0, 0, 0, 9205),
-    (9004, 9003, '溜め', '溜め', 2, 'icon_skill_charge', 'icon_skill_charge', 0, 1, 1, 0, 0, 0, 0, 0, 0, 0, 200, 0, 0, 0, 0, 0, 0, 0, 1, 0, 0, 0, 0, 0, 9205),
-    (9005, 9005, '身構え', '身構え', 1, 'icon_skill_guard', 'icon_skill_guard', 0, 1, 1, 0, 0, 0, 0, 1, 0, 3, 0, 0, 2, 0, 150, 0, 0, 0, 0, 0, 0, 0, 0, 0, 9206),
-    (9006, 9005, '身構え', '身構え', 2, 'icon_skill_guard', 'icon_skill_guard', 0, 1, 1, 0, 0, 0, 0, 1, 0, 5, 0, 0, 2, 0, 200, 0, 0, 0, 0, 0, 0, 0, 0, 0, 9206);
+    (9003, 9001, '吸血', '吸血', 3, 'icon_skill_drain', 'icon_skill_drain', 0, 2, 1, 120, 0, 11, 0, 0, 0, 0, 0, 0, 0, 0, 0, 0, 0, 0, 0, 0, 0, 0, 0, 0, 9204),
+    (9004, 9001, '吸血', '吸血', 4, 'icon_skill_drain', 'icon_skill_drain', 0, 2, 1, 140, 0, 14, 0, 0, 0, 0, 0, 0, 0, 0, 0, 0, 0, 0, 0, 0, 0, 0, 0, 0, 9204),
+    (9005, 9001, '吸血', '吸血', 5, 'icon_skill_drain', 'icon_skill_drain', 0, 2, 1, 160, 0, 17, 0, 0, 0, 0, 0, 0, 0, 0, 0, 0, 0, 0, 0, 0, 0, 0, 0, 0, 9204),
+    (9006, 9006, '溜め', '溜め', 1, 'icon_skill_charge', 'icon_skill_charge', 0, 1, 1, 0, 0, 0, 0, 0, 0, 0, 150, 0, 0, 0, 0, 0, 0, 0, 1, 0, 0, 0, 0, 0, 9205),
+    (9007, 9006, '溜め', '溜め', 2, 'icon_skill_charge', 'icon_skill_charge', 0, 1, 1, 0, 0, 0, 0, 0, 0, 0, 200, 0, 0, 0, 0, 0, 0, 0, 1, 0, 0, 0, 0, 0, 9205),
+    (9008, 9006, '溜め', '溜め', 3, 'icon_skill_charge', 'icon_skill_charge', 0, 1, 1, 0, 0, 0, 0, 0, 0, 0, 250, 0, 0, 0, 0, 0, 0, 0, 1, 0, 0, 0, 0, 0, 9205),
+    (9009, 9006, '溜め', '溜め', 4, 'icon_skill_charge', 'icon_skill_charge', 0, 1, 1, 0, 0, 0, 0, 0, 0, 0, 300, 0, 0, 0, 0, 0, 0, 0, 1, 0, 0, 0, 0, 0, 9205),
+    (9010, 9006, '溜め', '溜め', 5, 'icon_skill_charge', 'icon_skill_charge', 0, 1, 1, 0, 0, 0, 0, 0, 0, 0, 350, 0, 0, 0, 0, 0, 0, 0, 1, 0, 0, 0, 0, 0, 9205),
+    (9011, 9011, '身構え', '身構え', 1, 'icon_skill_guard', 'icon_skill_guard', 0, 1, 1, 0, 0, 0, 0, 1, 0, 3, 0, 0, 2, 0, 150, 0, 0, 0, 0, 0, 0, 0, 0, 0, 9206),
+    (9012, 9011, '身構え', '身構え', 2, 'icon_skill_guard', 'icon_skill_guard', 0, 1, 1, 0, 0, 0, 0, 1, 0, 5, 0, 0, 2, 0, 200, 0, 0, 0, 0, 0, 0, 0, 0, 0, 9206),
+    (9013, 9011, '身構え', '身構え', 3, 'icon_skill_guard', 'icon_skill_guard', 0, 1, 1, 0, 0, 0, 0, 1, 0, 7, 0, 0, 2, 0, 250, 0, 0, 0, 0, 0, 0, 0, 0, 0, 9206),
+    (9014, 9011, '身構え', '身構え', 4, 'icon_skill_guard', 'icon_skill_guard', 0, 1, 1, 0, 0, 0, 0, 1, 0, 9, 0, 0, 2, 0, 300, 0, 0, 0, 0, 0, 0, 0, 0, 0, 9206),
+    (9015, 9011, '身構え', '身構え', 5, 'icon_skill_guard', 'icon_skill_guard', 0, 1, 1, 0, 0, 0, 0, 1, 0, 11, 0, 0, 2, 0, 350, 0, 0, 0, 0, 0, 0, 0, 0, 0, 9206);
 INSERT INTO db_rewardskill (id, name, skillid1, skillid2, skillid3, skillid4, skillid5, skillid6, skillid7, skillid8, skillid9, skillid10, skillid1rate, skillid2rate, skillid3rate, skillid4rate, skillid5rate, skillid6rate, skillid7rate, skillid8rate, skillid9rate, skillid10rate) VALUES
-    (9001, 'goblin_1', 9001, 9003, 0, 0, 0, 0, 0, 0, 0, 0, 50, 50, 0, 0, 0, 0, 0, 0, 0, 0),
-    (9002, 'goblin_2', 9003, 9005, 0, 0, 0, 0, 0, 0, 0, 0, 50, 50, 0, 0, 0, 0, 0, 0, 0, 0),
-    (9003, 'goblin_3', 9005, 9001, 0, 0, 0, 0, 0, 0, 0, 0, 50, 50, 0, 0, 0, 0, 0, 0, 0, 0);
+    (9001, 'goblin_1', 9001, 9006, 0, 0, 0, 0, 0, 0, 0, 0, 50, 50, 0, 0, 0, 0, 0, 0, 0, 0),
+    (9002, 'goblin_2', 9006, 9011, 0, 0, 0, 0, 0, 0, 0, 0, 50, 50, 0, 0, 0, 0, 0, 0, 0, 0),
+    (9003, 'goblin_3', 9011, 9001, 0, 0, 0, 0, 0, 0, 0, 0, 50, 50, 0, 0, 0, 0, 0, 0, 0, 0);
 INSERT INTO db_item (id, name, dispname, icon, iconl, se, consumable, value1, value2, value3, heal, food, atk, def, buffturn, debuffturn, antichaos, antifood, antipoison, atkcounttoap, lock, textid) VALUES
     (1, '傷薬', '傷薬', 'icon_item_potion', 'icon_item_potion', '', 1, 20, 0, 0, 1, 0, 0, 0, 0, 0, 0, 0, 0, 0, 0, 9301),
     (2, '干し肉', '干し肉', 'icon_item_meat', 'icon_item_meat', '', 1, 10, 0, 0, 0, 1, 0, 0, 0, 0, 0, 0, 0, 0, 0, 9302),

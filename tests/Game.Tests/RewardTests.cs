@@ -98,6 +98,30 @@ namespace Game.Tests
             }
         }
 
+        [Fact]
+        public void TakingTheSkillOfAHeldOneRaisesItOneLevel()
+        {
+            using (GameRun game = new GameRun())
+            {
+                // The drain at level 2 (9002) held; the enemy's pool 1 can only give the drain.
+                string assets = game.CopyAssets();
+                string script = Path.Combine(assets, "StreamingAssets/scripts/dungeon.snr");
+                File.WriteAllText(script, File.ReadAllText(script).Replace("\\FLOORSET(", "\\getSkill(\"9002\")\n\\FLOORSET("));
+                game.Sql("gamedata", "UPDATE db_rewardskill SET skillid2rate = 0 WHERE id = 9001;");
+
+                string[] screens = GameRun.Screens(game.Play(ToSkillScreen + "click " + Skill + "icon/icon_skill_drain#1; wait 60; screen; " +
+                    "click Canvas/mgs_skill_check/YesButton; wait 10; screen; wait 450; click " + Map + "icon/icon_skill_drain#1; wait 10; screen"));
+
+                // The offer shows as the drain at level 3; taking it raises the held drain to level 3.
+                Assert.Contains(Skill + "InfoSkillWindow/skill_skillinfo_name: text=\"吸血\"", screens[1]);
+                Assert.Contains(Skill + "InfoSkillWindow/skill_skillinfo_level: text=\"3\"", screens[1]);
+                Assert.Contains("NoticeWindowController/Text: text=\"吸血のレベルが上がりました。\"", screens[2]);
+                Assert.Contains(Map + "InfoSkillWindow/map_skill_name: text=\"吸血\"", screens[3]);
+                Assert.Contains(Map + "InfoSkillWindow/map_skill_level: text=\"3\"", screens[3]);
+                Assert.DoesNotContain("Exception", game.Errors.ToString());
+            }
+        }
+
         // The icons shown under a screen, in hierarchy order (an icon's object takes its sprite's name).
         private static string[] Icons(string screen, string under)
         {
