@@ -64,6 +64,26 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void StayingWithTheGuideWithBothFlagsFillsTheChaosGaugeIntoTheBadEnd()
+        {
+            using (GameRun game = new GameRun())
+            {
+                string[] screens = GameRun.Screens(game.Play(
+                    GameRun.ToTitle +
+                    "click Canvas/TitleController/title_btn_start; wait 300; " + Next + Next +
+                    "click Canvas/SelectObject/selection#4; wait 200; " + Next + "wait 100; " +
+                    "click " + Rooms + "2/map_room; wait 30; click map_sel_2; wait 100; click " + Rooms + "4/map_room; wait 200; " + Next + "wait 100; " +
+                    "click " + Rooms + "6/map_room; wait 200; " + Next + "click Canvas/SelectObject/selection#2; wait 200; screen; " + Next + "wait 300; screen"));
+
+                // The guide's second choice (dungeon_chara.snr) sets $flg_bad_on and $flg_mor_nokill and
+                // fills the gauge: １１バッド＿０１.snr plays, then goes back to the title.
+                Assert.Contains("MessageTextController/Text: text=\"混沌に呑まれ、迷宮から戻ることはなかった……。\"", screens[0]);
+                Assert.Contains("Canvas/TitleController/title_btn_start:", screens[1]);
+                Assert.DoesNotContain("Exception", game.Errors.ToString());
+            }
+        }
+
+        [Fact]
         public void PlayerStatusChangesStayInTheirRanges()
         {
             MapList.S_PlayerState state = new MapList.S_PlayerState();
