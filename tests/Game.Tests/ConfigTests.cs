@@ -53,5 +53,18 @@ namespace Game.Tests
                 Assert.DoesNotContain("Exception", game.Errors.ToString());
             }
         }
+
+        [Fact]
+        public void AResolutionButtonPlaysTheCursorSoundOnHover()
+        {
+            using (GameRun game = new GameRun())
+            {
+                // The tab's hover and click take channels 0 to 2; the second resolution's hover plays
+                // the page's cursor sound on channel 3.
+                string output = game.Play(Open + Tab + "System; wait 30; click " + Page + "SystemConfig/Item7/ToggleButton/Size2; wait 3; screen");
+                Assert.Contains("audio AudioManager/SystemSeController: clip=sysse_cursor3", output);
+                Assert.DoesNotContain("Exception", game.Errors.ToString());
+            }
+        }
     }
 }
