@@ -314,12 +314,12 @@ namespace Labyrinth
 
 							});
 						} 
-						//スキルボタンを実際に持ってるスキル数まで表示させる
+						//アイテムボタンを持てるアイテム数まで表示させる
 						else if (itemsize <= MapListManager.Instance.s_playerState.GetMaxItemSlot)
 						{
 							itemarea.SetupComponent("icon/icon_item_null");
 						}
-						//スキル数以上は置かない
+						//アイテム数以上は置かない
 						else 
 						{
 							itemarea.SetActive (false);
@@ -336,12 +336,12 @@ namespace Labyrinth
 				} 
 				else 
 				{
-					//スキルボタンを実際に持ってるスキル数まで表示させる
+					//アイテムボタンを持てるアイテム数まで表示させる
 					if (itemsize <= MapListManager.Instance.s_playerState.GetMaxItemSlot) 
 					{
 						itemarea.SetupComponent("icon/icon_item_null");
 					}
-					//スキル数以上は置かない
+					//アイテム数以上は置かない
 					else 
 					{
 						itemarea.SetActive (false);

@@ -190,18 +190,17 @@ namespace Labyrinth
             int  skillid2count = 0;
             int  skillid3count = 0;
             // The three reward slots are cleared first because the loop below treats 0 as "not yet
-            // drawn" and only stops once every slot that can roll is non-zero.
+            // drawn" and only stops once every slot is non-zero.
             MapListManager.Instance.s_playerState.SetRewardSkill1(0);
             MapListManager.Instance.s_playerState.SetRewardSkill2(0);
             MapListManager.Instance.s_playerState.SetRewardSkill3(0);
             
             // Each pass makes one draw for every reward slot that is still 0, moving on to the
             // next of that pool's ten entries. After the tenth entry the counter wraps to the
-            // first, so the loop repeats until all three slots hold a skill id. A slot whose pool
-            // cannot roll (CanRoll) is left at 0.
+            // first, so the loop repeats until all three slots hold a skill id.
             while (true)
             {
-                if (MapListManager.Instance.s_playerState.GetRewardSkill1 == 0 && CanRoll(skillpool1))
+                if (MapListManager.Instance.s_playerState.GetRewardSkill1 == 0)
                 {
                     if (skillid1count == 0)
                     {
@@ -257,7 +256,7 @@ namespace Labyrinth
                     }
                 }
                 
-                if (MapListManager.Instance.s_playerState.GetRewardSkill2 == 0 && CanRoll(skillpool2))
+                if (MapListManager.Instance.s_playerState.GetRewardSkill2 == 0)
                 {
                     if (skillid2count == 0)
                     {
@@ -313,7 +312,7 @@ namespace Labyrinth
                     }
                 }
                 
-                if (MapListManager.Instance.s_playerState.GetRewardSkill3 == 0 && CanRoll(skillpool3))
+                if (MapListManager.Instance.s_playerState.GetRewardSkill3 == 0)
                 {
                     if (skillid3count == 0)
                     {
@@ -368,10 +367,10 @@ namespace Labyrinth
                         skillid3count = 0;
                     }
                 }
-                // The loop exits only when every pool that can roll has produced a hit.
-                if ((MapListManager.Instance.s_playerState.GetRewardSkill1 != 0 || !CanRoll(skillpool1))
-                    && (MapListManager.Instance.s_playerState.GetRewardSkill2 != 0 || !CanRoll(skillpool2))
-                    && (MapListManager.Instance.s_playerState.GetRewardSkill3 != 0 || !CanRoll(skillpool3)))
+                // The loop exits only when all three pools have produced a hit.
+                if (MapListManager.Instance.s_playerState.GetRewardSkill1 != 0
+                    && MapListManager.Instance.s_playerState.GetRewardSkill2 != 0
+                    && MapListManager.Instance.s_playerState.GetRewardSkill3 != 0 )
                 {
                     break;
                 }
@@ -383,11 +382,10 @@ namespace Labyrinth
                 x => x.id == MapListManager.Instance.s_playerState.GetRewardSkill2);
             var skillData3 = DataBaseHolder_Game.Instance.GetSkill().Find(
                 x => x.id == MapListManager.Instance.s_playerState.GetRewardSkill3);
-            // Each reward image uses the large icon field of its drawn skill record. An empty slot
-            // has no record, gets no sprite and hides.
-            skillImgSelList[(int)selImage.one].SetupComponent(icondirectoryName + skillData1?.iconl);
-            skillImgSelList[(int)selImage.two].SetupComponent(icondirectoryName + skillData2?.iconl);
-            skillImgSelList[(int)selImage.three].SetupComponent(icondirectoryName + skillData3?.iconl);
+            // Each reward image uses the large icon field of its drawn skill record.
+            skillImgSelList[(int)selImage.one].SetupComponent(icondirectoryName + skillData1.iconl);
+            skillImgSelList[(int)selImage.two].SetupComponent(icondirectoryName + skillData2.iconl);
+            skillImgSelList[(int)selImage.three].SetupComponent(icondirectoryName + skillData3.iconl);
             
             //取得スキル選択一つ目
             skillImgSelList[(int)selImage.one].onEnter.AddListener(() => {
@@ -928,17 +926,6 @@ namespace Labyrinth
             return false;
         }
         
-        /// <summary>
-        /// A pool can give a skill only when it exists (an enemy's pool id may be 0) and one of its
-        /// rates is above 0; the roll in Initialize would never end on any other.
-        /// </summary>
-        static bool CanRoll(RewardSkill pool)
-        {
-            return pool != null && pool.skillid1rate + pool.skillid2rate + pool.skillid3rate + pool.skillid4rate
-                + pool.skillid5rate + pool.skillid6rate + pool.skillid7rate + pool.skillid8rate
-                + pool.skillid9rate + pool.skillid10rate > 0;
-        }
-
         //1～maxまでの数値をランダムに返す
         public int[] uniqRandAry(int max)
         {

@@ -196,14 +196,12 @@ namespace Labyrinth
             
             
             //  レアリティ
-            while (treasureData.itemid1rate + treasureData.itemid2rate + treasureData.itemid3rate + treasureData.itemid4rate
-                + treasureData.itemid5rate + treasureData.itemid6rate + treasureData.itemid7rate + treasureData.itemid8rate
-                + treasureData.itemid9rate + treasureData.itemid10rate > 0)
+            while (true)
             {
                 // Each pass tries one entry in order and retries until one hits. This makes real
                 // odds differ from the rates. With item 1 at 50, item 2 at 50 and the rest at 0,
-                // item 1 comes out 2/3 of the time. With every rate at 0 nothing is rolled and the
-                // chest stays empty. A hit on id 0 counts as no hit.
+                // item 1 comes out 2/3 of the time. At least one entry with a non-zero id needs a
+                // rate above 0, or the loop never exits. A hit on id 0 counts as no hit.
                 if (MapListManager.Instance.s_playerState.GetRewardSkill1 == 0)
                 {
                     if (renum == 0)
@@ -271,13 +269,12 @@ namespace Labyrinth
                 }
             }
             
-            // Looked up once. The hover and click closures below all capture this item. An empty
-            // chest has none, and its slot gets no sprite and hides.
+            // Looked up once. The hover and click closures below all capture this item.
             Item itemData1 =
                 SingletonMonoBehaviour<DataBaseHolder_Game>.Instance.GetItem().Find(x => 
                     x.id == MapListManager.Instance.s_playerState.GetRewardSkill1);
             
-            skillImgSelList[(int) selImage.two].SetupComponent(icondirectoryName + itemData1?.iconl);
+            skillImgSelList[(int) selImage.two].SetupComponent(icondirectoryName + itemData1.iconl);
             
             skillImgSelList[(int) selImage.two].onEnter.AddListener(() =>
                 {

@@ -21,11 +21,11 @@ namespace Game.Tests
                 // then strikes twice.
                 string assets = game.CopyAssets(true);
 
-                string[] screens = game.Play(GameRun.ToTitle + "key C; wait 250; screen; "
+                string[] screens = GameRun.Screens(game.Play(GameRun.ToTitle + "key C; wait 250; screen; "
                     + "click battle_skill_3; click battle_btn_decision; wait 800; screen; "
                     + "click battle_skill_3; click battle_btn_decision; wait 800; screen; "
                     + "click battle_skill_2; click battle_skill_3; click battle_btn_decision; wait 800; screen; "
-                    + "click battle_btn_decision; wait 300; screen").Split(new[] { "SceneManager/FadeCanvas" }, System.StringSplitOptions.None);
+                    + "click battle_btn_decision; wait 300; screen"));
 
                 Assert.Equal("スライム", Text(screens[0], "battle_enemyname"));
                 Assert.Equal(new[] { "24", "24", "50", "123", "4" }, new[] { "battle_ehp_now", "battle_ehp_max", "battle_hp_now", "battle_hp_max", "battle_ap_now" }.Select(x => Text(screens[0], x)));
@@ -36,8 +36,7 @@ namespace Game.Tests
                 Assert.Equal(new[] { "2", "17", "-1", "50", "5" }, new[] { "battle_turn", "battle_ehp_now", "battle_edef_bonus", "battle_hp_now", "battle_ap_now" }.Select(x => Text(screens[1], x)));
                 // Turn 2: the charged strike, 6 x 1.5 - def 2.
                 Assert.Equal(new[] { "10", "43" }, new[] { "battle_ehp_now", "battle_hp_now" }.Select(x => Text(screens[2], x)));
-                // The enemy's BGM (a 3 s clip) still plays 1050 frames in: it loops (the sounds of
-                // the second screen open the third piece).
+                // The enemy's BGM (a 3 s clip) still plays 1850 frames in: it loops.
                 Assert.Contains("audio AudioManager/: clip=bgm_battle", screens[2]);
                 // Turn 3: (10 + 5) x 60 % leaves 1 HP, the strike is evaded, the poison ends the battle.
                 Assert.Equal(new[] { "0", "43", "+5" }, new[] { "battle_ehp_now", "battle_hp_now", "battle_atk_bonus" }.Select(x => Text(screens[3], x)));

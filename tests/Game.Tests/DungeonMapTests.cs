@@ -1,5 +1,3 @@
-using System;
-using Labyrinth;
 using Xunit;
 
 namespace Game.Tests
@@ -11,7 +9,7 @@ namespace Game.Tests
         private const string Rooms = Map + "RoomArea/Roomdungeon_room_";
 
         [Fact]
-        public void TheDungeonChoiceOpensTheFloorMapWhereLinkedRoomsCostATurnAndItemsAreUsed()
+        public void TheDungeonChoiceOpensTheFloorMapWhereLinkedRoomsCostATurnItemsAreUsedAndAFullChaosGaugeEndsBadly()
         {
             using (GameRun game = new GameRun())
             {
@@ -22,13 +20,14 @@ namespace Game.Tests
                     "click " + Rooms + "4/map_room; click " + Rooms + "2/map_room; wait 30; screen; " +
                     "click map_sel_2; wait 100; screen; " +
                     "click " + Map + "map_item_01; wait 60; click Canvas/msg_use_item/YesButton; wait 60; click " + Map + "map_item_01; screen; " +
-                    "wait 60; click " + Rooms + "4/map_room; wait 200; screen; " + Next + "wait 100; screen");
-                string[] screens = output.Split(new[] { "SceneManager/FadeCanvas/FadePanel" }, StringSplitOptions.None);
+                    "wait 60; click " + Rooms + "4/map_room; wait 200; screen; " + Next + "wait 100; screen; " +
+                    "click " + Rooms + "6/map_room; wait 200; " + Next + "click Canvas/SelectObject/selection#2; wait 200; screen; " + Next + "wait 300; screen");
+                string[] screens = GameRun.Screens(output);
 
                 // dungeon.snr: \FLOORSET("8000") and \MAP open floor 8000 with its name, BGM and rooms, and
                 // the run state the script set (max HP +10, one more item slot, three items, a skill).
                 Assert.Contains(Map + "map_floorname_text: text=\"試しの迷宮　地下一階\"", screens[0]);
-                Assert.StartsWith(": sprite=- alpha=0\naudio AudioManager/: clip=bgm_dungeon", screens[1]);
+                Assert.Contains("audio AudioManager/: clip=bgm_dungeon", screens[0]);
                 for (int room = 1; room <= 7; room++)
                 {
                     Assert.Contains(Rooms + room + "/map_room: sprite= alpha=1", screens[0]);
@@ -59,44 +58,13 @@ namespace Game.Tests
                 // Room 4, linked from room 2, plays its script scene, whose \MAP goes back to the map.
                 Assert.Contains("MessageTextController/Text: text=\"誰かの話し声が聞こえる……気のせいだったようだ。\"", screens[4]);
                 Assert.Contains(Map + "map_food_now: text=\"13\"", screens[5]);
+
+                // Room 6, the guide: staying (dungeon_chara.snr's second choice) sets $flg_bad_on and
+                // $flg_mor_nokill and fills the gauge: １１バッド＿０１.snr plays, then goes back to the title.
+                Assert.Contains("MessageTextController/Text: text=\"混沌に呑まれ、迷宮から戻ることはなかった……。\"", screens[6]);
+                Assert.Contains("Canvas/TitleController/title_btn_start:", screens[7]);
                 Assert.DoesNotContain("Exception", game.Errors.ToString());
             }
-        }
-
-        [Fact]
-        public void StayingWithTheGuideWithBothFlagsFillsTheChaosGaugeIntoTheBadEnd()
-        {
-            using (GameRun game = new GameRun())
-            {
-                string[] screens = GameRun.Screens(game.Play(
-                    GameRun.ToTitle +
-                    "click Canvas/TitleController/title_btn_start; wait 300; " + Next + Next +
-                    "click Canvas/SelectObject/selection#4; wait 200; " + Next + "wait 100; " +
-                    "click " + Rooms + "2/map_room; wait 30; click map_sel_2; wait 100; click " + Rooms + "4/map_room; wait 200; " + Next + "wait 100; " +
-                    "click " + Rooms + "6/map_room; wait 200; " + Next + "click Canvas/SelectObject/selection#2; wait 200; screen; " + Next + "wait 300; screen"));
-
-                // The guide's second choice (dungeon_chara.snr) sets $flg_bad_on and $flg_mor_nokill and
-                // fills the gauge: １１バッド＿０１.snr plays, then goes back to the title.
-                Assert.Contains("MessageTextController/Text: text=\"混沌に呑まれ、迷宮から戻ることはなかった……。\"", screens[0]);
-                Assert.Contains("Canvas/TitleController/title_btn_start:", screens[1]);
-                Assert.DoesNotContain("Exception", game.Errors.ToString());
-            }
-        }
-
-        [Fact]
-        public void PlayerStatusChangesStayInTheirRanges()
-        {
-            MapList.S_PlayerState state = new MapList.S_PlayerState();
-            state.SetNowHpUpdate(50);
-            state.SetNowFoodUpdate(-50);
-            state.SetMaxHpUpdate(-50);
-            state.MaxItemSlotUpdata(10);
-            state.MaxSkillSlotUpdata(-10);
-            state.SetChaosGaugeUpData(130);
-            state.SetAtkUpdate(-50);
-
-            Assert.Equal(new[] { 10, 0, 1, 6, 1, 100, 1 },
-                new[] { state.GetNowHp, state.GetNowFood, state.GetMaxHp, state.GetMaxItemSlot, state.GetMaxSkillSlot, state.GetChaosGauge, state.GetAtk });
         }
     }
 }

@@ -61,6 +61,7 @@ namespace Game.Tests
                     process.Kill();
                     Assert.Fail("the game did not end");
                 }
+                process.WaitForExit();
                 return output.Result;
             }
         }

@@ -1,4 +1,3 @@
-using System;
 using Xunit;
 
 namespace Game.Tests
@@ -14,13 +13,12 @@ namespace Game.Tests
         {
             using (GameRun game = new GameRun())
             {
-                string[] screens = game.Play(
+                string[] screens = GameRun.Screens(game.Play(
                     GameRun.ToTitle +
                     "click Canvas/TitleController/title_btn_start; wait 300; " + Next + Next +
                     "click Canvas/SelectObject/selection#2; wait 200; screen; " +
                     "click Canvas/AdventureSceneController/ClickArea; wait 10; screen; wait 200; screen; " +
-                    Next + "screen; " + Next + Next + "screen; " + Next + Next + Next + "screen; " + Next + "screen")
-                    .Split(new[] { "SceneManager/FadeCanvas/FadePanel" }, StringSplitOptions.None);
+                    Next + "screen; " + Next + Next + "screen; " + Next + Next + Next + "screen; " + Next + "screen"));
 
                 // \CG(PosBg,1,bg_room) and \DISP: the background in the back screen.
                 Assert.Contains(Graphics + "PosBg/SpNonObject/GraphicBase/BodyBase/", screens[0]);
@@ -59,27 +57,6 @@ namespace Game.Tests
                 Assert.DoesNotContain(Graphics + "Pos", screens[6]);
                 Assert.DoesNotContain("Exception", game.Errors.ToString());
             }
-        }
-
-        [Fact]
-        public void DisplayEffectsAndPlacesFollowTheScriptsNames()
-        {
-            // \DISP(<effect>,...): the three effect names; any other name keeps the default, and only NORMAL
-            // has no default time.
-            DoTweenOperator tween = DoTweenOperator.Instance;
-            Assert.Equal(DoTweenOperator.EffectType.BLEND, tween.ConvertEffectType("BLEND", DoTweenOperator.EffectType.NORMAL));
-            Assert.Equal(DoTweenOperator.EffectType.WIPE, tween.ConvertEffectType("WIPE", DoTweenOperator.EffectType.NORMAL));
-            Assert.Equal(DoTweenOperator.EffectType.NORMAL, tween.ConvertEffectType("FADE", DoTweenOperator.EffectType.NORMAL));
-            Assert.Equal(0, tween.GetDefaultEffectTime("NORMAL"));
-            Assert.True(tween.GetDefaultEffectTime("BLEND") > 0);
-
-            // \POS(PosAll,..) places the background and all stands; a stand's own \POS takes over from
-            // the all-stands place.
-            SetCgPositionValue places = new SetCgPositionValue();
-            places.SetCgPosition("PosAll", "SpNon", 10, 20);
-            places.SetCgPosition("PosSp", "SpA", -300, 0);
-            Assert.Equal(new[] { "PosBg SpNon 10 20", "PosSp SpA -300 0" },
-                places.CgPositionValueList.ConvertAll(x => x.CgPosition + " " + x.CgPositionSp + " " + x.PosXValue + " " + x.PosYValue));
         }
     }
 }

@@ -38,20 +38,19 @@ namespace Game.Tests
         {
             using (GameRun game = new GameRun())
             {
-                string[] screens = game.Play(ToSkillScreen).Split(new[] { "SceneManager/FadeCanvas" }, System.StringSplitOptions.None);
+                string[] screens = GameRun.Screens(game.Play(ToSkillScreen + "click " + Skill + "icon/icon_skill_drain#1; wait 60; screen; " +
+                    "click Canvas/mgs_skill_check/YesButton; wait 10; screen; wait 250; screen"));
 
-                // One reward rolled from each pool (the stand-in's Random starts from a fixed seed),
-                // then the held skills.
+                // One reward rolled from each pool (the stand-in's Random starts from a fixed seed: the
+                // drain first), then the held skills.
                 string[] icons = Icons(screens[0], Skill);
                 for (int i = 0; i < 3; i++)
                 {
                     Assert.Contains(icons[i], Pools[i]);
                 }
+                Assert.Equal("icon_skill_drain", icons[0]);
                 Assert.Equal("icon_skill_8001", icons.Last());
 
-                string output = game.Play(ToSkillScreen + "click " + Skill + "icon/" + icons[0] + "#1; wait 60; screen; " +
-                    "click Canvas/mgs_skill_check/YesButton; wait 10; screen; wait 250; screen");
-                screens = output.Split(new[] { "SceneManager/FadeCanvas" }, System.StringSplitOptions.None);
                 Assert.Contains("Canvas/mgs_skill_check/Text: text=\"", screens[1]);
                 Assert.Contains("NoticeWindowController/Text: text=\"", screens[2]);
                 Assert.DoesNotContain("SkillGetScreen", screens[3]);
@@ -61,34 +60,31 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void FullSlotsAskWhatToGiveUpAndPoolsThatCannotRollOfferNothing()
+        public void FullSlotsAskWhatToGiveUp()
         {
             using (GameRun game = new GameRun())
             {
                 // Three item and three skill slots, all held. The enemy's pool 1 can only give the
-                // drain, its pool 2 has every rate at 0 and its pool 3 id is 0; the exit room's chest
-                // 10001 can only give the elixir.
+                // drain; the exit room's chest 10001 can only give the elixir.
                 string assets = game.CopyAssets();
                 string script = Path.Combine(assets, "StreamingAssets/scripts/dungeon.snr");
                 File.WriteAllText(script, File.ReadAllText(script).Replace("\\FLOORSET(", "\\maxItemslot(\"-1\")\n\\getSkill(\"61\")\n\\FLOORSET("));
                 game.Sql("gamedata", "UPDATE db_rewardskill SET skillid2rate = 0 WHERE id = 9001; " +
-                    "UPDATE db_rewardskill SET skillid1rate = 0, skillid2rate = 0 WHERE id = 9002; UPDATE db_enemy SET rewardskillid3 = 0 WHERE id = 9001; " +
                     "UPDATE db_treasure SET itemid2rate = 0 WHERE id = 10001; UPDATE db_event SET treasureid = 10001 WHERE id = 8007;");
 
-                string output = game.Play(ToSkillScreen +
+                string[] screens = GameRun.Screens(game.Play(ToSkillScreen +
                     "click " + Skill + "icon/icon_skill_drain#1; wait 60; click Canvas/mgs_skill_check/YesButton; wait 60; screen; " +
                     "click Canvas/mgs_skill_overwrite/OkButton; wait 60; click " + Skill + "icon/icon_skill_poison#1; wait 250; screen; " +
                     "click " + Rooms + "7/map_room; wait 60; click map_sel_3; wait 200; screen; " +
                     "click " + Treasure + "icon/icon_item_10001#1; wait 60; click Canvas/mgs_item_check/YesButton; wait 60; screen; " +
-                    "click Canvas/mgs_item_overwrite/OkButton; wait 60; click " + Treasure + "icon/icon_item_8002#1; wait 250; click " + Map + "map_item_02; screen");
-                string[] screens = output.Split(new[] { "SceneManager/FadeCanvas" }, System.StringSplitOptions.None);
+                    "click Canvas/mgs_item_overwrite/OkButton; wait 60; click " + Treasure + "icon/icon_item_8002#1; wait 250; click " + Map + "map_item_02; screen"));
 
-                // The one reward, then the held skills 1, 8001 and 61; taking it asks which held one to
-                // forget: the poison in slot 3.
+                // The three rewards, then the held skills 1, 8001 and 61; taking the drain asks which held
+                // one to forget: the poison in slot 3.
                 string[] icons = Icons(screens[0], Skill);
-                Assert.Equal(new[] { "icon_skill_drain", "icon_skill_8001", "icon_skill_poison" }, icons.Take(1).Concat(icons.Skip(2)));
+                Assert.Equal(new[] { "icon_skill_drain", "icon_skill_attack", "icon_skill_8001", "icon_skill_poison" }, icons.Take(1).Concat(icons.Skip(3)));
                 Assert.Contains("Canvas/mgs_skill_overwrite/Text: text=\"", screens[1]);
-                Assert.Equal(new[] { icons[1], "icon_skill_8001", "icon_skill_drain" }, Icons(screens[2], Map));
+                Assert.Equal(new[] { "icon_skill_attack", "icon_skill_8001", "icon_skill_drain" }, Icons(screens[2], Map));
 
                 // The chest's item, then the held ones (slots from 1); it takes the potion's slot 2.
                 Assert.Equal(new[] { "icon_item_10001", "icon_item_8001", "icon_item_8002", "icon_item_8003" }, Icons(screens[3], Treasure));

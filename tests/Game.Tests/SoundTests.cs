@@ -12,31 +12,7 @@ namespace Game.Tests
         private const string Text = "MessageTextController/Text: text=";
 
         [Fact]
-        public void SoundChoicePlaysItsBgmAtTheConfiguredVolumeAndStopsIt()
-        {
-            using (GameRun game = new GameRun())
-            {
-                // New game, the hub's "サウンド"; a step a click, past the BGM's 3 s fade-in first.
-                string[] screens = GameRun.Screens(game.Play(Boot + Hub + "wait 240; screen; " + Next + "wait 90; screen; " + Next + "wait 30; screen; "
-                    + Next + "wait 30; screen; " + Next + "wait 90; screen; " + Next + "wait 90; screen"));
-
-                // Master 100 x BGM 80 (the config's defaults) x the command's 100 % x the row's 100 %.
-                Assert.Contains(Text + "\"BGMを鳴らしました。\"", screens[0]);
-                Plays("AudioManager/: clip=bgm_snd_a volume=0.8", screens[0]);
-                Plays("clip=bgm_snd_a volume=0.4", screens[1]);
-                Assert.DoesNotContain("clip=bgm_", screens[2]);
-                Plays("clip=bgm_snd_a volume=0.4", screens[3]);
-                // The intro, then its loop (scheduled for the intro's end), at the row's 50 %.
-                Plays("clip=bgm_snd_b volume=0.4", screens[4]);
-                Plays("clip=bgm_snd_b_loop volume=0.4", screens[4]);
-                Assert.Contains(Text + "\"BGMを1秒かけて止めました。\"", screens[5]);
-                Assert.DoesNotContain("clip=bgm_", screens[5]);
-                Assert.DoesNotContain("Exception", game.Errors.ToString());
-            }
-        }
-
-        [Fact]
-        public void VolumesFollowTheConfigAndSeWaitHoldsTheScript()
+        public void SoundsPlayAtTheConfiguredVolumesAndWaitsHoldTheScript()
         {
             using (GameRun game = new GameRun())
             {
@@ -51,29 +27,37 @@ namespace Game.Tests
                     + "UPDATE inisetting SET inisetvalue = '80' WHERE taskname = 'vol_voice';"
                     + "UPDATE inisetting SET inisetflag = 0 WHERE taskname = 'vol_syseffect';");
 
-                StringBuilder commands = new StringBuilder(Boot + Hub + "wait 60; screen; ");
-                for (int i = 0; i < 5; i++)
-                {
-                    commands.Append(Next + "wait 60; ");
-                }
+                // New game, the hub's "サウンド"; a step a click, past the BGM's 3 s fade-in first.
+                StringBuilder commands = new StringBuilder(Boot + Hub + "wait 60; screen; wait 180; ");
+                commands.Append(Next + "wait 90; screen; " + Next + "wait 30; screen; " + Next + "wait 30; screen; " + Next + "wait 90; screen; " + Next + "wait 90; screen; ");
                 // \SE_PLAY then \SE_WAIT: the 3 s chime holds the next text until it ends.
                 commands.Append(Next + "wait 60; screen; wait 240; screen; " + Next + "wait 60; screen; " + Next + "wait 60; screen; ");
                 commands.Append(Next + "wait 60; " + Next + "wait 90; " + Next + "wait 60; screen; " + Next + "wait 60; screen; wait 200; screen");
                 string[] screens = GameRun.Screens(game.Play(commands.ToString()));
 
+                // Master 50 x BGM 60 x the command's 100 % x the row's 100 %.
                 Plays("SystemSeController: clip=sysse_click1 volume=0 mute", screens[0]);
-                Plays("clip=bgm_snd_a volume=0.3", screens[0]);
-                Assert.Contains(Text + "\"BGMを1秒かけて止めました。\"", screens[1]);
-                Plays("clip=se_snd_chime volume=0.2", screens[1]);
-                Assert.Contains(Text + "\"チャイムが鳴り終わるまで待ちました。\"", screens[2]);
-                Assert.DoesNotContain("se_snd_chime", screens[2]);
+                Assert.Contains(Text + "\"BGMを鳴らしました。\"", screens[0]);
+                Plays("AudioManager/: clip=bgm_snd_a volume=0.3", screens[0]);
+                Plays("clip=bgm_snd_a volume=0.15", screens[1]);
+                Assert.DoesNotContain("clip=bgm_", screens[2]);
+                Plays("clip=bgm_snd_a volume=0.15", screens[3]);
+                // The intro, then its loop (scheduled for the intro's end), at the row's 50 %.
+                Plays("clip=bgm_snd_b volume=0.15", screens[4]);
+                Plays("clip=bgm_snd_b_loop volume=0.15", screens[4]);
+                Assert.Contains(Text + "\"BGMを1秒かけて止めました。\"", screens[5]);
+                Assert.DoesNotContain("clip=bgm_", screens[5]);
+                Assert.Contains(Text + "\"BGMを1秒かけて止めました。\"", screens[6]);
+                Plays("clip=se_snd_chime volume=0.2", screens[6]);
+                Assert.Contains(Text + "\"チャイムが鳴り終わるまで待ちました。\"", screens[7]);
+                Assert.DoesNotContain("se_snd_chime", screens[7]);
                 // \SE_VOLUME 50 % x the row's 50 %; ambience 50 x 20; a voice 50 % x master 50 x voice 80.
-                Plays("clip=se_snd_knock volume=0.05", screens[3]);
-                Plays("AmbientSeController: clip= volume=0.1", screens[4]);
-                Plays("amb_snd_rain: clip= volume=0.1", screens[5]);
-                Plays("clip=kana0001 volume=0.2", screens[6]);
-                Assert.Contains("NamePlate: text=\"Kana\"", screens[7]);
-                Plays("clip=kana0002 volume=0.2", screens[7]);
+                Plays("clip=se_snd_knock volume=0.05", screens[8]);
+                Plays("AmbientSeController: clip= volume=0.1", screens[9]);
+                Plays("amb_snd_rain: clip= volume=0.1", screens[10]);
+                Plays("clip=kana0001 volume=0.2", screens[11]);
+                Assert.Contains("NamePlate: text=\"Kana\"", screens[12]);
+                Plays("clip=kana0002 volume=0.2", screens[12]);
                 Assert.DoesNotContain("Exception", game.Errors.ToString());
             }
         }

@@ -7,7 +7,6 @@ namespace CaltaDex.System
 {
     /// <summary>
     /// リプレイモードの制御クラス
-    /// ※リプレイの処理は未実装。CGモードと音楽の既読のみ
     /// </summary>
     public class ReplayModeWrapper
     {

@@ -376,7 +376,8 @@ namespace CaltaDex.System
             else if (variableLine[0].StartsWith(@"\SE_WAIT"))
             {
                 SE_Wait(nowViewLine);
-                // As with \WAIT, the wait started here moves the line on in normal reading.
+                // In normal reading the wait started here moves the line on when it ends; the
+                // other modes move it on here, since that wait does not.
                 if (StatusManager.messageTextMode != StatusManager.MessageTextMode.Normal)
                 {
                     nowViewLine += 1;
@@ -430,7 +431,8 @@ namespace CaltaDex.System
             else if (variableLine[0].StartsWith(@"\VO_WAIT"))
             {
                 VO_Wait(nowViewLine);
-                // As with \WAIT, the wait started here moves the line on in normal reading.
+                // In normal reading the wait started here moves the line on when it ends; the
+                // other modes move it on here, since that wait does not.
                 if (StatusManager.messageTextMode != StatusManager.MessageTextMode.Normal)
                 {
                     nowViewLine += 1;

@@ -261,11 +261,11 @@ namespace CaltaDex.UI
             button3.onEnter.AddListener(() => NormalButtonSelect("gallery_btn_music", 2));
             button3.onUp.AddListener(() => ButtonClick("gallery_btn_music", 2));
 
-            // Every gallery is initialized first and stays active while its character tabs are
-            // set up below (GetComponentsInChildren skips inactive objects). SetBackGround at the
-            // end turns on only the current one.
+            // Every gallery is initialized and hidden first. SetBackGround at the end turns on
+            // only the current one.
             foreach (var gallery in galleryController) {
                 gallery.Initialize();
+                gallery.SetActive(false);
             }
             
             //キャラタブの設定　Visual / Event
@@ -279,7 +279,7 @@ namespace CaltaDex.UI
 
                 // Toggles are gathered by enum name in index order, not in hierarchy order, so
                 // child names must run btn_chara1, btn_chara2 and so on without gaps.
-                for (int buttonNum = 0; buttonNum < tabTransform.GetComponentsInChildren<ToggleButtonController>().Length; ++buttonNum) {
+                for (int buttonNum = 0; buttonNum < tabTransform.GetComponentsInChildren<ToggleButtonController>(true).Length; ++buttonNum) {
                     toggleCharaTabs.Add(FindChild(tabTransform.gameObject, global::System.Enum.GetName(typeof(CharacterTabName), buttonNum)).GetComponent<ToggleButtonController>());
                 }
                 var commonSystemPanel = FindChild(galleryController[galleryType].gameObject, "SystemCommonUI").GetComponent<SystemCommonUI>();

@@ -58,7 +58,7 @@ namespace CaltaDex.UI
             base.SetupComponent(imageUINames);
 
             // TOGGLEを取得して初期設定
-            var buttons = base.GetComponentsInChildren<ToggleButtonController>();
+            var buttons = base.GetComponentsInChildren<ToggleButtonController>(true);
             var rect = GetComponent<RectTransform>();
             // Children are registered in hierarchy order, and the first one is switched on as the
             // default.

@@ -129,13 +129,13 @@ namespace CaltaDex.UI
                 toggle.onValueChanged.AddListener(ValueChangeImageSprite);
             }
 
-            label = GetComponentInChildren<Text>();
+            label = GetComponentInChildren<Text>(true);
             if (label)
             {
                 label.text = string.Empty;
             }
-            backGround = toggle.GetComponentInChildren<Image>();
-            checkImage = toggle.graphic.GetComponentInChildren<Image>();
+            backGround = toggle.GetComponentInChildren<Image>(true);
+            checkImage = toggle.graphic.GetComponentInChildren<Image>(true);
             togglef = true;
 
             // The "_on" sprite is the checkmark; it starts hidden and appears when the toggle
