@@ -460,13 +460,16 @@ public class GraphicObjectManager
         }
     }
 
+    /// <summary>
+    /// The stands only: the background (SpNon) is not tinted by the filter meant for them.
+    /// </summary>
     public void SetSpAllFilter(string filterName, string colorName, int alphaValue)
     {
         for (int i = 0; i < this.graphicObjectList.Count; i++)
         {
             if (this.graphicObjectList[i].Data.ObjSpType != DrawPriority.SpType.SpBase)
             {
-                if (this.graphicObjectList[i].Data.ObjSpType != DrawPriority.SpType.SpTrans)
+                if (this.graphicObjectList[i].Data.ObjSpType != DrawPriority.SpType.SpTrans && this.graphicObjectList[i].Data.ObjSpType != DrawPriority.SpType.SpNon)
                 {
                     this.graphicObjectList[i].SetFilter(filterName, colorName, alphaValue);
                 }

@@ -582,7 +582,12 @@ namespace CaltaDex.System
             else if (variableLine[0].StartsWith(@"\SYNCRO"))
             {
                 Syncro(nowViewLine);
-                nowViewLine += 1;
+                // In normal reading the wait that the quake targets start moves the line on when it
+                // ends; the other targets and modes move it on here.
+                if (!StatusManager.isScriptWait || StatusManager.messageTextMode != StatusManager.MessageTextMode.Normal)
+                {
+                    nowViewLine += 1;
+                }
             }
             else if (variableLine[0].StartsWith(@"\MOVE"))
             {

@@ -232,6 +232,7 @@ namespace CaltaDex.System
             var cgCurrentValueList = _commandManager.CgCurrentValue.CgCurrentValueList;
 
             // ACTPLAY内で一個ずつ処理
+            delayTime = 0f;
             for (int i = 0; i < moveValueList.Count; i++)
             {
                 xPos = moveValueList[i].XPos;
@@ -260,6 +261,11 @@ namespace CaltaDex.System
                     moveTime = 0;
                 }
                 GameManager.Instance.WrapperManager.GraphicWrapper.SetMove(screenType, spType, xPos, yPos, moveTime, easingType);
+                // The wait lasts the longest move.
+                if (actPlayDelayFlag)
+                {
+                    delayTime = Mathf.Max(delayTime, moveTime / 1000f);
+                }
 
                 // 現在の座標と動きが終わる座標を足す
                 var setMove = GameManager.Instance.WrapperManager.SetCommandWrapper.CommandManager.SetCgPositionValue;
@@ -680,7 +686,7 @@ namespace CaltaDex.System
                 if (filterColor == string.Empty) return;
                 GameManager.Instance.WrapperManager.GraphicWrapper.SetFilter(
                     DrawPriority.ScreenType.PosSp,
-                    DrawPriority.SpType.SpNon,
+                    DrawPriority.SpType.SpAll,
                     "Multiply",
                     filterColor,
                     100
@@ -691,7 +697,7 @@ namespace CaltaDex.System
                 if (filterColor == string.Empty) return;
                 GameManager.Instance.WrapperManager.GraphicWrapper.SetFilter(
                     DrawPriority.ScreenType.PosSp,
-                    DrawPriority.SpType.SpNon,
+                    DrawPriority.SpType.SpAll,
                     "Multiply",
                     filterColor,
                     100
@@ -702,7 +708,7 @@ namespace CaltaDex.System
                 for (int i = 0; i < filterValueList.Count; i++)
                 {
                     DrawPriority.ScreenType targetScreen = DrawPriority.ScreenType.PosAll;
-                    DrawPriority.SpType targetSpType = DrawPriority.SpType.SpNon;
+                    DrawPriority.SpType targetSpType = DrawPriority.SpType.SpAll;
                     string ScreenTypeName = string.Empty;
                     string filterName = string.Empty;
                     int alphaValue = 100;
@@ -710,10 +716,12 @@ namespace CaltaDex.System
                     filterName = filterValueList[i].FilterName;
                     filterColor = filterValueList[i].ColorCode;
                     alphaValue = filterValueList[i].AlphaValue;
-                    if (ScreenTypeName.StartsWith("Sp"))
+                    // A sprite's own filter is stored under PosSp with its SpType; the all-sprites one
+                    // with SpNon.
+                    if (filterValueList[i].SpType.StartsWith("Sp") && filterValueList[i].SpType != "SpNon")
                     {
                         targetScreen = DrawPriority.ScreenType.PosSp;
-                        targetSpType = (DrawPriority.SpType)Enum.Parse(typeof(DrawPriority.SpType), ScreenTypeName);
+                        targetSpType = (DrawPriority.SpType)Enum.Parse(typeof(DrawPriority.SpType), filterValueList[i].SpType);
                     }
                     switch (ScreenTypeName)
                     {

@@ -195,7 +195,8 @@ namespace UnityEngine
         //   PATH: text="shown text" alpha=A          (TMP_Text up to maxVisibleCharacters, Text)
         //   PATH: sprite=NAME alpha=A                (Image; texture=NAME for RawImage; - for none)
         //   PATH: alpha=A                            (any other Graphic)
-        // A is the Graphic's color alpha times the alphas of the enabled CanvasGroups above it (and
+        // A is the Graphic's color alpha times the alphas of the enabled CanvasGroups above it
+        // (" mat=NAME" follows on a Graphic with a material of its own, as a filter sets, and
         // " value=V" follows on the object of a Scrollbar: where its handle stands, 0 to 1); then
         //   audio PATH: clip=NAME volume=V [mute]    (each playing AudioSource; mute: not heard)
         // Numbers are printed with up to three decimals, text with \\, \" and \n escaped.
@@ -226,6 +227,8 @@ namespace UnityEngine
                     else if (g is RawImage)
                         line.Append(" texture=" + NameOf(((RawImage)g).texture));
                     line.Append(" alpha=" + Number(g.color.a * GroupAlpha(go.transform)));
+                    if (g.material != g.defaultMaterial)
+                        line.Append(" mat=" + NameOf(g.material));
                     Scrollbar bar = go.GetComponent<Scrollbar>();
                     if (bar != null)
                         line.Append(" value=" + Number(bar.value));
