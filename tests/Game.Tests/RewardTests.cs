@@ -25,14 +25,6 @@ namespace Game.Tests
             "click battle_skill_2; click battle_btn_decision; wait 800; click battle_skill_2; click battle_btn_decision; wait 800; " +
             "click battle_btn_decision; wait 300; screen; ";
 
-        // The reward pools 9001, 9002 and 9003 of enemy 9001 (gamedata.battle.sql).
-        private static readonly string[][] Pools =
-        {
-            new[] { "icon_skill_drain", "icon_skill_charge" },
-            new[] { "icon_skill_charge", "icon_skill_guard" },
-            new[] { "icon_skill_guard", "icon_skill_drain" },
-        };
-
         [Fact]
         public void WonBattleOffersTheEnemysRewardSkillsAndTakingOneAddsItToThePlayersSkills()
         {
@@ -41,15 +33,10 @@ namespace Game.Tests
                 string[] screens = GameRun.Screens(game.Play(ToSkillScreen + "click " + Skill + "icon/icon_skill_drain#1; wait 60; screen; " +
                     "click Canvas/mgs_skill_check/YesButton; wait 10; screen; wait 250; screen"));
 
-                // One reward rolled from each pool (the stand-in's Random starts from a fixed seed: the
-                // drain first), then the held skills.
+                // One reward rolled from each of enemy 9001's pools (drain or charge, charge or guard, guard
+                // or drain; the stand-in's Random starts from a fixed seed), then the held skills 1 and 8001.
                 string[] icons = Icons(screens[0], Skill);
-                for (int i = 0; i < 3; i++)
-                {
-                    Assert.Contains(icons[i], Pools[i]);
-                }
-                Assert.Equal("icon_skill_drain", icons[0]);
-                Assert.Equal("icon_skill_8001", icons.Last());
+                Assert.Equal(new[] { "icon_skill_drain", "icon_skill_charge", "icon_skill_guard", "icon_skill_attack", "icon_skill_8001" }, icons);
 
                 Assert.Contains("Canvas/mgs_skill_check/Text: text=\"", screens[1]);
                 Assert.Contains("NoticeWindowController/Text: text=\"", screens[2]);
@@ -64,12 +51,9 @@ namespace Game.Tests
         {
             using (GameRun game = new GameRun())
             {
-                // Three item and three skill slots, all held. The enemy's pool 1 can only give the
-                // drain; the exit room's chest 10001 can only give the elixir.
-                string assets = game.CopyAssets();
-                string script = Path.Combine(assets, "StreamingAssets/scripts/dungeon.snr");
-                File.WriteAllText(script, File.ReadAllText(script).Replace("\\FLOORSET(", "\\maxItemslot(\"-1\")\n\\getSkill(\"61\")\n\\FLOORSET("));
-                game.Sql("gamedata", "UPDATE db_rewardskill SET skillid2rate = 0 WHERE id = 9001; " +
+                // Three item and three skill slots, all held; the exit room's chest 10001 can only give
+                // the elixir.
+                OnlyTheDrainAndBefore(game, "\\maxItemslot(\"-1\")\n\\getSkill(\"61\")\n",
                     "UPDATE db_treasure SET itemid2rate = 0 WHERE id = 10001; UPDATE db_event SET treasureid = 10001 WHERE id = 8007;");
 
                 string[] screens = GameRun.Screens(game.Play(ToSkillScreen +
@@ -99,11 +83,8 @@ namespace Game.Tests
         {
             using (GameRun game = new GameRun())
             {
-                // The drain at level 2 (9002) held; the enemy's pool 1 can only give the drain.
-                string assets = game.CopyAssets();
-                string script = Path.Combine(assets, "StreamingAssets/scripts/dungeon.snr");
-                File.WriteAllText(script, File.ReadAllText(script).Replace("\\FLOORSET(", "\\getSkill(\"9002\")\n\\FLOORSET("));
-                game.Sql("gamedata", "UPDATE db_rewardskill SET skillid2rate = 0 WHERE id = 9001;");
+                // The drain at level 2 (9002) held.
+                OnlyTheDrainAndBefore(game, "\\getSkill(\"9002\")\n", "");
 
                 string[] screens = GameRun.Screens(game.Play(ToSkillScreen + "click " + Skill + "icon/icon_skill_drain#1; wait 60; screen; " +
                     "click Canvas/mgs_skill_check/YesButton; wait 10; screen; wait 450; click " + Map + "icon/icon_skill_drain#1; wait 10; screen"));
@@ -116,6 +97,15 @@ namespace Game.Tests
                 Assert.Contains(Map + "InfoSkillWindow/map_skill_level: text=\"3\"", screens[3]);
                 Assert.DoesNotContain("Exception", game.Errors.ToString());
             }
+        }
+
+        // A copy of Assets whose enemy pool 1 can only give the drain and whose dungeon.snr runs these
+        // lines before its floor, with these SQL lines on gamedata.
+        private static void OnlyTheDrainAndBefore(GameRun game, string lines, string sql)
+        {
+            string script = Path.Combine(game.CopyAssets(), "StreamingAssets/scripts/dungeon.snr");
+            File.WriteAllText(script, File.ReadAllText(script).Replace("\\FLOORSET(", lines + "\\FLOORSET("));
+            game.Sql("gamedata", "UPDATE db_rewardskill SET skillid2rate = 0 WHERE id = 9001; " + sql);
         }
 
         // The icons shown under a screen, in hierarchy order (an icon's object takes its sprite's name).
