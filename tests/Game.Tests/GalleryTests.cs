@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.IO;
 using CaltaDex;
 using UnityEngine;
 using Xunit;
@@ -19,6 +20,9 @@ namespace Game.Tests
             using (GameRun game = new GameRun())
             {
                 // The hub's "回想" plays replay.snr: \RPSET, bgm_01, the CGs ev_002 and ev_006; then back to the title.
+                // This copy's replay.snr also marks ev_graphics01 seen, character 1's last CG ("グラフィック" does).
+                string script = Path.Combine(game.CopyAssets(), "StreamingAssets/scripts/replay.snr");
+                File.WriteAllText(script, File.ReadAllText(script).Replace("\\CG(PosBg,1,ev_006)", "\\CG(PosBg,1,ev_006)\n\\CGREGISTRATION(ev_graphics01)"));
                 string[] screens = GameRun.Screens(game.Play(GameRun.ToTitle + "click Canvas/TitleController/title_btn_start; wait 300; " + Next + Next +
                     "click Canvas/SelectObject/selection#5; wait 200; " + Next + Next +
                     "click Canvas/AdventureSceneController/MessageWindowObject/UIObject/MessageWindowButton/TitleButton; wait 60; " +
@@ -27,6 +31,7 @@ namespace Game.Tests
                     "click " + Visual + "CGViewController0/ButtonArrow/gallery_btn_arrowright; wait 5; screen; " +
                     "click " + Visual + Page + "ThumbnailPanel0/BackGround#1; wait 10; screen; " +
                     "click " + Visual + "CGViewVisual/GalleryButton; wait 5; screen; " +
+                    "click " + Visual + Page + "ThumbnailPanel1/BackGround#1; wait 10; screen; click " + Visual + "CGViewVisual/GalleryButton; wait 5; " +
                     "click " + Gallery + "CommonSystemPanel/GalleryMode/EventTab; wait 30; " +
                     "click " + Gallery + "SceneGalleryController/" + Page + "ThumbnailPanel0/BackGround; wait 300; screen; " + Next + Next + "screen; " +
                     "click " + Gallery + "CommonSystemPanel/GalleryMode/MusicTab; wait 30; screen; " +
@@ -41,7 +46,7 @@ namespace Game.Tests
                 Assert.DoesNotContain("ev_001_thumb", screens[0]);
                 Assert.Contains("ButtonArrow/gallery_btn_arrowright:", screens[0]);
 
-                // Page 2: ev_006 is unlocked; a click shows it full screen, a click goes back to the page.
+                // Page 2: ev_006 and the last CG are unlocked; a click shows one full screen, a click goes back to the page.
                 Assert.Contains(Visual + Page + "ThumbnailPanel0/thumbs/ev_006_thumb: sprite= alpha=1", screens[1]);
                 Assert.Contains("ButtonArrow/gallery_btn_arrowleft:", screens[1]);
                 Assert.DoesNotContain("gallery_btn_arrowright", screens[1]);
@@ -49,21 +54,23 @@ namespace Game.Tests
                 Assert.DoesNotContain(Page, screens[2]);
                 Assert.DoesNotContain("CGViewVisual/CGGallery", screens[3]);
                 Assert.Contains("ThumbnailPanel0/thumbs/ev_006_thumb", screens[3]);
+                Assert.Contains(Visual + Page + "ThumbnailPanel1/thumbs/ev_graphics01_thumb: sprite= alpha=1", screens[3]);
+                Assert.Contains(Visual + "CGViewVisual/CGGallery: sprite= alpha=1", screens[4]);
 
                 // The event gallery replays the scene from its label; \RPEND brings the gallery back.
-                Assert.Contains("gis/ev/ev_002: sprite= alpha=1", screens[4]);
-                Assert.Contains("text=\"二人で話した日のことを思い出す。\"", screens[4]);
-                Assert.Contains(Gallery + "SceneGalleryController/" + Page + "ThumbnailPanel0/thumbs/ev_006_thumb", screens[5]);
-                Assert.DoesNotContain("AdventureSceneController", screens[5]);
+                Assert.Contains("gis/ev/ev_002: sprite= alpha=1", screens[5]);
+                Assert.Contains("text=\"二人で話した日のことを思い出す。\"", screens[5]);
+                Assert.Contains(Gallery + "SceneGalleryController/" + Page + "ThumbnailPanel0/thumbs/ev_006_thumb", screens[6]);
+                Assert.DoesNotContain("AdventureSceneController", screens[6]);
 
                 // The music gallery: the heard tracks have their names, the others are "???"; the player plays the
                 // next heard one after the title's and stops.
-                Assert.Contains("/Text: text=\"01.タイトル\"", screens[6]);
-                Assert.Matches("/Text: text=\"[0-9]+\\.日常\"", screens[6]);
-                Assert.Contains(".???\"", screens[6]);
-                Assert.Contains("clip=bgm_01", screens[7]);
-                Assert.Contains(Player + "MusicName: text=\"日常\"", screens[7]);
-                Assert.DoesNotContain("clip=bgm_", screens[8]);
+                Assert.Contains("/Text: text=\"01.タイトル\"", screens[7]);
+                Assert.Matches("/Text: text=\"[0-9]+\\.日常\"", screens[7]);
+                Assert.Contains(".???\"", screens[7]);
+                Assert.Contains("clip=bgm_01", screens[8]);
+                Assert.Contains(Player + "MusicName: text=\"日常\"", screens[8]);
+                Assert.DoesNotContain("clip=bgm_", screens[9]);
                 Assert.DoesNotContain("Exception", game.Errors.ToString());
 
                 // Quitting writes UserSaveData, and the next start reads what was seen back from it.
@@ -71,8 +78,6 @@ namespace Game.Tests
                 Assert.Contains(Visual + Page + "ThumbnailPanel0/thumbs/ev_002_thumb: sprite= alpha=1", output);
             }
         }
-
-        // One screen a "screen" command: its lines end with the fade panel's and those of the playing sounds.
 
         [Fact]
         public void EachViewOfACharacterIsCountedAndAnUnseenViewKeepsOneLockedEntry()

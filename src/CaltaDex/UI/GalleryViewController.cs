@@ -330,7 +330,7 @@ namespace CaltaDex.UI
                         if (imageList.Length <= newStartNumber)
                         {
                             var valueConv2 = startNumber + MaxPanel * (pageValue - 1);
-                            CgGalleryFileNameList.Add(valueConv2.ToString(), fileLists.ToArray());
+                            CgGalleryFileNameList.Add(valueConv2.ToString(), fileLists2.ToArray());
                             Controller.panelList[startNumber]
                                 .SetPanelData(fileLists.ToArray(), panelViewingCount, panelViewingMaxCount, true);
 
