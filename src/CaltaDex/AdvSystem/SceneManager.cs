@@ -304,7 +304,7 @@ namespace CaltaDex.AdvSystem
 		{
 			// With more than one scene stacked, the overlay being replaced becomes the return
 			// target; otherwise the main scene does.
-			if (this.sceneCount > 1)
+			if (this.sceneCount > 1 && this.isSubScene)
 			{
 				this.OldScene = this.SubScene;
 				this.isOldScene = true;
