@@ -27,6 +27,8 @@ namespace CaltaDex.Shader
         /// </summary>
         float intervalTime = 2f;
 
+		Tween loopTween;
+
 		/// <summary>
 		/// Resolved on every access, not cached.
 		/// </summary>
@@ -66,9 +68,10 @@ namespace CaltaDex.Shader
 			image.material.SetTexture("_Texture2", texture2);
 			image.material.SetFloat("_Blend", 0f);
 
-			// Repeats forever at intervalTime on unscaled time; nothing here stops it, even when
-			// this object is destroyed.
-			DOVirtual.DelayedCall(intervalTime, () =>
+			// Repeats forever at intervalTime on unscaled time; an earlier loop is killed first,
+			// and the loop is killed when this object is destroyed.
+			loopTween?.Kill();
+			loopTween = DOVirtual.DelayedCall(intervalTime, () =>
 			{
 				ChangeTexture();
 			}, true).SetLoops(-1);
@@ -97,23 +100,15 @@ namespace CaltaDex.Shader
 				// The one-second tween finishes inside the two-second interval, so the next tick
 				// sees a settled blend.
 				material.DOFloat(0, "_Blend", 1);
-				// The two slots step through the list by two, one taking even and the other odd
-				// indices; when one passes the end it restarts at whichever of 0 or 1 the other
-				// slot is not using. With 3 images, slot 1 goes 0, 2, then 1.
-				if (texture1Index + 2 >= thumbnailImage.Count)
+				// Each slot takes the image after the one the other slot shows, wrapping to 0
+				// at the end of the list. With 3 images, slot 1 goes 0, 2, then 1.
+				if (texture2Index + 1 >= thumbnailImage.Count)
 				{
-					if (texture2Index == 0)
-					{
-						texture1Index = 1;
-					}
-					else
-					{
-						texture1Index = 0;
-					}
+					texture1Index = 0;
 				}
 				else
 				{
-					texture1Index += 2;
+					texture1Index = texture2Index + 1;
 				}
 				texture1 = mgr.GetSprite(directoryName + thumbnailImage[texture1Index]).texture;
 				material.SetTexture("_Texture1", texture1);
@@ -121,24 +116,22 @@ namespace CaltaDex.Shader
 			else if (value < 0.1f)
 			{
 				material.DOFloat(1.0f, "_Blend", 1);
-				if (texture2Index + 2 >= thumbnailImage.Count)
+				if (texture1Index + 1 >= thumbnailImage.Count)
 				{
-					if (texture1Index == 0)
-					{
-						texture2Index = 1;
-					}
-					else
-					{
-						texture2Index = 0;
-					}
+					texture2Index = 0;
 				}
 				else
 				{
-					texture2Index += 2;
+					texture2Index = texture1Index + 1;
 				}
 				texture2 = mgr.GetSprite(directoryName + thumbnailImage[texture2Index]).texture;
 				material.SetTexture("_Texture2", texture2);
 			}
+		}
+
+		void OnDestroy()
+		{
+			loopTween?.Kill();
 		}
 	}
 }
