@@ -285,7 +285,7 @@ namespace CaltaDex.System
         {
             // UIの表示状態を取得
             // 非表示ならボタンも非表示にする
-            if (!DataBaseHolder.Instance.GetUigis(taskName).uigisvisible)
+            if (taskName != string.Empty && !DataBaseHolder.Instance.GetUigis(taskName).uigisvisible)
             {
                 // Only the plain button is hidden here. The other help-text overloads return and
                 // leave their control as it is.
@@ -303,7 +303,7 @@ namespace CaltaDex.System
         public string SetHelpTextFromDB( HelpWindowText helpWindowText, ToggleButtonController btnObj, string taskName )
         {
             // UIの表示状態を取得
-            if (!DataBaseHolder.Instance.GetUigis(taskName).uigisvisible)
+            if (taskName != string.Empty && !DataBaseHolder.Instance.GetUigis(taskName).uigisvisible)
             {
                 return string.Empty;
             }
@@ -318,7 +318,7 @@ namespace CaltaDex.System
         public string SetHelpTextFromDB( HelpWindowText helpWindowText, RadioButtonController btnObj, string taskName )
         {
             // UIの表示状態を取得
-            if (!DataBaseHolder.Instance.GetUigis(taskName).uigisvisible)
+            if (taskName != string.Empty && !DataBaseHolder.Instance.GetUigis(taskName).uigisvisible)
             {
                 return string.Empty;
             }
@@ -337,7 +337,7 @@ namespace CaltaDex.System
         public string SetHelpTextFromDB( HelpWindowText helpWindowText, SliderController obj, string taskName )
         {
             // UIの表示状態を取得
-            if (!DataBaseHolder.Instance.GetUigis(taskName).uigisvisible)
+            if (taskName != string.Empty && !DataBaseHolder.Instance.GetUigis(taskName).uigisvisible)
             {
                 return string.Empty;
             }
