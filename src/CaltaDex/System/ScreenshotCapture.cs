@@ -50,6 +50,7 @@ namespace CaltaDex.System
 
                 // PNG形式に変換
                 binData = UnityEngine.ImageConversion.EncodeToPNG(texture);
+                UnityEngine.Object.Destroy(texture, 0.1f);
 
                 // 0.1秒後にメモリから消す
                 yield return new WaitForSeconds(0.1f);
