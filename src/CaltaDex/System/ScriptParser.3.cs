@@ -308,7 +308,7 @@ namespace CaltaDex.System
                         {
                             intoMacroDefineSet[1] = intoMacroDefineSet[1].Replace(" ", string.Empty);
                         }
-                        if (variableLine[1] != string.Empty)
+                        if (variableLine[1] != string.Empty && intoMacroDefineSet.Length > 1)
                         {
                             macroValueName = intoMacroDefineSet[0];
                             macroValue = intoMacroDefineSet[1];
