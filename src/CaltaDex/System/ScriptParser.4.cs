@@ -117,9 +117,8 @@ namespace CaltaDex.System
                 bodySetList.Add(bodyPath);
 
                 // 保存用 body差分
-                int v = i + 1;
                 facePanelBodyRootPath = m_RootPathManager.FaceRootPath[charaBodyKeys].charaRootPath;
-                facePanelBodyFileName.Add(m_RootPathManager.BodySetRootPath[charaBodyKeys + v.ToString()].bodyFileName);
+                facePanelBodyFileName.Add(m_RootPathManager.BodySetRootPath[charaBodyKeys + _bodyFaceValue[i].ToString()].bodyFileName);
 
 
                 // When onLoadFlag is nonzero, paths are recorded for history and the sprites are
@@ -470,8 +469,8 @@ namespace CaltaDex.System
                     if (_Operator.Contains("-")) { VariableLocal[_keyleft] = VariableLocal[_keyleft] - _Num; return; }
                     if (_Operator.Contains("*")) { VariableLocal[_keyleft] = VariableLocal[_keyleft] * _Num; return; }
                     // Integer division truncates toward zero, so 7 / 2 gives 3.
-                    if (_Operator.Contains("/")) { VariableLocal[_keyleft] = VariableLocal[_keyleft] / _Num; return; }
-                    if (_Operator.Contains("%")) { VariableLocal[_keyleft] = VariableLocal[_keyleft] % _Num; return; }
+                    if (_Operator.Contains("/")) { if (_Num != 0) { VariableLocal[_keyleft] = VariableLocal[_keyleft] / _Num; } return; }
+                    if (_Operator.Contains("%")) { if (_Num != 0) { VariableLocal[_keyleft] = VariableLocal[_keyleft] % _Num; } return; }
                 }
 
                 else if (Permans.ContainsKey(_keyleft))
@@ -656,8 +655,8 @@ namespace CaltaDex.System
                     if (_Operator.Contains("+")) { VariableIFLocal[_keyleft] = VariableIFLocal[_keyleft] + _Num; return; }
                     if (_Operator.Contains("-")) { VariableIFLocal[_keyleft] = VariableIFLocal[_keyleft] - _Num; return; }
                     if (_Operator.Contains("*")) { VariableIFLocal[_keyleft] = VariableIFLocal[_keyleft] * _Num; return; }
-                    if (_Operator.Contains("/")) { VariableIFLocal[_keyleft] = VariableIFLocal[_keyleft] / _Num; return; }
-                    if (_Operator.Contains("%")) { VariableIFLocal[_keyleft] = VariableIFLocal[_keyleft] % _Num; return; }
+                    if (_Operator.Contains("/")) { if (_Num != 0) { VariableIFLocal[_keyleft] = VariableIFLocal[_keyleft] / _Num; } return; }
+                    if (_Operator.Contains("%")) { if (_Num != 0) { VariableIFLocal[_keyleft] = VariableIFLocal[_keyleft] % _Num; } return; }
                 }
             }
             #endregion
@@ -692,8 +691,8 @@ namespace CaltaDex.System
                     if (_Operator.Contains("+")) { VariableLocal[_keyleft] = _NumX + _NumY; return; }
                     if (_Operator.Contains("-")) { VariableLocal[_keyleft] = _NumX - _NumY; return; }
                     if (_Operator.Contains("*")) { VariableLocal[_keyleft] = _NumX * _NumY; return; }
-                    if (_Operator.Contains("/")) { VariableLocal[_keyleft] = _NumX / _NumY; return; }
-                    if (_Operator.Contains("%")) { VariableLocal[_keyleft] = _NumX % _NumY; return; }
+                    if (_Operator.Contains("/")) { if (_NumY != 0) { VariableLocal[_keyleft] = _NumX / _NumY; } return; }
+                    if (_Operator.Contains("%")) { if (_NumY != 0) { VariableLocal[_keyleft] = _NumX % _NumY; } return; }
                 }
                 else if (Permans.ContainsKey(_keyleft))
                 {
@@ -712,8 +711,8 @@ namespace CaltaDex.System
                     if (_Operator.Contains("+")) { Permans[_keyleft] = (_NumX + _NumY).ToString(); SingletonMonoBehaviour<GlobalManager>.Instance.UpdatePerman(_keyleft, Permans[_keyleft]); return; }
                     if (_Operator.Contains("-")) { Permans[_keyleft] = (_NumX - _NumY).ToString(); SingletonMonoBehaviour<GlobalManager>.Instance.UpdatePerman(_keyleft, Permans[_keyleft]); return; }
                     if (_Operator.Contains("*")) { Permans[_keyleft] = (_NumX * _NumY).ToString(); SingletonMonoBehaviour<GlobalManager>.Instance.UpdatePerman(_keyleft, Permans[_keyleft]); return; }
-                    if (_Operator.Contains("/")) { Permans[_keyleft] = (_NumX / _NumY).ToString(); SingletonMonoBehaviour<GlobalManager>.Instance.UpdatePerman(_keyleft, Permans[_keyleft]); return; }
-                    if (_Operator.Contains("%")) { Permans[_keyleft] = (_NumX % _NumY).ToString(); SingletonMonoBehaviour<GlobalManager>.Instance.UpdatePerman(_keyleft, Permans[_keyleft]); return; }
+                    if (_Operator.Contains("/")) { if (_NumY != 0) { Permans[_keyleft] = (_NumX / _NumY).ToString(); SingletonMonoBehaviour<GlobalManager>.Instance.UpdatePerman(_keyleft, Permans[_keyleft]); } return; }
+                    if (_Operator.Contains("%")) { if (_NumY != 0) { Permans[_keyleft] = (_NumX % _NumY).ToString(); SingletonMonoBehaviour<GlobalManager>.Instance.UpdatePerman(_keyleft, Permans[_keyleft]); } return; }
                 }
                 else if (Ingames.ContainsKey(_keyleft))
                 {
@@ -731,8 +730,8 @@ namespace CaltaDex.System
                     if (_Operator.Contains("+")) { Ingames[_keyleft] = (_NumX + _NumY).ToString(); SingletonMonoBehaviour<GlobalManager>.Instance.UpdateIngame(_keyleft, Ingames[_keyleft]); return; }
                     if (_Operator.Contains("-")) { Ingames[_keyleft] = (_NumX - _NumY).ToString(); SingletonMonoBehaviour<GlobalManager>.Instance.UpdateIngame(_keyleft, Ingames[_keyleft]); return; }
                     if (_Operator.Contains("*")) { Ingames[_keyleft] = (_NumX * _NumY).ToString(); SingletonMonoBehaviour<GlobalManager>.Instance.UpdateIngame(_keyleft, Ingames[_keyleft]); return; }
-                    if (_Operator.Contains("/")) { Ingames[_keyleft] = (_NumX / _NumY).ToString(); SingletonMonoBehaviour<GlobalManager>.Instance.UpdateIngame(_keyleft, Ingames[_keyleft]); return; }
-                    if (_Operator.Contains("%")) { Ingames[_keyleft] = (_NumX % _NumY).ToString(); SingletonMonoBehaviour<GlobalManager>.Instance.UpdateIngame(_keyleft, Ingames[_keyleft]); return; }
+                    if (_Operator.Contains("/")) { if (_NumY != 0) { Ingames[_keyleft] = (_NumX / _NumY).ToString(); SingletonMonoBehaviour<GlobalManager>.Instance.UpdateIngame(_keyleft, Ingames[_keyleft]); } return; }
+                    if (_Operator.Contains("%")) { if (_NumY != 0) { Ingames[_keyleft] = (_NumX % _NumY).ToString(); SingletonMonoBehaviour<GlobalManager>.Instance.UpdateIngame(_keyleft, Ingames[_keyleft]); } return; }
                 }
                 else if (VariableIFLocal.ContainsKey(_keyleft))
                 {
@@ -750,8 +749,8 @@ namespace CaltaDex.System
                     if (_Operator.Contains("+")) { VariableIFLocal[_keyleft] = _NumX + _NumY; return; }
                     if (_Operator.Contains("-")) { VariableIFLocal[_keyleft] = _NumX - _NumY; return; }
                     if (_Operator.Contains("*")) { VariableIFLocal[_keyleft] = _NumX * _NumY; return; }
-                    if (_Operator.Contains("/")) { VariableIFLocal[_keyleft] = _NumX / _NumY; return; }
-                    if (_Operator.Contains("%")) { VariableIFLocal[_keyleft] = _NumX % _NumY; return; }
+                    if (_Operator.Contains("/")) { if (_NumY != 0) { VariableIFLocal[_keyleft] = _NumX / _NumY; } return; }
+                    if (_Operator.Contains("%")) { if (_NumY != 0) { VariableIFLocal[_keyleft] = _NumX % _NumY; } return; }
                 }
             }
             #endregion
