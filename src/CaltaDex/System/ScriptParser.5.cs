@@ -134,7 +134,7 @@ namespace CaltaDex.System
                     }
                 }
                 //左辺はPermanか右辺はInteger
-                else if (Permans.ContainsKey(variableLine[0]))
+                else if (Permans.ContainsKey(variableLine[0]) && !_Operator.Contains("&&") && !_Operator.Contains("||"))
                 {
                     
                     //左のLocal変数を取る
@@ -229,7 +229,7 @@ namespace CaltaDex.System
 
                 }
                 //左辺はIngameか右辺はInteger
-                else if (Ingames.ContainsKey(variableLine[0]))
+                else if (Ingames.ContainsKey(variableLine[0]) && !_Operator.Contains("&&") && !_Operator.Contains("||"))
                 {
                    
                     //左のLocal変数を取る
