@@ -32,7 +32,7 @@ namespace CaltaDex.System
 			//メソッド　マクロ用
 			if(ScriptGameOrder.Instance.CheckGameMethod(activescriptLine[_nowViewLine]))
 			{
-				if(variableLine.Length >=3 )
+				if(variableLine.Length >=4 )
 				{
 					string spritem1 = ")";
 					string[] local2split= variableLine[3].Split(spritem1[0]);
@@ -74,12 +74,13 @@ namespace CaltaDex.System
 							if (oneblock[1].Contains("!"))
 							{
 								oneblock[1] = oneblock[1].Replace("!", string.Empty);
-								valStr = GetArrayString(variableLine[1]);
+								valStr = GetArrayString(oneblock[1]);
 								oper = "!";
 							}
 							else
 							{
 								valStr = GetArrayString(oneblock[1]);
+								oper = string.Empty;
 							}
 							if (ReturnIfBoolMethod(valStr, oper))
 							{
@@ -159,12 +160,13 @@ namespace CaltaDex.System
 							if (oneblock[1].Contains("!"))
 							{
 								oneblock[1] = oneblock[1].Replace("!", string.Empty);
-								valStr = GetArrayString(variableLine[1]);
+								valStr = GetArrayString(oneblock[1]);
 								oper = "!";
 							}
 							else
 							{
 								valStr = GetArrayString(oneblock[1]);
+								oper = string.Empty;
 							}
 							if (ReturnIfBoolMethod(valStr, oper))
 							{
@@ -276,12 +278,13 @@ namespace CaltaDex.System
 							if (oneblock[1].Contains("!"))
 							{
 								oneblock[1] = oneblock[1].Replace("!", string.Empty);
-								valStr = GetArrayString(variableLine[1]);
+								valStr = GetArrayString(oneblock[1]);
 								oper = "!";
 							}
 							else
 							{
 								valStr = GetArrayString(oneblock[1]);
+								oper = string.Empty;
 							}
 							if (ReturnIfBoolMethod(valStr, oper))
 							{
@@ -314,15 +317,16 @@ namespace CaltaDex.System
 					// results, judge[2] throws.
 					if(judge[1]=="X" && judge[1]==judge[2])
 					{
-						IfStartCheck = true;
+						isElse = true;
 					}
+					isOR = !isElse;
 				}
 				else if (oneLineReplace.Contains("||"))
 				{
 					string split = "||";
 					string replace = oneLineReplace.Replace("if(", string.Empty);
 					replace = replace.Replace(")", string.Empty);
-					if (replace.Contains("else　"))
+					if (replace.Contains("else "))
 					{
 						replace = replace.Replace("else ", string.Empty);
 					}
@@ -337,12 +341,13 @@ namespace CaltaDex.System
 							if (oneblock[1].Contains("!"))
 							{
 								oneblock[1] = oneblock[1].Replace("!", string.Empty);
-								valStr = GetArrayString(variableLine[1]);
+								valStr = GetArrayString(oneblock[1]);
 								oper = "!";
 							}
 							else
 							{
 								valStr = GetArrayString(oneblock[1]);
+								oper = string.Empty;
 							}
 							if (ReturnIfBoolMethod(valStr, oper))
 							{
@@ -374,8 +379,9 @@ namespace CaltaDex.System
 					// Enters when the first part is true, or when exactly one part is true.
 					if (judge[1] == "X" || judge[1]!=judge[2])
 					{
-						IfStartCheck = true;
+						isElse = true;
 					}
+					isOR = !isElse;
 				}
 				else if(variableLine.Length >= 6)
 				{
