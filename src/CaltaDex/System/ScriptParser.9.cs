@@ -183,7 +183,8 @@ namespace CaltaDex.System
             variableLine = labelLine[0].Split(variableStart[0]);
             // Only the first argument is read, and it is not split on ",". So "(1)" parses as 1,
             // while "(1,2)" fails to parse and leaves the wait flag off.
-            variableLine[1] = variableLine[1].Replace(variableEnd, string.Empty);
+            if (variableLine.Length > 1)
+                variableLine[1] = variableLine[1].Replace(variableEnd, string.Empty);
 
             DrawPriority.ScreenType screenType = DrawPriority.ScreenType.PosAll;
             DrawPriority.SpType spType = DrawPriority.SpType.SpNon;
@@ -196,7 +197,7 @@ namespace CaltaDex.System
             // An argument of 1 makes the script wait for the move. Any other number, or a
             // non-number, lets it continue. nowViewLine here is a local copy and does not affect
             // the field.
-            if (int.TryParse(variableLine[1], out nowViewLine))
+            if (variableLine.Length > 1 && int.TryParse(variableLine[1], out nowViewLine))
             {
                 if (nowViewLine == 1)
                 {
