@@ -222,7 +222,7 @@ namespace CaltaDex.System
 
         /// <summary>
         /// Entry point for the first read. When restarturl is empty it falls back to the base
-        /// script path and file name, and the global tables are fetched only after the file has
+        /// script file name, and the global tables are fetched only after the file has
         /// been read.
         /// </summary>
         public void readstart()
@@ -235,7 +235,7 @@ namespace CaltaDex.System
 
             if(restarturl == string.Empty)
             {
-                restarturl = Application.dataPath + baseSCRstatus.PathToScriptURL + baseSCRstatus.FileName;
+                restarturl = baseSCRstatus.FileName;
             }
 
             ScriptFileName = SingletonMonoBehaviour<GlobalManager>.Instance.GetAllScriptFile();
@@ -260,6 +260,14 @@ namespace CaltaDex.System
                     ReadFileFlag.Add(0);
                 }
                 r.FormReadingCountFile(ScriptFileName.Length, true);
+            }
+
+            if (UserSaveData.ReadingLines.ReadingCountFile != null && UserSaveData.ReadingLines.ReadingCountFile.Length == ScriptFileName.Length && ReadFileFlag.Any() == false)
+            {
+                foreach (ReadingLines read in UserSaveData.ReadingLines.ReadingCountFile)
+                {
+                    ReadFileFlag.Add(read != null ? 1 : 0);
+                }
             }
 
             currentLine = 0;
@@ -771,7 +779,7 @@ namespace CaltaDex.System
                                 CharaName = string.Empty;
                             }
                         }
-                        else if (idx == cgInitDataList.Count - 1)
+                        else if (idx == cgInitDataList.Count - 1 && CgName == string.Empty)
                         {
                             CgName = string.Empty;
                             FaceName = string.Empty;
@@ -943,7 +951,7 @@ namespace CaltaDex.System
                 }
                 else if (tmp.StartsWith("/*"))
                 {
-                    isCommentOut = true;
+                    isCommentOut = !tmp.Substring(2).Contains("*/");
                     activescriptLine.Add(string.Empty);
                 }
                 else if (tmp.Contains("*/"))
@@ -1026,6 +1034,7 @@ namespace CaltaDex.System
             if (onLoadFlag == 1 && jumpSavePoint == 0)
             {
                 bool checkFlag = false;
+                nowCount = 0;
                 for (int i = 0; i < scriptLine.Length; i++)
                 {
                     string tmp = scriptLine[i];
@@ -1047,7 +1056,7 @@ namespace CaltaDex.System
                     }
                     else if (tmp.StartsWith("/*"))
                     {
-                        isCommentOut = true;
+                        isCommentOut = !tmp.Substring(2).Contains("*/");
                         activescriptLine.Add(string.Empty);
                     }
                     else if (tmp.Contains("*/"))
