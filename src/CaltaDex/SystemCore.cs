@@ -43,7 +43,10 @@ namespace CaltaDex
                     GameManager.Instance.WrapperManager.DialogWrapper.DialogClose();
                 }
 
-                AdventureController.GetMessageWindow().FacePanelRemove();
+                if (AdventureController.GetMessageWindow() != null)
+                {
+                    AdventureController.GetMessageWindow().FacePanelRemove();
+                }
                 SingletonMonoBehaviour<AudioManager>.Instance.AllStopSound(false);
             }
         }
