@@ -186,6 +186,10 @@ namespace CaltaDex.UI
         {
             Play(soundSource);
             FadeIn(soundSource);
+            if (removeCoroutine != null)
+            {
+                StopCoroutine(removeCoroutine);
+            }
             // Once the source stops playing by itself, the coroutine frees the clip.
             removeCoroutine = StartCoroutine(RemoveClip());
         }
@@ -209,9 +213,10 @@ namespace CaltaDex.UI
 
         IEnumerator RemoveClip()
         {
+            string clipName = soundName;
             yield return new WaitUntil(() => soundSource.isPlaying == false);
             SoundResourceManager loadSoundFile = GameManager.Instance.SoundResourceManager;
-            loadSoundFile.DestroyAudioClip(soundName);
+            loadSoundFile.DestroyAudioClip(clipName);
 
             yield return null;
         }
