@@ -657,11 +657,11 @@ namespace CaltaDex.UI
                 // time inside it moves the loop position.
                 var chimeridassoundLength = loopSource.clip.length + soundSource.clip.length;
 
+                coroutine = StartCoroutine(MidstreamLoopBGM());
                 if (pauseTime <= chimeridassoundLength)
                 {
                     loopSource.time = pauseTime - soundSource.clip.length;
                 }
-                coroutine = StartCoroutine(MidstreamLoopBGM());
             }
 
             // Clear every pause marker, so AudiNowTime goes back to reading the live sources.
@@ -970,16 +970,14 @@ namespace CaltaDex.UI
                     }
                     if (loopSource.clip != null)
                     {
+                        loopSource.Stop();
                         loopSource.time = 0;
-                        if (!soundSource.isPlaying)
-                        {
-                            loopSource.loop = loopFlag;
-                            loopSource.volume = soundSource.volume;
-                            // Starts the loop on the DSP clock exactly when the intro ends. With a
-                            // 30 s intro and a seek to 10 s, the loop starts 20 s from now.
-                            var sc = AudioSettings.dspTime + soundSource.clip.length - value;
-                            loopSource.PlayScheduled(sc);
-                        }
+                        loopSource.loop = loopFlag;
+                        loopSource.volume = soundSource.volume;
+                        // Starts the loop on the DSP clock exactly when the intro ends. With a
+                        // 30 s intro and a seek to 10 s, the loop starts 20 s from now.
+                        var sc = AudioSettings.dspTime + soundSource.clip.length - value;
+                        loopSource.PlayScheduled(sc);
                     }
                 }
                 else
@@ -1016,6 +1014,10 @@ namespace CaltaDex.UI
 
                     // The loop is started by MidstreamLoopBGM, then moved to the offset. With a 30
                     // s intro, a seek to 42 puts the loop at 12 s.
+                    if (coroutine != null)
+                    {
+                        StopCoroutine(coroutine);
+                    }
                     coroutine = StartCoroutine(MidstreamLoopBGM());
 
                     var chimeridassoundLength = loopSource.clip.length + soundSource.clip.length;
