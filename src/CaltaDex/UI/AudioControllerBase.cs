@@ -74,6 +74,8 @@ namespace CaltaDex.UI
             regVolumeValue = 0;
             loopStartTime = 0;
             isLoopFlag = false;
+            waitTime = 0;
+            repeatCount = 0;
 
             Debug.Log("SoundBaseInit!");
         }
