@@ -49,11 +49,11 @@ namespace CaltaDex.UI
 				string name = "CGViewController" + index.ToString();
 				var view = UIManager.Create<GalleryViewController>(gameObject, name, string.Empty, false);
 				view.Initialize(index + 1, 0);
-				ChangeThumbnailSprite(index);
 
 				view.Show();
 				view.gameObject.SetActive(false);
 				GalleryViewList.Add(view);
+				ChangeThumbnailSprite(index + 1);
 			}
 
 			Transform visualImages = FindChild(gameObject, "VisualExtraImage");
@@ -77,8 +77,7 @@ namespace CaltaDex.UI
 		/// <param name="characterValue">キャラ番号.</param>
 		public override void ChangeThumbnailSprite(int characterValue)
 		{
-			// characterValue is 1-based, so 0 and negative values are ignored. Initialize passes a
-			// 0-based index, so its first call does nothing.
+			// characterValue is 1-based, so 0 and negative values are ignored.
 			if (characterValue <= 0)
 			{
 				return;
