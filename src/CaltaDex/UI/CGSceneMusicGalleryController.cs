@@ -660,11 +660,12 @@ namespace CaltaDex.UI
             // character has no portrait.
             characterImageSub.gameObject.SetActive(true);
 
-            // Keys are 1-based from the 0-based page. Page 0 gives "gallery_tip_visual1". The
-            // visual prefix is used for scene mode too.
+            // Keys are 1-based from the 0-based page. Page 0 gives "gallery_tip_visual1". Scene
+            // mode uses the event prefix instead.
             var changeCharacterNumber = galleryController[(int)mode].CurrentPage + 1;
-            string backName = "gallery_tip_visual" + changeCharacterNumber;
-            string backImageName = "gallery_tip2_visual" + changeCharacterNumber;
+            string keyPrefix = mode == GalleryMode.Event ? "event" : "visual";
+            string backName = "gallery_tip_" + keyPrefix + changeCharacterNumber;
+            string backImageName = "gallery_tip2_" + keyPrefix + changeCharacterNumber;
             //モードごとでサブの切り替えを行いたいため、辞書で記憶する。
             sceneCharaNameImage[mode] = backName;
             sceneCharaImage[mode] = backImageName;
