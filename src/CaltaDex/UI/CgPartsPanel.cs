@@ -103,8 +103,10 @@ namespace CaltaDex.UI
 						// data.
 						int index = UserSaveData.UserConfig.CgParts.CgParts.ToList().IndexOf(cgPartsList);
 
-						// Listeners are added on every open; CloseCgPartsButtonList removes them
-						// all, so each open needs a matching close or handlers pile up.
+						// Listeners are added on every open after clearing any left from an earlier
+						// open; CloseCgPartsButtonList also removes them all.
+						toggle.onEnter.RemoveAllListeners();
+						toggle.onClick.RemoveAllListeners();
 						toggle.onEnter.AddListener(() => ButtonOnEnter(toggle.name));
 
 						toggle.onClick.AddListener(() =>
@@ -136,10 +138,9 @@ namespace CaltaDex.UI
 
 		private void SetGameListButtonActive(int charaValue)
 		{
-			// Indexed by toggle position, so the character needs at least as many entries as there
-			// are toggles.
+			// Indexed by toggle position; toggles past the character's entry count are skipped.
 			List<UserConfigData.CgPartsConfig.CgPartsData> cgPartsListChara = UserSaveData.UserConfig.CgParts.CgParts.ToList().FindAll(x => x.charaId == charaValue);
-			for (int i = 0; i < toggleList.Count; i++)
+			for (int i = 0; i < toggleList.Count && i < cgPartsListChara.Count; i++)
 			{
 				// replayShowFlag false hides the toggle. Otherwise a parts_id of 0 shows it but
 				// leaves it non-interactive.
