@@ -37,23 +37,23 @@ namespace CaltaDex.UI
                 // 何もせず、抜ける。
                 return null;
             }
-            // Blocks scene updates in GameViewController.Update until Destory clears the flag, so
-            // the story cannot advance behind an open dialog.
-            StatusManager.isNotUserAction = true;
             // ダイアログで使用するスプライトを設定する。
             LoadSprites loadSprites = new LoadSprites();
             // Sprites are loaded before the dialog object is built so its images exist when
             // UIManager.Create instantiates it.
             loadSprites.DialogSprites();
 
-            // An unknown taskname returns null before any object is created, but isNotUserAction
-            // has already been set and stays true.
+            // An unknown taskname returns null before any object is created and before
+            // isNotUserAction is set.
             Dialog_msg dialog_msg = DataBaseHolder.Instance.GetDialogMsg(taskname);
 
             if(dialog_msg == null)
             {
                 return null;
             }
+            // Blocks scene updates in GameViewController.Update until Destory clears the flag, so
+            // the story cannot advance behind an open dialog.
+            StatusManager.isNotUserAction = true;
 
             // 親がないとき。
             if (parent == null)
