@@ -178,11 +178,12 @@ namespace CaltaDex.UI
 			gameObject.GetComponent<RectTransform>().DOScaleY(1.0f, Sysconf.Instance.DIALOG_ANIMATION_SPEED);
 			windowText.text = text;
 
-			// The match is case-sensitive, and the default "DialogOK" matches no case. In that
-			// case the button visibility is left as SetupComponent set it, and no button is made
-			// clickable.
+			// The match is case-sensitive, so the default "DialogOK" has its own label. For an
+			// unknown type the button visibility is left as SetupComponent set it, and no button
+			// is made clickable.
 			switch (type)
 			{
+				case "DialogOK":
 				case "DialogOk":
 					DOVirtual.DelayedCall(Sysconf.Instance.DIALOG_ANIMATION_SPEED, () => { okButton.GetComponent<Image>().raycastTarget = true; });
 					okButton.SetActive(true);
