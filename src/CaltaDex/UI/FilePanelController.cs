@@ -661,14 +661,14 @@ namespace CaltaDex.UI
             if (filePanelStatus == FilePanelStatus.Change)
             {
                 var color = fadePanel.ImageComponent.color;
-                if (color.a <= 0.11f)
+                if (color.a <= 0.11f && fadeIn == false)
                 {
                     fadeOut = false;
                     fadeIn = true;
                     nowFade = false;
                 }
 
-                if (color.a >= 0.49f)
+                if (color.a >= 0.49f && fadeOut == false)
                 {
                     fadeIn = false;
                     fadeOut = true;
