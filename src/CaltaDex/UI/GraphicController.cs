@@ -533,10 +533,10 @@ namespace CaltaDex.UI{
 								}
 							}
 							//スタンディングを差し替える
-							if(charaObj != null)
+							if(charaObj != null && !destroyObj.ContainsKey(charaObj.Data.ObjSpType.ToString()))
 							{
-								// The key uses the slot type as text, so if it matches a key added
-								// in the ALL case above, Dictionary.Add throws.
+								// The key uses the slot type as text; a slot already queued in the
+								// ALL case above is skipped here.
 								destroyObj.Add(charaObj.Data.ObjSpType.ToString(),charaObj);
 								charaObj.SetFadeOut(effectTime,() => {charaObj.Destroy();GameManager.Instance.WrapperManager.SetCommandWrapper.CommandManager.CgCurrentValue.RemoveSpriteCgCurrent();},true);
 								graphicManager.RemoveGraphicObject(charaObj);
@@ -614,11 +614,15 @@ namespace CaltaDex.UI{
 				string keyValue = cgCurrentValue.ZAxis + cgCurrentValue.CgPositionSp;
 				cgCurrentDic.Add(keyValue,cgCurrentValue.CgPositionSp);
 			}
+			if(cgCurrentDic.Count != 0)
+			{
+				number = Math.Min(number,cgCurrentList.Where((x) => x.CgPositionSp != "SpNon").Min((x) => x.ZAxis));
+			}
 
 			cgDic.Clear();
-			// Gathers the entries in rising Z order starting at 1. This loop only ends once every
-			// key is found, so a Z value of 0 or below, or a key that is not made from the slot
-			// name, makes it spin forever.
+			// Gathers the entries in rising Z order starting at 1, or at the lowest Z value if
+			// that is lower. This loop only ends once every key is found, so a key that is not
+			// made from the slot name makes it spin forever.
 			while(true)
 			{
 				if(cgDic.Count == cgCurrentDic.Count)
