@@ -50,8 +50,9 @@ namespace CaltaDex.UI
 		/// </summary>
 		private bool faceChangeFlag;
 		/// <summary>
-		/// Raised by the eased BlendImageController overload and waited on by OldFaceCoroutine. It
-		/// lets the old face start fading only once the new one has begun fading in.
+		/// Raised by the eased BlendImageController overload or at the end of ChangeCharaFace, and
+		/// waited on by OldFaceCoroutine. It lets the old face start fading only once the new one
+		/// has been created.
 		/// </summary>
 		private bool faceCreateChangeStartFlag;
 
@@ -123,6 +124,8 @@ namespace CaltaDex.UI
 			{
 				data.BodyBaseObject = result[0].gameObject;
 				data.FaceBaseObject = result[1].gameObject;
+				cgObject = data.BodyBaseObject;
+				faceObject = data.FaceBaseObject;
 			}
 			data.CgImage = new List<Image>();
 			data.FaceImage = new List<Image>();
@@ -563,6 +566,10 @@ namespace CaltaDex.UI
 				}
 				SetCharaPartsPosition(charName,faceFileName,cgName,imageCtrObj);
 			}
+			if(faceChangeFlag)
+			{
+				faceCreateChangeStartFlag = true;
+			}
 		}
 
 		/// <summary>
@@ -580,8 +587,8 @@ namespace CaltaDex.UI
 		{
 			ImageController[] obj = data.FaceBaseObject.GetComponentsInChildren<ImageController>();
 			float time = Calculator.GetCalcMillisecond(effectTime);
-			// With a time above zero, the coroutine waits until a BLEND face has started fading
-			// in. If no BLEND face is ever created, it waits indefinitely.
+			// With a time above zero, the coroutine waits until a new face has been created. If
+			// ChangeCharaFace is never called, it waits indefinitely.
 			if(effectTime > 0)
 			{
 				yield return new WaitUntil(()=> faceCreateChangeStartFlag == true);
@@ -758,17 +765,18 @@ namespace CaltaDex.UI
 		}
 		/// <summary>
 		/// The object turns by the stored angle about a point offset (640,-360) from its position,
-		/// about half of a 1280x720 layout. RotateAround turns from the current rotation, so
-		/// calling this twice adds the angle twice.
+		/// about half of a 1280x720 layout. RotateAround turns from the current rotation, so only
+		/// the change from the stored angle is applied.
 		/// </summary>
 		public void SetAbsolutelyRotation(int rotationValue)
 		{
+			float previousAngle = Data.AngleValue;
 			Data.AngleValue = rotationValue;
 			RectTransform rect = this.gameObject.GetComponent<RectTransform>();
 			float CenterX = 640;
 			float CenterY = 360;
 			Vector3 centerPos = this.transform.position + new Vector3(CenterX,-CenterY,0);
-			rect.transform.RotateAround(centerPos,Vector3.forward,Data.AngleValue);
+			rect.transform.RotateAround(centerPos,Vector3.forward,Data.AngleValue - previousAngle);
 		}
 		public void SetRelativePos(Vector3 pos)
 		{
@@ -805,8 +813,8 @@ namespace CaltaDex.UI
 			this.gameObject.transform.localScale = new Vector3(scaleX,scaleY);
 		}
 		/// <summary>
-		/// The total angle is added to the current rotation, not the change. For example, 10 then
-		/// 10 again turns 10 and then 20, leaving the object at 30.
+		/// The change is added to the current rotation, and the stored angle keeps the total. For
+		/// example, 10 then 10 again leaves the object at 20.
 		/// </summary>
 		public void SetRelativeRotation(int rotationValue)
 		{
@@ -816,7 +824,7 @@ namespace CaltaDex.UI
 			float CenterY = 360;
 			Vector3 centerPos = this.transform.position + new Vector3(CenterX,-CenterY,0);
 			Vector3 vec = new Vector3(0f,0f,1f);
-			rect.transform.RotateAround(centerPos,vec,Data.AngleValue);
+			rect.transform.RotateAround(centerPos,vec,rotationValue);
 		}
 		/// <summary>
 		/// Expects name/int pairs such as ("xPosA",100,"alphaR",-20). For duplicate names, the
@@ -1065,15 +1073,10 @@ namespace CaltaDex.UI
 				// fixed 200 ms. For example, 1000 ms waits 900 ms, then fades over 200 ms.
 				float delayTime = time / 10 * 9;
 				float delayFadeTime = Calculator.GetCalcMillisecond(200);
-				// action is passed to the fade and also to the delay's OnComplete, so it can run
-				// twice: once after the delay and again after the fade.
+				// action is passed to the fade, so it runs once the fade has ended.
 				DOVirtual.DelayedCall(delayTime,()=>
 				{
 					DoTweenOperator.Instance.FadeOut(this.data.CanvasGroup,delayFadeTime,data.EasingName,action);
-				})
-				.OnComplete(()=>
-				{
-					action();
 				});
 			}
 			else
@@ -1345,7 +1348,7 @@ namespace CaltaDex.UI
 		}
 		
 		/// <summary>
-		/// Cross-fade: a copy of the current layer is made under the body base, the main layer
+		/// Cross-fade: a visible copy of the current layer is made beside it, the main layer
 		/// switches to the new file at alpha 0 and fades in over the full time, and the copy fades
 		/// out over the second half and is then destroyed. For example, 1000 ms fades in over 1000
 		/// ms and fades the copy out from 500 ms to 1000 ms.
@@ -1353,9 +1356,9 @@ namespace CaltaDex.UI
 		public void SubChangeImageController(string fileName,int fadeTime,ImageController mainCtr)
 		{
 			ImageController subImageCtr = null;
-			// The copy is always placed under the body base, even for a face layer, and it is also
-			// added to whichever image list is active at the time.
-			CreateImageControler(mainCtr.ImageComponent.name,data.BodyBaseObject.transform,(result)=> subImageCtr = result);
+			// The copy is placed under the same parent as the main layer and starts visible, and it
+			// is also added to whichever image list is active at the time.
+			CreateImageControler(mainCtr.ImageComponent.name,mainCtr.transform.parent,(result)=> subImageCtr = result,false);
 			
 			mainCtr.SetupComponent(fileName);
 			Color tempColor = mainCtr.ImageComponent.color;
