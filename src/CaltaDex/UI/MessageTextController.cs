@@ -361,7 +361,12 @@ namespace CaltaDex.UI
             // A line being revealed is restarted so it uses the skip reveal speed.
             if (StatusManager.isMessageShowing)
             {
-                StartMessageText();
+                if (showMessageRoutine != null)
+                {
+                    base.StopCoroutine(showMessageRoutine);
+                }
+                this.showMessageRoutineProcess = this.Coroutine_ShowMessage();
+                this.showMessageRoutine = base.StartCoroutine(this.showMessageRoutineProcess);
             }
             else
             {
