@@ -112,13 +112,14 @@ namespace CaltaDex.UI
         public void Show( AnimationType animationType = AnimationType.FadeInNormal, int viewTime = 0 , bool isCompel = false , bool click = false )
         {
             // These flags are set before the config check, so a notice suppressed by
-            // isShowReportMsg still leaves StatusManager.isNotice true.
+            // isShowReportMsg closes itself at once, which clears StatusManager.isNotice.
             isClose = false;
             StatusManager.isNotice = true;
             if ( !isCompel )            //isCompelがtrueの場合は、無条件でShowさせる
             {
                 if ( UserSaveData.UserConfig.System.isShowReportMsg == false )   //ConfigファイルにあるisShowReportMsgのフラグを見る
                 {
+                    Close();
                     return;
                 }
             }
