@@ -44,7 +44,7 @@ namespace CaltaDex.UI
         private static PopupMenuController instance = null;
 
         /// <summary>
-        /// Lazily creates the instance on first access when none has been assigned.
+        /// Lazily looks up the instance in the scene on first access when none has been assigned.
         /// </summary>
         public static PopupMenuController Instance
         {
@@ -52,7 +52,7 @@ namespace CaltaDex.UI
             {
                 if (instance == null)
                 {
-                    instance = new PopupMenuController();
+                    instance = UnityEngine.Object.FindObjectOfType<PopupMenuController>();
                 }
                 return instance;
             }

@@ -90,6 +90,11 @@ namespace UnityEngine
             return found.Length > 0 ? found[0] : null;
         }
 
+        public static T FindObjectOfType<T>() where T : Object
+        {
+            return (T)FindObjectOfType(typeof(T));
+        }
+
         public static Object[] FindObjectsOfType(Type type)
         {
             List<Object> result = new List<Object>();
