@@ -263,9 +263,9 @@ namespace CaltaDex.UI
             // シャッフル処理
             for (int i = 0; i < buttonList.Count; i++)
             {
-                // Swaps position i with a random index in [0, Count - i), a range that does not
-                // start at i. Range with ints excludes the upper bound.
-                int random = UnityEngine.Random.Range(0, buttonList.Count - i);
+                // Swaps position i with a random index in [i, Count). Range with ints excludes the
+                // upper bound.
+                int random = UnityEngine.Random.Range(i, buttonList.Count);
                 var tmp = buttonList[random];
                 buttonList[random] = buttonList[i];
                 buttonList[i] = tmp;
