@@ -54,8 +54,8 @@ namespace CaltaDex.UI
 				ChangeThumbnailSprite(1);
 				GalleryViewList[0].gameObject.SetActive(true);
 			}
-			// Page 0 is always made active, even when another page was restored above.
-			GalleryViewList[0].gameObject.SetActive(true);
+			// Page 0 stays active only when no other page was restored above.
+			GalleryViewList[0].gameObject.SetActive(StatusManager.isSceneEventPanelNumber <= 0);
 			StatusManager.isRightClickReturnScene = false;
 		}
 
