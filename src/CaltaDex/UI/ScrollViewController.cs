@@ -72,8 +72,8 @@ namespace CaltaDex.UI
         {
 
             scrollRect = GetComponent<ScrollRect>();
-            // A Scrollbar child is required only for a scrollable rect. Step buttons and
-            // SetIntaractive still use it, though.
+            // A Scrollbar child is required only for a scrollable rect. Step buttons still use
+            // it, though.
             if (scrollRect.horizontal || scrollRect.vertical)
             {
                 scrollbar = transform.Find("Scrollbar").GetComponent<ScrollbarController>();
@@ -137,10 +137,11 @@ namespace CaltaDex.UI
         {
             itemList.Add(item);
             collideArea.SetSize(viewRect);
-            // Integer division drops a partly filled row. For example, 5 items with 2 columns
-            // gives 2 rows, and with cell height 100 and spacing y 10, contentY is 210.
-            var consCount = itemList.Count / content.GetComponent<GridLayoutGroup>().constraintCount;
-            var contentY = consCount * cellSize.y + content.GetComponent<GridLayoutGroup>().spacing.y;
+            // A partly filled row counts as a row. For example, 5 items with 2 columns
+            // gives 3 rows, and with cell height 100 and spacing y 10, contentY is 320.
+            var constraintCount = content.GetComponent<GridLayoutGroup>().constraintCount;
+            var consCount = (itemList.Count + constraintCount - 1) / constraintCount;
+            var contentY = consCount * cellSize.y + Mathf.Max(consCount - 1, 0) * content.GetComponent<GridLayoutGroup>().spacing.y;
             // When the content fits in the viewport, buttons, scrollbar and handle are disabled.
             // Otherwise they are enabled.
             if (viewPort.GetSize().y >= contentY)
@@ -199,9 +200,12 @@ namespace CaltaDex.UI
         {
             buttonList[(int)ButtonType.bar_up].SetInteractive(flag);
             buttonList[(int)ButtonType.bar_down].SetInteractive(flag);
-            scrollbar.SetInteractive(flag);
-            // Hiding the handle relies on the standard Scrollbar child path "Sliding Area/Handle".
-            scrollbar.ScrollbarComponent.transform.Find("Sliding Area/Handle").gameObject.SetActive(flag);
+            if (scrollbar != null)
+            {
+                scrollbar.SetInteractive(flag);
+                // Hiding the handle relies on the standard Scrollbar child path "Sliding Area/Handle".
+                scrollbar.ScrollbarComponent.transform.Find("Sliding Area/Handle").gameObject.SetActive(flag);
+            }
             intaractive = flag;
         }
         public bool GetIntaractive()
