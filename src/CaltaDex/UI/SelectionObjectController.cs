@@ -175,10 +175,11 @@ namespace CaltaDex.UI
             else
             {
                 // Only reached when the index is already registered, so Find returns an entry and
-                // IndexOf is not -1. The old button's GameObject is not destroyed here, only
-                // dropped from the list.
+                // IndexOf is not -1. The old button's GameObject is destroyed and dropped from the
+                // list.
                 var findResult = this.buttonList.Find(x => x.menuIndex == menuIndex);
                 var index = this.buttonList.IndexOf(findResult);
+                Destroy(findResult.button.gameObject);
                 this.buttonList.RemoveAt(index);
                 this.AddExtensionButton(menuIndex, showText, selectLabel, selectPerimt, helpText);
             }
@@ -250,9 +251,6 @@ namespace CaltaDex.UI
         /// </summary>
         public void ShowMenu(bool isRandom = false)
         {
-            // Listeners are added on each call. Calling ShowMenu twice without
-            // ClearSelectionButton fires every handler twice per click.
-            this.RegisterEventButton();
             for (var i = 0; i < this.buttonList.Count; i++)
             {
                 // Everything is activated first, then SetObjectPermit hides permit 0 entries at
@@ -260,8 +258,8 @@ namespace CaltaDex.UI
                 this.buttonList[i].button.SetActive(true);
             }
 
-            // Only text and label are shuffled. Each slot keeps its menuIndex, permit and help
-            // text, so a disabled or hidden slot may end up holding another choice's text.
+            // Text, label, permit and help text are shuffled together. Each slot keeps its
+            // menuIndex.
             // Handlers look up the label by list position at click time, so they follow the
             // shuffle.
             if (isRandom)
@@ -271,23 +269,33 @@ namespace CaltaDex.UI
                 var selectButtonList = this.buttonList.OrderBy(x => Guid.NewGuid()).ToList();
                 var showTextList = new List<string>();
                 var selectLabelList = new List<string>();
+                var selectPermitList = new List<int>();
+                var helpTextList = new List<string>();
                 for (var n = 0; n < selectButtonList.Count; n++)
                 {
                     var text = selectButtonList[n].showText;
                     var label = selectButtonList[n].selectLabel;
                     showTextList.Add(text);
                     selectLabelList.Add(label);
+                    selectPermitList.Add(selectButtonList[n].selectPermit);
+                    helpTextList.Add(selectButtonList[n].helpText);
                 }
 
-                // Both text lists are copied out first so the shuffled values do not overwrite the
+                // All value lists are copied out first so the shuffled values do not overwrite the
                 // source entries while being read.
                 for (var n = 0; n < showTextList.Count; n++)
                 {
                     this.buttonList[n].showText = showTextList[n];
                     this.buttonList[n].selectLabel = selectLabelList[n];
+                    this.buttonList[n].selectPermit = selectPermitList[n];
+                    this.buttonList[n].helpText = helpTextList[n];
                 }
             }
 
+            // Listeners are added on each call, after the shuffle, so permit and help text match
+            // their slots. Calling ShowMenu twice without ClearSelectionButton fires every handler
+            // twice per click.
+            this.RegisterEventButton();
             // Image and text are set before permit handling so hidden or disabled choices are
             // still fully built.
             for (var i = 0; i < this.buttonList.Count; i++)
