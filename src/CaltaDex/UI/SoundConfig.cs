@@ -863,8 +863,7 @@ namespace CaltaDex.UI
 		}
 
 		/// <summary>
-		/// Only the test button is changed here. The SE mute is updated only in
-		/// SetAllSampleButtonInteractable, when master is toggled.
+		/// Updates the test button and the SE mute, in the same way as the other channels.
 		/// </summary>
 		public void SoundEffect_Click (bool value)
 		{
@@ -873,11 +872,13 @@ namespace CaltaDex.UI
 				UserSaveData.UserConfig.Sound.isSoundEffect = true;
 				if (UserSaveData.UserConfig.Sound.isMasterVol) {
                     buttonList[(int)SampleType.Se].ButtonComponent.interactable = true;
+					AudioManager.Instance.ChangeMuteSE (false);
                 }
 				break;
 			case (int)RadioButtonController.RadioToggle.Off:
 				UserSaveData.UserConfig.Sound.isSoundEffect = false;
 				buttonList[(int)SampleType.Se].ButtonComponent.interactable = false;
+				AudioManager.Instance.ChangeMuteSE (true);
 				break;
 			}
 		}
