@@ -417,7 +417,10 @@ namespace CaltaDex.UI
                             if (SeChannelList[i].clip.name != string.Empty)
                             {
                                 var soundEffect = dataBase.GetSoundEffectDB(SeChannelList[i].clip.name);
-                                soundChangeVol = (float)soundEffect.volume_value / 100;
+                                if (soundEffect != null)
+                                {
+                                    soundChangeVol = (float)soundEffect.volume_value / 100;
+                                }
                             }
                         }
 
@@ -451,7 +454,10 @@ namespace CaltaDex.UI
                     if (SeChannelList[channel].clip.name != string.Empty)
                     {
                         var soundEffect = dataBase.GetSoundEffectDB(SeChannelList[channel].clip.name);
-                        soundChangeVol = (float)soundEffect.volume_value / 100;
+                        if (soundEffect != null)
+                        {
+                            soundChangeVol = (float)soundEffect.volume_value / 100;
+                        }
                     }
                 }
 
@@ -574,8 +580,8 @@ namespace CaltaDex.UI
             {
                 SeChannelList[playChannel].Play();
                 FadeIn(SeChannelList[playChannel]);
-                // The coroutine handle is stored under channel, not under playChannel.
-                loopCoroutine[channel] = StartCoroutine(LoopSE(playChannel, removeFlag));
+                // The coroutine handle is stored under playChannel, the channel actually played.
+                loopCoroutine[playChannel] = StartCoroutine(LoopSE(playChannel, removeFlag));
             }
             else
             {
@@ -627,7 +633,7 @@ namespace CaltaDex.UI
                 }
             }
 
-            loopCoroutine[playChannel] = null;
+            loopCoroutine[channel] = null;
 
             yield return null;
         }
