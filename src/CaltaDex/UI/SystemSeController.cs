@@ -338,6 +338,13 @@ namespace CaltaDex.UI
         {
             //mute切替
             soundSource.mute = _muteFlag;
+            if (SysSeChannelList != null)
+            {
+                foreach (AudioSource source in SysSeChannelList)
+                {
+                    source.mute = _muteFlag;
+                }
+            }
             muteFlag = _muteFlag;
 
             if (_muteFlag)
