@@ -22,7 +22,7 @@ namespace CaltaDex.UI
         [SerializeField]
         private Color highlightColor_on;
 
-        private Color normalColor_off;
+        private Color normalColor_off = Color.white;
         private Color highlightColor_off;
         #region プロパティ
 
@@ -80,7 +80,7 @@ namespace CaltaDex.UI
                 // toggle turns off.
                 normalColor_off = tempcolor;
             }
-            else { b.normalColor = Color.white; }
+            else { b.normalColor = Color.white; normalColor_off = Color.white; }
             if (ColorUtility.TryParseHtmlString(fontColorOff, out tempcolorOff))
             {
                 b.disabledColor = tempcolorOff;
