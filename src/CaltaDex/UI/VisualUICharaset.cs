@@ -65,7 +65,7 @@ namespace CaltaDex.UI
                     // 12.
                     minValue = database.GetUigis("gallery_area_panel").uigismaxvalue * database.GetUigis("gallery_area_panel").uigisminvalue;
 
-                    if (uvc.countCharaValue >= minValue)
+                    if (uvc.countAllValue > minValue)
                     {
                         for (int j = 0; j < glvs.Count;j++)
                         {
