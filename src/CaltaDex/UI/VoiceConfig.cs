@@ -432,7 +432,7 @@ namespace CaltaDex.UI
             {
                 foreach (ButtonController button in panelButtonList)
                 {
-                    string uigisStr = "config_bg_voicechara" + panelButtonList.Count;
+                    string uigisStr = "config_bg_voicechara" + (panelButtonList.IndexOf(button) + 1);
                     LoadDatabase loadDatabase = DataBaseHolder.Instance.LoadDataBase;
                     UiDataSourse uigisDataSourse = loadDatabase.GetUigis(uigisStr);
                     if (!uigisDataSourse.uigisvisible)
@@ -446,7 +446,7 @@ namespace CaltaDex.UI
             {
                 foreach (ButtonController button in panelButtonList)
                 {
-                    string uigisStr = "config_bg_voicechara" + panelButtonList.Count;
+                    string uigisStr = "config_bg_voicechara" + (panelButtonList.IndexOf(button) + 1);
                     LoadDatabase loadDatabase = DataBaseHolder.Instance.LoadDataBase;
                     UiDataSourse uigisDataSourse = loadDatabase.GetUigis(uigisStr);
                     if (!uigisDataSourse.uigisvisible)
@@ -464,7 +464,7 @@ namespace CaltaDex.UI
 
                 foreach (ButtonController button in panelButtonList)
                 {
-                    string uigisStr = "config_bg_voicechara" + panelButtonList.Count;
+                    string uigisStr = "config_bg_voicechara" + (panelButtonList.IndexOf(button) + 1);
                     LoadDatabase loadDatabase = DataBaseHolder.Instance.LoadDataBase;
                     UiDataSourse uigisDataSourse = loadDatabase.GetUigis(uigisStr);
                     if (!uigisDataSourse.uigisvisible)
@@ -478,7 +478,7 @@ namespace CaltaDex.UI
             {
                 foreach (ButtonController button in panelButtonList)
                 {
-                    string uigisStr = "config_bg_voicechara" + panelButtonList.Count;
+                    string uigisStr = "config_bg_voicechara" + (panelButtonList.IndexOf(button) + 1);
                     LoadDatabase loadDatabase = DataBaseHolder.Instance.LoadDataBase;
                     UiDataSourse uigisDataSourse = loadDatabase.GetUigis(uigisStr);
                     if (!uigisDataSourse.uigisvisible)
@@ -697,9 +697,10 @@ namespace CaltaDex.UI
             if (value)
             {
                 panelButtonList[number - 1].SetInteractive(true);
-                if (number != -1)
+                int groupId = DataBaseHolder.Instance.LoadDataBase.GetUigisData("config_voicechara" + number + "_test").group_id;
+                if (groupId != -1)
                 {
-                    UserSaveData.UserConfig.Voice.VoiceChara[number - 1].isVoiceOn = true;
+                    UserSaveData.UserConfig.Voice.VoiceChara[groupId - 1].isVoiceOn = true;
                 }
             }
             else
@@ -719,9 +720,10 @@ namespace CaltaDex.UI
             // currently playing.
             if (value)
             {
-                if (number != -1)
+                int groupId = DataBaseHolder.Instance.LoadDataBase.GetUigisData("config_voicechara" + number + "_test").group_id;
+                if (groupId != -1)
                 {
-                    UserSaveData.UserConfig.Voice.VoiceChara[number - 1].isVoiceOn = false;
+                    UserSaveData.UserConfig.Voice.VoiceChara[groupId - 1].isVoiceOn = false;
                 }
                 AudioManager.Instance.StopVoice();
             }
