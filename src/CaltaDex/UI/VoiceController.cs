@@ -225,10 +225,11 @@ namespace CaltaDex.UI
             float soundVolume = (dbVolume / 100f) * ConfigVolume();
 
             //再生する音源をSourceに渡す
+            // The test voice plays on channel 0, so clip, volume and time are all set there.
+            playChannel = 0;
             VoiceChannelList[0].clip = soundClip;
-            // The clip is placed on channel 0 while volume and time are set on soundSource.
-            soundSource.volume = soundVolume;
-            soundSource.time = 0;
+            VoiceChannelList[0].volume = soundVolume;
+            VoiceChannelList[0].time = 0;
 
             SetSoundSourceParam(fileName, 0, soundVolume);
         }
