@@ -67,13 +67,14 @@ namespace Chaosdominas
                 return;
             }
 
-            // This check does not return, so the generic right-click branch below can also run in
-            // the same frame.
+            // This check returns, so the generic right-click branch below does not run in the
+            // same frame.
             if (StatusManager.isShowHelp && Input.GetMouseButtonDown(1))
             {
                 HelpController helpController = GameObject.Find("HelpSceneController").GetComponent<HelpController>();
                 helpController.ButtonClick("help_btn_back", -1);
                 SystemUtility.GetInstance().BackButton_Click(CaltaDex.AdvSystem.SceneManager.FadeType.Cross);
+                return;
             }
 
             //右クリックシーン戻り
