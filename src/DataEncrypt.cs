@@ -481,9 +481,8 @@ public class DataEncrypt
                                     temp = PackEncryptKey;
                                     DecryptAes(buff, temp, out iv);
                                     bytelistBuff.Add(iv);
-                                    // This break leaves only the inner loop. The outer loop then
-                                    // keeps scanning the rest of the archive, but further matches
-                                    // are not collected.
+                                    // isActive ends both loops, so at most one entry is collected.
+                                    isActive = true;
                                     break;
                                 }
                                 // The data block of an entry whose name does not match is skipped
