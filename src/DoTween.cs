@@ -119,11 +119,10 @@ public class DoTweenMove : DoTweenBase
         base.Init();
 
         // 止まった状態を作るためにシーケンスを作る
-        DOTween.Sequence().OnStart(() => gameObject.transform.DOLocalMove(middlePos, middleTime)).AppendInterval(standByTime).AppendCallback(() => gameObject.transform.DOLocalMove(endPos, endTime));
+        var move = DOTween.Sequence().Insert(0, gameObject.transform.DOLocalMove(middlePos, middleTime, false)).Insert(standByTime, gameObject.transform.DOLocalMove(endPos, endTime));
 
 
-        // Only the first leg is returned, and it runs alongside the one the sequence starts.
-        var move = gameObject.transform.DOLocalMove(middlePos, middleTime, false);
+        // The sequence holds both legs, so it is the tween returned.
      
         return move;
     }
