@@ -349,20 +349,20 @@ public class GlobalManager : SingletonMonoBehaviour<GlobalManager>
 		if (int.TryParse(text2, out value))
 		{
 			string text4 = string.Empty + text3;
-			// Dictionary.Add throws if the name is already present. Every AssociateNameKey entry
+			// An already present name is overwritten. Every AssociateNameKey entry
 			// refers to the same AssociateNameNum dictionary.
-			AssociateNameNum.Add(text4, value.ToString());
+			AssociateNameNum[text4] = value.ToString();
 			if (_setExtern == 0)
 			{
-				// Unlike scalar defaults, this goes through UpdatePerman, which rewrites the save
-				// file.
-				UpdatePerman(text4, "[" + value.ToString());
+				// Like scalar defaults, this goes through StartupUpdatePerman, which does not
+				// write the save file.
+				StartupUpdatePerman(text4, "[" + value.ToString());
 			}
 			if (_setExtern == 1)
 			{
 				UpdateIngame(text4, "[" + value.ToString());
 			}
-			AssociateNameKey.Add(text3, AssociateNameNum);
+			AssociateNameKey[text3] = AssociateNameNum;
 		}
 	}
 
