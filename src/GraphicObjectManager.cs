@@ -202,8 +202,8 @@ public class GraphicObjectManager
     }
 
     /// <summary>
-    /// Finds each layer again by its SpType, so if two layers share a type, the first one is faded
-    /// twice. When the fade finishes, the callback clears the easing and destroys the layer, but it
+    /// Fades out each layer except SpTrans, one by one, even if several layers share a type. When
+    /// the fade finishes, the callback clears the easing and destroys the layer, but it
     /// does not remove it from this list.
     /// </summary>
     public void SetAllFadeOut(int fadeTime)
@@ -212,7 +212,7 @@ public class GraphicObjectManager
         {
             if (this.graphicObjectList[i].Data.ObjSpType != DrawPriority.SpType.SpTrans)
             {
-                GraphicObjectController graphicObj = this.GetGraphicObject(this.graphicObjectList[i].Data.ObjSpType);
+                GraphicObjectController graphicObj = this.graphicObjectList[i];
                 graphicObj.SetFadeOut(fadeTime, delegate
                 {
                     graphicObj.Data.EasingName = string.Empty;
@@ -432,7 +432,7 @@ public class GraphicObjectManager
             {
                 if (this.graphicObjectList[i].Data.ObjSpType != DrawPriority.SpType.SpTrans)
                 {
-                    GraphicObjectController graphicObj = this.GetGraphicObject(this.graphicObjectList[i].Data.ObjSpType);
+                    GraphicObjectController graphicObj = this.graphicObjectList[i];
                     graphicObj.SetFadeOut(fadeTime, delegate
                     {
                         GameManager.Instance.WrapperManager.SetCommandWrapper.CommandManager.CgCurrentValue.RemoveSpriteCgCurrent(graphicObj.Data.CharName);
