@@ -70,7 +70,7 @@ public class GraphicSetOptions {
                     continue;
                 }
                 
-                if (keyValue.ContainsKey((string)options[i]))
+                if (keyValue.ContainsKey(((string)options[i]).Replace("\"", string.Empty)))
                 {
                     continue;
                 }
