@@ -77,8 +77,8 @@ public class GraphicWrapper
     //CG表示パーツ単位
     public void SetCgParts(GraphicObjectController graphicObjectController, string fileName, Vector3 pos)
     {
-        // Unlike the other commands, this does not call Initialize, so it throws if no controller
-        // has been created yet.
+        // Like the other commands, this calls Initialize so the controller exists before use.
+        Initialize();
         graphicController.SetCgParts(graphicObjectController, fileName, pos);
     }
 
