@@ -85,8 +85,8 @@ public class IntroloopController : MonoBehaviour
         float Config = getVolumeValue * ConfigVolume();
 
         introloopAudio.Volume = Config;
-        // _isLoop is written directly into nonLooping, so passing true turns looping off.
-        introloopAudio.nonLooping = _isLoop;
+        // nonLooping is the negation of _isLoop, so passing true keeps looping on.
+        introloopAudio.nonLooping = !_isLoop;
         introloopAudio.introBoundary = Calculator.GetCalcMillisecond(_loopStartTime);
         introloopAudio.loopingBoundary = introloopAudio.ClipLength;
     }
