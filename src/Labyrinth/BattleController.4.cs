@@ -102,11 +102,12 @@ namespace Labyrinth
 				else
 				{
 					// This branch runs while the attack buff has turns left and adds GetBuffAtk.
-					// Unlike the other branch, the charge is neither cleared nor has its icon
-					// hidden here.
+					// As in the other branch, the charge is cleared and its icon hidden here.
 					if(MapListManager.Instance.s_playerState.GetChage != 0)
 					{
 						dam = (MapListManager.Instance.s_playerState.GetAtkP + MapListManager.Instance.s_playerState.GetBuffAtk)* (MapListManager.Instance.s_playerState.GetChage / 100f) * (skilldamage / 100f);
+						MapListManager.Instance.s_playerState.SetChage(0);
+						battleIconList[0].SetActive(false);
 					}
 					else
 					{
