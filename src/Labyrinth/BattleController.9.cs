@@ -264,10 +264,11 @@ namespace Labyrinth
                 }
             }
 
-            // GetMouseButton is true while the button is held, not only on the press, so this
-            // branch can run on several frames in a row.
+            // GetMouseButton is true while the button is held, not only on the press, so loseflag
+            // is cleared to run this branch only once.
             if (loseflag == true && Input.GetMouseButton(0))
             {
+                loseflag = false;
 
                 StatusManager.isSceneFromGame = true;
 
@@ -290,6 +291,7 @@ namespace Labyrinth
             // Otherwise label_win "0" returns to the map, and any other label plays a story scene.
             if (victoryflg == true && Input.GetMouseButton(0))
             {
+                victoryflg = false;
                 // Find returns null when no enemy matches battleEnemyId, and the next line would
                 // then throw.
                 Enemy enemy = DataBaseHolder_Game.Instance.GetEnemy().Find(x => x.id == MapListManager.Instance.s_enemyData.battleEnemyId);
