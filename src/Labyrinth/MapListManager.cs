@@ -167,7 +167,7 @@ namespace Labyrinth
             foreach (var charaevent in charaEvents)
             {
                 var clearEvent = d_variableValue.Find(x => x.variablename == charaevent.clearvariable);
-                if(clearEvent.variablevalue == 1)
+                if(clearEvent != null && clearEvent.variablevalue == 1)
                 {
                     // Already recorded ids are skipped, so calling this every turn adds each event
                     // only once.
