@@ -125,7 +125,7 @@ namespace Labyrinth
                             // UISetupFromDB stays.
                             if (roomEventList != null)
                             {
-                                var eventData = SingletonMonoBehaviour<DataBaseHolder_Game>.Instance.GetEvent().Find(x => x.id == roomData.eventid1);
+                                var eventData = roomEventList;
 
                                 if (eventData.charaid == 0)
                                 {
@@ -158,7 +158,7 @@ namespace Labyrinth
                             MapList.S_RoomEventList roomEventList = MapListManager.Instance.s_roomEventList[floorRoom.roomNum];
                             if (roomEventList != null)
                             {
-                                var eventData = SingletonMonoBehaviour<DataBaseHolder_Game>.Instance.GetEvent().Find(x => x.id == roomData.eventid1);
+                                var eventData = roomEventList;
 
                                 if (eventData.charaid == 0)
                                 {
@@ -192,7 +192,7 @@ namespace Labyrinth
                             if (roomEventList != null)
                             {
                                 //データ取得
-                                var eventData = SingletonMonoBehaviour<DataBaseHolder_Game>.Instance.GetEvent().Find(x => x.id == roomData.eventid1);
+                                var eventData = roomEventList;
 
                                 if (eventData.charaid == 0)
                                 {
@@ -228,7 +228,7 @@ namespace Labyrinth
                             if (roomEventList != null)
                             {
                                 //データ取得
-                                var eventData = SingletonMonoBehaviour<DataBaseHolder_Game>.Instance.GetEvent().Find(x => x.id == roomData.eventid1);
+                                var eventData = roomEventList;
 
                                 if (eventData.charaid == 0)
                                 {
@@ -383,7 +383,7 @@ namespace Labyrinth
                             MapList.S_RoomEventList roomEventList = MapListManager.Instance.s_roomEventList[floorRoom.roomNum];
                             if (roomEventList != null)
                             {
-                                var eventData = SingletonMonoBehaviour<DataBaseHolder_Game>.Instance.GetEvent().Find(x => x.id == roomData.eventid1);
+                                var eventData = roomEventList;
 
                                 if (eventData.charaid == 0)
                                 {
@@ -416,7 +416,7 @@ namespace Labyrinth
                             MapList.S_RoomEventList roomEventList = MapListManager.Instance.s_roomEventList[floorRoom.roomNum];
                             if (roomEventList != null)
                             {
-                                var eventData = SingletonMonoBehaviour<DataBaseHolder_Game>.Instance.GetEvent().Find(x => x.id == roomData.eventid1);
+                                var eventData = roomEventList;
 
                                 if (eventData.charaid == 0)
                                 {
@@ -450,7 +450,7 @@ namespace Labyrinth
                             if (roomEventList != null)
                             {
                                 //データ取得
-                                var eventData = SingletonMonoBehaviour<DataBaseHolder_Game>.Instance.GetEvent().Find(x => x.id == roomData.eventid1);
+                                var eventData = roomEventList;
 
                                 if (eventData.charaid == 0)
                                 {
@@ -484,7 +484,7 @@ namespace Labyrinth
                             if (roomEventList != null)
                             {
                                 //データ取得
-                                var eventData = SingletonMonoBehaviour<DataBaseHolder_Game>.Instance.GetEvent().Find(x => x.id == roomData.eventid1);
+                                var eventData = roomEventList;
 
                                 if (eventData.charaid == 0)
                                 {
