@@ -201,6 +201,7 @@ public class LoadController : SaveLoadBase {
 					break;
 
 					}
+					break;
 				} 
 
 
