@@ -1,5 +1,6 @@
 using System.Collections;
 using System.Collections.Generic;
+using System.Globalization;
 using UnityEngine;
 using System.IO;
 using System.Xml.Linq;
@@ -649,16 +650,23 @@ public class ResourceManager : SingletonMonoBehaviour<ResourceManager>
 					foreach( System.Xml.XmlNode item in nodes )
 					{
 						spriteAtlas.name   = item.Attributes["name"].Value.Replace(".png", string.Empty);
-						// float.Parse uses the current culture, so layout files with '.' decimals
-						// can fail to parse under cultures that use ','.
-						spriteAtlas.x      = float.Parse( item.Attributes["x"].Value );
-						spriteAtlas.y      = float.Parse( item.Attributes["y"].Value );
-						spriteAtlas.width  = float.Parse( item.Attributes["width"].Value );
-						spriteAtlas.height = float.Parse( item.Attributes["height"].Value );
+						if( spriteDic.ContainsKey( lastDirectory + "/" + spriteAtlas.name ) )
+						{
+							continue;
+						}
+						// Values are parsed with the invariant culture, so layout files with '.'
+						// decimals read the same under every culture.
+						spriteAtlas.x      = float.Parse( item.Attributes["x"].Value, CultureInfo.InvariantCulture );
+						spriteAtlas.y      = float.Parse( item.Attributes["y"].Value, CultureInfo.InvariantCulture );
+						spriteAtlas.width  = float.Parse( item.Attributes["width"].Value, CultureInfo.InvariantCulture );
+						spriteAtlas.height = float.Parse( item.Attributes["height"].Value, CultureInfo.InvariantCulture );
 						spriteAtlasList.Add( spriteAtlas );
 					}
 
-					LoadSpriteAtlas_Coroutine( pngFile, spriteAtlasList, lastDirectory, priority );
+					if( spriteAtlasList.Count > 0 )
+					{
+						LoadSpriteAtlas_Coroutine( pngFile, spriteAtlasList, lastDirectory, priority );
+					}
 				}
 			}
 		}
@@ -737,10 +745,10 @@ public class ResourceManager : SingletonMonoBehaviour<ResourceManager>
                 continue;
             }
 
-            spriteAtlas.x = float.Parse(item.Attributes["x"].Value);
-            spriteAtlas.y = float.Parse(item.Attributes["y"].Value);
-            spriteAtlas.width = float.Parse(item.Attributes["width"].Value);
-            spriteAtlas.height = float.Parse(item.Attributes["height"].Value);
+            spriteAtlas.x = float.Parse(item.Attributes["x"].Value, CultureInfo.InvariantCulture);
+            spriteAtlas.y = float.Parse(item.Attributes["y"].Value, CultureInfo.InvariantCulture);
+            spriteAtlas.width = float.Parse(item.Attributes["width"].Value, CultureInfo.InvariantCulture);
+            spriteAtlas.height = float.Parse(item.Attributes["height"].Value, CultureInfo.InvariantCulture);
             spriteAtlasList.Add(spriteAtlas);
         }
 
