@@ -219,7 +219,7 @@ public class ScriptErrorManager : MonoBehaviour
 
             // Only assignments written with spaces around "=" are checked. The variable name is
             // whatever comes before the first "[".
-            if (line.Contains("$") && line.Contains("[") && line.Contains("]") && line.Contains(" = "))    //配列に文字か数字を代入時
+            if (line.Contains("$") && line.Contains("[") && line.Contains("]") && line.Contains(" = ") && line.IndexOf('[') < line.IndexOf('='))    //配列に文字か数字を代入時
             {
                 string splitEqual = "=";
                 string VariableSplitBrackt = "[";
@@ -341,7 +341,7 @@ public class ScriptErrorManager : MonoBehaviour
                 {
                     if (extanInGameVariable == nowArray[1])
                     {
-                        if (Ingames[extanInGameVariable] != nowArray[3])
+                        if (Ingames.ContainsKey(extanInGameVariable) && Ingames[extanInGameVariable] != nowArray[3])
                         {
                             string ErrorMessage = "EXTERN INGAME変数が重複しています( " + extanInGameVariable + " )" +
                              (index + 1) + "行 重複ファイル( " + nowFileName + " )";
@@ -425,6 +425,7 @@ public class ScriptErrorManager : MonoBehaviour
                     string ErrorMessage = "命令文error" + "\u3000" + "：)がありません" + line + " " + (index + 1) + "行 ファイル( " + nowFileName + " )";
                     PushErrorMessage(ErrorMessage, nowReadFileName, string.Empty);
                 }
+                if (!line.Contains("(")) continue;
                 nowArray = line.Split(splitLinefeedr[0]);
                 nowArray = nowArray[0].Split(splitPreParenthesisHalf[0]);
                 // Takes the text between the first "(" and the end of the line, with every ")"
@@ -452,6 +453,7 @@ public class ScriptErrorManager : MonoBehaviour
                     string ErrorMessage = "命令文error" + "\u3000" + "：)がありません" + line + " " + (index + 1) + "行 ファイル( " + nowFileName + " )";
                     PushErrorMessage(ErrorMessage, nowReadFileName, string.Empty);
                 }
+                if (!line.Contains("(")) continue;
                 nowArray = line.Split(splitLinefeedr[0]);
                 nowArray = nowArray[0].Split(splitPreParenthesisHalf[0]);
                 line = nowArray[1].ToString();
@@ -672,8 +674,8 @@ public class ScriptErrorManager : MonoBehaviour
 
                 // Looks at the line just after the closing brace. Any line containing "else", even
                 // as part of a longer word, keeps ifstart true so the following else or else if is
-                // accepted. This needs a line at index + 1.
-                if (scriptLine[index + 1].Contains("else"))
+                // accepted.
+                if (index + 1 < scriptLine.Length && scriptLine[index + 1].Contains("else"))
                 {
                     ifstart = true;
                 }
@@ -701,7 +703,7 @@ public class ScriptErrorManager : MonoBehaviour
                     index = index + GetIfparenthesis(line, index, nowFileName) - 1;
                     PushErrorMessage(ErrorMessage, nowReadFileName, string.Empty);
                 }
-                if (scriptLine[index + 1].Contains("else"))
+                if (index + 1 < scriptLine.Length && scriptLine[index + 1].Contains("else"))
                 {
                     ifstart = true;
                 }
@@ -768,6 +770,7 @@ public class ScriptErrorManager : MonoBehaviour
 
                 line = "}";
                 PushErrorMessage(ErrorMessage, nowReadFileName, (_nowViewLine + 1).ToString());
+                end = parenthesisPre == 0;
             }
 
             CountTopSpaces(line);   //前スペース数
