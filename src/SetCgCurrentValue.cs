@@ -15,8 +15,7 @@ public class SetCgCurrentValue
   private List<string> checkName = new List<string>();
 
   /// <summary>
-  /// Created only by the ChangeFaceFlag getter, so CheckCgPosSp needs that getter to have been read
-  /// at least once before it runs.
+  /// Created on first use, by the ChangeFaceFlag getter or by CheckCgPosSp.
   /// </summary>
   private Dictionary<string, int> changeFaseFlag;
 
@@ -226,7 +225,7 @@ public class SetCgCurrentValue
   /// </summary>
   public void SetClearCurrent(string screenTypeText)
   {
-    // screenTextList is never cleared here, so entries from earlier calls stay in it.
+    // SplitText refills screenTextList, so entries from earlier calls do not stay in it.
     screenTypeStringList.Clear();
     string _postype = screenTypeText.Replace("\"", string.Empty);
 
@@ -369,6 +368,8 @@ public class SetCgCurrentValue
   private void SplitText(string screenTypeText)
   {
     CheckSpType(screenTypeText);
+    screenTextList.Clear();
+    screenTextList.AddRange(screenTypeStringList);
     int i = 0;
     int spNum = 0;
     foreach (var str in screenTypeStringList)
@@ -435,6 +436,10 @@ public class SetCgCurrentValue
   /// </summary>
   private void CheckCgPosSp(string screenType, string _cgName, object[] _options)
   {
+    if (changeFaseFlag == null)
+    {
+      changeFaseFlag = new Dictionary<string, int>();
+    }
     int i = 0;
     foreach (var cChengeValue in cgCurrentValueList)
     {
