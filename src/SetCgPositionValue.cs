@@ -34,8 +34,8 @@ public class SetCgPositionValue
   }
 
   /// <summary>
-  /// Removing inside a forward loop without stepping back skips the element that follows each
-  /// match.
+  /// Removing inside a forward loop steps back after each match, so the element that follows is
+  /// still checked.
   /// </summary>
   public void RemoveCgPositionValue(string spTypeTex)
   {
@@ -44,6 +44,7 @@ public class SetCgPositionValue
       if(cgPositionValueList[i].CgPositionSp == spTypeTex)
       {
         cgPositionValueList.Remove(cgPositionValueList[i]);
+        i--;
       }
     }
   }
