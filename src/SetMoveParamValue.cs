@@ -115,15 +115,15 @@ public class SetMoveParamValue
     {
         //ターゲットの情報と同じものがないかチェック
         MoveParamValue findSPType = moveValueList.Find(x => x.SpType == _spType);
-        // The lookup matches on sprite type alone. The replacement below also requires the same
-        // screen type, so a match under another screen type leaves the list unchanged.
+        // The lookup and the replacement below match on sprite type alone, as ActPlay drives one
+        // object per sprite type.
         MoveParamValue moveValue = new MoveParamValue(_screenType, _spType, _xPos, _yPos, _moveTime, _easingType);
 
         //一致するものがないならデータ登録
         if (findSPType == null)
         {
-            // A sprite type not seen before is appended. There is at most one entry per screen and
-            // sprite pair.
+            // A sprite type not seen before is appended. There is at most one entry per sprite
+            // type.
             moveValueList.Add(moveValue);
         }
         else
@@ -133,7 +133,7 @@ public class SetMoveParamValue
             {
                 MoveParamValue info = moveValueList[j];
                 //特定キャラの移動ポジションがあったなら更新
-                if (info.ScreenType == _screenType && info.SpType == _spType)
+                if (info.SpType == _spType)
                 {
                     // The entry is replaced with the new values rather than changed in place.
                     moveValueList[j] = moveValue;
