@@ -121,8 +121,12 @@ public class SetSaveLoadValue
     //情報登録
     public void RegisterSaveLoadValue(int _saveNo, int _savePage, bool _lockFlag)
     {
-        // The order number is count + 1 even when an existing slot is overwritten. With 3 entries,
-        // saving again into slot 2 gives it order 4.
+        // An overwritten slot first leaves its place, as in DeleteSaveData, so the order number
+        // count + 1 is always the newest. With 3 entries, saving again into slot 2 gives it order 3.
+        if (saveLoadDic.ContainsKey(_saveNo))
+        {
+            DeleteSaveData(_saveNo);
+        }
         int addValue = saveLoadDic.Count + 1;
         //格納した情報の登録
         SetSaveLoad registerData = new SetSaveLoad(_saveNo, _savePage, _lockFlag, addValue);
