@@ -76,9 +76,9 @@ public class UIManager : MonoBehaviour
             return null;
         }
 
-        // isLoadDB is always passed as false here, so the component is always set up from its
-        // image name.
-        var uiDetails = CreateFromPrefabName<T>(parent, name, prefabName, imageUIName, false);
+        // isLoadDB is passed on, so the component is set up from its image name only when it is
+        // false.
+        var uiDetails = CreateFromPrefabName<T>(parent, name, prefabName, imageUIName, isLoadDB);
 
         return uiDetails;
     }
