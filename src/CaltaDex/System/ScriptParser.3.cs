@@ -933,7 +933,7 @@ namespace CaltaDex.System
                                 faceimage = string.Empty;
                             }
                         }
-                        else if (checkCount == mainCharaRootPath.Count - 1)
+                        else if (checkCount == mainCharaRootPath.Count - 1 && bodyimage == string.Empty)
                         {
                             bodyimage = string.Empty;
                             faceimage = string.Empty;
