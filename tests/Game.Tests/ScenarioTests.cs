@@ -82,6 +82,24 @@ namespace Game.Tests
             }
         }
 
+        [Fact]
+        public void AOneLineCommentHidesOnlyItselfAndAnElseIfWithAndNeedsBothParts()
+        {
+            using (GameRun game = new GameRun())
+            {
+                // This copy's talk scene has a /* */ comment on one line, then an else if whose first
+                // part is false and whose second is true ($score is 10, $mask 12).
+                string script = Path.Combine(game.CopyAssets(), "StreamingAssets/scripts/start.snr");
+                File.WriteAllText(script, File.ReadAllText(script).Replace("訪問回数 : $visits\n", "/* 一行のコメント */\n訪問回数 : $visits\n"
+                    + "if( $visits >= 5 ) {\n\\text(NAVI)\n五回目です。\n\\endtext\n}\n"
+                    + "else if( $score == 99 && $mask == 12 ) {\n\\text(NAVI)\n両方の条件が合いました。\n\\endtext\n}\n"
+                    + "else {\n\\text(NAVI)\n条件が合いませんでした。\n\\endtext\n}\n"));
+                string[] shown = GameRun.Screens(game.Play(Hub + Next + Next + Next)).Select(Text).ToArray();
+
+                Assert.Equal(new[] { "訪問回数 : 1", "条件が合いませんでした。", "はじめまして。" }, shown.Skip(1).Take(3));
+            }
+        }
+
         private static string Text(string screen)
         {
             return Regex.Match(screen, "MessageTextController/Text: text=\"([^\"]*)\"").Groups[1].Value;
