@@ -693,11 +693,11 @@ namespace CaltaDex.System
                     }
                     if (activescriptLine[nowViewLine].Contains("("))
                     {
-                        string macroizumenntohttpsdeohtesute = ",";
+                        string splitComma = ",";
                         // This removes the final ")" from the argument text before splitting on
                         // commas. The values are applied when the \MACRO header line runs.
                         variableLine[1] = variableLine[1].Substring(0, variableLine[1].Length - 1);
-                        intoMacro = variableLine[1].Split(macroizumenntohttpsdeohtesute[0]);
+                        intoMacro = variableLine[1].Split(splitComma[0]);
                     }
                     GoAnotherSCR(macro, macroNameShoukyo);
                     //マクロ解析が終わって戻ってきたらcheckMacroNameDictionary.ValueのLabelにかかれた行数を格納する
