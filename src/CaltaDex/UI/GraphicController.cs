@@ -613,10 +613,7 @@ namespace CaltaDex.UI{
 				// "2SpB". A repeated pair throws in Add.
 				string keyValue = cgCurrentValue.ZAxis + cgCurrentValue.CgPositionSp;
 				cgCurrentDic.Add(keyValue,cgCurrentValue.CgPositionSp);
-			}
-			if(cgCurrentDic.Count != 0)
-			{
-				number = Math.Min(number,cgCurrentList.Where((x) => x.CgPositionSp != "SpNon").Min((x) => x.ZAxis));
+				number = Math.Min(number,cgCurrentValue.ZAxis);
 			}
 
 			cgDic.Clear();
