@@ -35,9 +35,8 @@ namespace CaltaDex.Shader
 		private ResourceManager mgr { get { return SingletonMonoBehaviour<ResourceManager>.Instance; } }
 		public void StartFade(Image image, string lastDirectoryName, string[] _thumbnailImage, float speed)
 		{
-			var renderer = image.GetComponent<Renderer>();
-			// The image needs a Renderer component and takes that renderer's material.
-			image.material = renderer.material;
+			// The image gets its own copy of its material, so the textures set below stay on it.
+			image.material = new Material(image.material);
 			for (int i = 0; i < _thumbnailImage.Length; i++)
 			{
 				thumbnailImage.Add(_thumbnailImage[i]);
