@@ -24,6 +24,8 @@ namespace Game.Tests
                 Assert.Contains(Log + "2/NamePlate: text=\"ナビ\"", screens[0]);
                 Assert.DoesNotContain(Log + "3", screens[0]);
                 Assert.Contains("Canvas/BacklogController/Scrollbar: sprite= alpha=1 value=0", screens[0]);
+                // The message window is hidden while the backlog is open.
+                Assert.DoesNotContain("MessageWindowObject/UIObject", screens[0]);
                 // A right click closes it on the message shown before, and the next click goes on.
                 Assert.DoesNotContain("BacklogController", screens[1]);
                 Assert.Contains(Text + "\"会話のテストです。\\n名前と本文がウィンドウに出ます。\"", screens[1]);

@@ -97,13 +97,15 @@ namespace CaltaDex.UI
                 return;
             }
 
+            // Whether the window was shown is kept before the flag is cleared, so it is closed
+            // here and opened again in OnDestroy.
+            this.isShowMessageWindow = StatusManager.isShowMessageWindow;
             StatusManager.isShowMessageWindow = false;
             // Sound effects stay paused while the view is open and are resumed in OnDestroy.
             SingletonMonoBehaviour<AudioManager>.Instance.PauseAllSE();
             // The message window is a sibling under the same parent. The true argument finds it
             // even when it is inactive.
             this.messageWindow = gameObject.transform.parent.GetComponentInChildren<MessageWindowController>(true);
-            this.isShowMessageWindow = StatusManager.isShowMessageWindow;
 
             if (this.isShowMessageWindow)
             {
