@@ -1707,6 +1707,7 @@ namespace Labyrinth
                 this.autoatk = 0;
                 this.autodef = 0;
                 this.debuffatk = 0;
+                this.debuffdef = 0;
                 this.buffdebuffdef = 0;
                 this.buffdebuffatk = 0;
                 this.resistdebuff = 0;

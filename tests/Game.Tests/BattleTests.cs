@@ -66,6 +66,19 @@ namespace Game.Tests
             }
         }
 
+        [Fact]
+        public void TheResetAfterABattleClearsTheEnemysDefenceDebuff()
+        {
+            // Skill 3 left the enemy's def lowered by 30 %; the next battle's def buff counts alone.
+            MapList.S_EnemyData enemy = new MapList.S_EnemyData();
+            enemy.SetDeBuffdef(-1);
+            enemy.SetDeBuffDefTurn(2);
+            enemy.SetInitState();
+            enemy.SetBuffDef(3);
+            enemy.SetBuffDeBuffDef();
+            Assert.Equal(3, enemy.GetBuffDeBuffDef);
+        }
+
         private static string Text(string screen, string name)
         {
             Match m = Regex.Match(screen, Regex.Escape(Battle + name) + ": text=\"([^\"]*)\"");
