@@ -36,13 +36,7 @@ public class CoroutineHandler : MonoBehaviour
 
 	public static void StopStaticCoroutine(Coroutine coroutine)
 	{
-		// Destroying the host also ends every other coroutine running on it. The next call creates
-		// a new host.
+		// Only this coroutine ends; the others on the host go on.
 		instance.StopCoroutine(coroutine);
-		if (m_Instance != null)
-		{
-			Object.Destroy(((Component)m_Instance).gameObject);
-			m_Instance = null;
-		}
 	}
 }
