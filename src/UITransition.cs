@@ -178,12 +178,11 @@ public class UITransition : MonoBehaviour
     }
 
     /// <summary>
-    /// Starts from cutOutRange = 1, so endTime equals the current time and the loop body runs at
-    /// most once.
+    /// Starts from the caller's cutOutRange (0 for a full fade-in), so the fade takes the part of
+    /// time that is left to reach 1.
     /// </summary>
     private IEnumerator FadeinCoroutine(float time, Action action)
     {
-        this.cutOutRange = 1f;
         float endTime = Time.timeSinceLevelLoad + time * (1f - this.cutOutRange);
         while (Time.timeSinceLevelLoad <= endTime)
         {
