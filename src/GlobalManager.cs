@@ -751,7 +751,7 @@ public class GlobalManager : SingletonMonoBehaviour<GlobalManager>
 				while (streamReader.Peek() > -1)
 				{
 					string text2 = streamReader.ReadLine();
-					if (text2.Contains("\\r\\n"))
+					if (text2 != string.Empty)
 					{
 						int num = text2.IndexOf('=');
 						string key = VBStrings.Left(text2, num);
