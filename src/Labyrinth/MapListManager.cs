@@ -272,7 +272,7 @@ namespace Labyrinth
             }
 
             // Slot limit comes from GetMaxSkillSlot; an appended skill takes key Count + 1.
-            if (s_haveSkillList.Count < s_playerState.GetMaxSkillSlot && !samelevelUP)
+            if (s_haveSkillList.Count < s_playerState.GetMaxSkillSlot && !samelevelUP && !sameId)
             {
                 haveSkill.SetS_Skill(data, key);
                 s_haveSkillList.Add(key, haveSkill);

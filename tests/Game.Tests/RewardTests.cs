@@ -99,6 +99,23 @@ namespace Game.Tests
             }
         }
 
+        [Fact]
+        public void TakingTheSkillOfOneHeldAtLevelFiveAddsNoSecondCopy()
+        {
+            using (GameRun game = new GameRun())
+            {
+                // Four skill slots, the drain at level 5 (9005) held.
+                OnlyTheDrainAndBefore(game, "\\maxSkillslot(\"1\")\n\\getSkill(\"9005\")\n", "");
+
+                string[] screens = GameRun.Screens(game.Play(ToSkillScreen + "click " + Skill + "icon/icon_skill_drain#1; wait 60; " +
+                    "click Canvas/mgs_skill_check/YesButton; wait 460; screen"));
+
+                // The fourth slot stays empty.
+                Assert.Equal(new[] { "icon_skill_attack", "icon_skill_8001", "icon_skill_drain", "icon_skill_null" }, Icons(screens[1], Map));
+                Assert.DoesNotContain("Exception", game.Errors.ToString());
+            }
+        }
+
         // A copy of Assets whose enemy pool 1 can only give the drain and whose dungeon.snr runs these
         // lines before its floor, with these SQL lines on gamedata.
         private static void OnlyTheDrainAndBefore(GameRun game, string lines, string sql)
