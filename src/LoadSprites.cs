@@ -537,8 +537,7 @@ public class LoadSprites
 
     /// <summary>
     /// Returns false only in the loose branch, when the matched file count differs from the name
-    /// count; nothing is then loaded. For example, "ev01" matching ev01.png and ev01a.png gives 2
-    /// files for 1 name.
+    /// count (a name without its .png file); nothing is then loaded.
     /// </summary>
     public bool CGGallery(string[] fileNames)
     {
@@ -567,7 +566,7 @@ public class LoadSprites
             foreach (string name in fileNames)
             {
                 string path = Application.streamingAssetsPath + cgPath;
-                pattern = name + "*.png";
+                pattern = name + ".png";
 
                 string[] paths = Directory.GetFiles(path, pattern, SearchOption.AllDirectories);
 

@@ -23,6 +23,8 @@ namespace Game.Tests
                 // This copy's replay.snr also marks ev_graphics01 seen, character 1's last CG ("グラフィック" does).
                 string script = Path.Combine(game.CopyAssets(), "StreamingAssets/scripts/replay.snr");
                 File.WriteAllText(script, File.ReadAllText(script).Replace("\\CG(PosBg,1,ev_006)", "\\CG(PosBg,1,ev_006)\n\\CGREGISTRATION(ev_graphics01)"));
+                // A CG file whose name begins with ev_006 does not keep ev_006 from opening.
+                File.Copy(script.Replace("scripts/replay.snr", "gis/ev/ev_006.png"), script.Replace("scripts/replay.snr", "gis/ev/ev_006b.png"));
                 string[] screens = GameRun.Screens(game.Play(GameRun.ToTitle + "click Canvas/TitleController/title_btn_start; wait 300; " + Next + Next +
                     "click Canvas/SelectObject/selection#5; wait 200; " + Next + Next +
                     "click Canvas/AdventureSceneController/MessageWindowObject/UIObject/MessageWindowButton/TitleButton; wait 60; " +
