@@ -112,6 +112,7 @@ public class ScriptErrorManager : MonoBehaviour
             {
                 //ファイルの読み書きに失敗した時の処理
                 fileInfo += SetDefaultText();
+                PushErrorMessage(readFile + " " + SetDefaultText(), readFile, string.Empty);
             }
         }
     }
