@@ -18,7 +18,9 @@ namespace Game.Tests
             {
                 // A new user's config comes from the inisetting rows: master 50, BGM 60, SE 40,
                 // ambience 20, voice 80, the voice group 3 character 50, system SE off.
-                game.CopyAssets();
+                // The chime is played with the volume argument 50.
+                string script = Path.Combine(game.CopyAssets(), "StreamingAssets/scripts/sound.snr");
+                File.WriteAllText(script, File.ReadAllText(script).Replace("\\SE_PLAY(1,\"se_snd_chime\")", "\\SE_PLAY(1,\"se_snd_chime\",1,50)"));
                 game.Sql("arkadvdata",
                     "UPDATE inisetting SET inisetvalue = '50' WHERE taskname IN ('vol_master', 'voc_chara3');"
                     + "UPDATE inisetting SET inisetvalue = '60' WHERE taskname = 'vol_bgm';"
@@ -48,7 +50,8 @@ namespace Game.Tests
                 Assert.Contains(Text + "\"BGMを1秒かけて止めました。\"", screens[5]);
                 Assert.DoesNotContain("clip=bgm_", screens[5]);
                 Assert.Contains(Text + "\"BGMを1秒かけて止めました。\"", screens[6]);
-                Plays("clip=se_snd_chime volume=0.2", screens[6]);
+                // The argument's 50 % x master 50 x SE 40.
+                Plays("clip=se_snd_chime volume=0.1", screens[6]);
                 Assert.Contains(Text + "\"チャイムが鳴り終わるまで待ちました。\"", screens[7]);
                 Assert.DoesNotContain("se_snd_chime", screens[7]);
                 // \SE_VOLUME 50 % x the row's 50 %; ambience 50 x 20; a voice 50 % x master 50 x voice 80.

@@ -1142,11 +1142,15 @@ namespace CaltaDex.System
 			name = name.Substring(1, name.Length - 2);
 			//SEデータ保存
 			var manage = GameManager.Instance.WrapperManager.SetCommandWrapper.CommandManager;
-			// Volume is not passed when registering. Playback takes every value, volume included,
-			// from the registered record.
+			// Volume is not passed when registering; a volume given as an argument (4 and 6
+			// arguments) replaces the registered one. Playback takes every value from the record.
 			manage.SetSeValue.RegisterSeValue(channel, name, repeat, fadeTime, startTime);
 			//SE再生
 			var seValue = GameManager.Instance.WrapperManager.SetCommandWrapper.CommandManager.SetSeValue.GetSeValue(channel);
+			if (variableSum == 4 || variableSum == 6)
+			{
+				seValue.VolumeValue = volume;
+			}
 			GameManager.Instance.WrapperManager.SoundDataWrapper.PlaySe(seValue.PlayChannel, seValue.SoundName, seValue.RepeatFlag, seValue.VolumeValue, seValue.FadeTime, seValue.StartTime, seValue.RegFileName, seValue.RegVolumeValue);
 			//リピートがfalseであれば値を削除する
 			if (seValue.RepeatFlag != 0)
